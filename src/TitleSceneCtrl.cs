@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TitleSceneCtrl : MonoBehaviour {
+
+	private void LoadPreScene(){
+		Application.LoadLevel ("PreScene");
+	}
+}
