@@ -47,7 +47,7 @@ public class LoginBonusCtrl : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        AudioManager.Instance.PlaySound("Sound/select_theme", name: "BGMMain", volume: Singleton<OptionData>.Instance._data.soundVol, isLoop: true).Play();
+        AudioManager.Instance.PlaySound("Sound/select_theme", channel: "BGMMain", volume: Singleton<OptionData>.Instance._data.soundVol, loop: true).Play();
 
 
         // With no "NORMAL MODE" object in the scene, bonus data comes from a bundled resource and

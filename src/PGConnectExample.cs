@@ -116,7 +116,7 @@ public class PGConnectExample : MonoBehaviour
             .SetFailedCallback(null);
 
         PGConnectHandler handler = new PGConnectHandler();
-        handler.SetInternalValue();
+        handler.SetInternalValue(null);
         handler.SetValidator(new NoValidation());
         handler.SetEncrypter(new NoEncryption());
 

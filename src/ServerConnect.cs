@@ -1,5 +1,4 @@
 using System;
-using Facebook.Unity;
 using Newtonsoft.Json;
 using GALMEZA.Connect;
 using GALMEZA.Connect.Result;
@@ -50,7 +49,7 @@ public static class ServerConnect
     static readonly string sURL = "https://server.example/slot/web/mobile-service/";
 
     
-    private static void HandelDebugMobileToken(PPConnect ppConnect, JSONObject jsonInternalValue)
+    private static void HandelDebugMobileToken(PGConnect ppConnect, JSONObject jsonInternalValue)
     {
         if (jsonInternalValue==null)
             return;
@@ -75,7 +74,7 @@ public static class ServerConnect
     }
 
 
-    private static void _Connect(PPConnect ppConnect, JSONObject jsonInternalValue,bool log=true)
+    private static void _Connect(PGConnect ppConnect, JSONObject jsonInternalValue,bool log=true)
     {
         HandelDebugMobileToken(ppConnect, jsonInternalValue);
         

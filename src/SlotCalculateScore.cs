@@ -35,9 +35,9 @@ public class SlotCalculateScore : MonoBehaviour
 		var sSymbol = "1";
 		_amountofNumber = amountOfNumber;
 
-		// Registers amountOfNumber + 3 keys. With amountOfNumber 5: "0".."5", "Scatter", "Wild".
+		// Registers amountOfNumber + 4 keys. With amountOfNumber 5: "0".."5", "Bonus", "Scatter", "Wild".
 		// Add throws if this runs twice on one instance.
-		for (int i = 0; i < (amountOfNumber + 2 + 1); i++) 
+		for (int i = 0; i < (amountOfNumber + 3 + 1); i++) 
 		{
 			sSymbol = ConvertTextSymbolNameByIdx(i);
 
@@ -76,13 +76,13 @@ public class SlotCalculateScore : MonoBehaviour
 		if (idx <= _amountofNumber) 
 			return idx.ToString ();
 
-		if (idx == _amountofNumber)
+		if (idx == _amountofNumber + 1)
 			return "Bonus";
 
-		if (idx == _amountofNumber + 1) 
+		if (idx == _amountofNumber + 2) 
 			return "Scatter";
 
-		if (idx >= _amountofNumber + 2) 
+		if (idx >= _amountofNumber + 3) 
 			return "Wild";
 
 		return "1";

@@ -237,7 +237,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
 
             if (Singleton<SlotUserManager>.Instance._userData.canBoostBigWin == 1) 
             {
-                EventManager.QueueEvent(new Ev.ServerAds.ConnectServerEvent(Ev.ServerAds.ConnectServerEvent.SetBigWinBonusXCall));
+                EventManager.QueueEvent(new Ev.ServerAds.ConnectServerEvent("GetBigWinBonusAds", 0));
                 Singleton<SlotUserManager>.Instance._userData.canBoostBigWin = 2;
             }
             Singleton<SlotUserManager>.Instance._userData.bigWinAdID = 0;

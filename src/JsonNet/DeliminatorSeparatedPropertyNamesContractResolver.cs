@@ -9,7 +9,7 @@ namespace JsonNet
 		private readonly string _separator;
 
 		protected DeliminatorSeparatedPropertyNamesContractResolver (char separator)
-			: base (true)
+			: base ()
 		{
 			this._separator = separator.ToString ();
 		}

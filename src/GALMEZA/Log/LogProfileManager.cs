@@ -109,7 +109,7 @@ namespace GALMEZA.Log
             }
             else
             {
-                LogProfileManager_Info info = JsonConvert.DeserializeObject<LogProfileManager_Info>(t.text);
+                LogProfileManager_Info info = JsonConvert.DeserializeObject<LogProfileManager_Info>(t.text, new JsonSerializerSettings { ContractResolver = new JsonNet.PrivateSettersContractResolvers.PrivateSetterContractResolver() });
 
                 Init(info);
                 initState = InitState.Inited;

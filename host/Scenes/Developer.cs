@@ -1,0 +1,6 @@
+public static partial class SceneTable
+{
+	static void Developer()
+	{
+	}
+}

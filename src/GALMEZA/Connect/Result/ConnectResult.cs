@@ -1,0 +1,11 @@
+namespace GALMEZA.Connect.Result
+{
+	public enum ConnectResult
+	{
+		UNASSIGNED,
+		SUCCESS,
+		ERROR,
+		INVALID_JSON,
+		FAIL
+	}
+}

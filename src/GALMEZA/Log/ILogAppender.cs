@@ -1,0 +1,7 @@
+namespace GALMEZA.Log {
+    /// <summary>
+    /// Marks a component that writes log entries; it registers its handler with LoggerFactory.
+    /// </summary>
+    public interface ILogAppender {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of every event sent through EventManager. Listeners are registered per event class.
+/// </summary>
+public class GameEvent
+{
+}
