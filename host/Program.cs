@@ -19,9 +19,10 @@ public static class Program
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")))
 			Environment.SetEnvironmentVariable("GAME_SERVER", kServer);
 		GameServer.Server server = null;
-		if (Environment.GetEnvironmentVariable("GAME_SERVER") == kServer)
+		string url = Environment.GetEnvironmentVariable("GAME_SERVER");
+		if (Uri.TryCreate(url, UriKind.Absolute, out var uri) && uri.IsLoopback)
 		{
-			try { server = GameServer.Server.Start(kServer); }
+			try { server = GameServer.Server.Start(url); }
 			catch (Exception e) { Console.WriteLine("server stand-in not started: " + e.Message); }
 		}
 		Engine.SceneBuilder = SceneTable.Build;
@@ -65,6 +66,10 @@ public static class Program
 		{
 			s.Append("  ").Append(PathOf(g.transform)).Append(" [");
 			s.Append(string.Join(",", g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name))).Append(']');
+			var button = g.GetComponent<UnityEngine.UI.Selectable>();
+			if (button != null && !button.interactable) s.Append(" (not interactable)");
+			foreach (var a in g.GetComponents<AudioSource>().Where(a => a.isPlaying && a.clip != null))
+				s.AppendFormat(CultureInfo.InvariantCulture, " (plays {0} at volume {1})", a.clip.name, a.volume);
 			var text = g.GetComponent<UnityEngine.UI.Text>();
 			if (text != null && text.text.Length > 0) s.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
 			s.Append('\n');

@@ -34,6 +34,7 @@ public class BuyDialogCtrl : MonoBehaviour
 	public void OnClickBuyCoin(string sku)
 	{
 		GALMEZA.Audio.AudioManager.Instance.PlaySound("Sound/shop_buy" , "SFX" , Singleton<OptionData>.Instance._data.sfxVol);
+		EventManager.QueueEvent(new SlotBarEvent.OnBuyProduct(sku));
 	}
 
 	void purchaseServerFailed(string message)

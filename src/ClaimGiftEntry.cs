@@ -76,6 +76,7 @@ public class ClaimGiftEntry : MonoBehaviour
 			// total of 1500 sets coin to exactly 1500.
 			double totalCoin = double.Parse(Psss.removeQuotes(json["totalcoin"].ToString()));
 			Singleton<SlotUserManager>.Instance._userData.coin = totalCoin;
+			EventManager.QueueEvent(new SlotInfoEvent.OnSetMoney());
 		}
         else if(serverCode == 498 || serverCode == 442)
         {

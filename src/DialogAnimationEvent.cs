@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Animation-event receiver. Opening and closing queue the same DialogEvent name, so listeners
-/// cannot tell the two apart.
+/// Animation-event receiver. Closing queues the DialogEvent named by closeMessage, set per dialog.
 /// </summary>
 public class DialogAnimationEvent : MonoBehaviour {
 
+	public string closeMessage;
+
 	public void OnAnimation_OnClose(){
-		EventManager.QueueEvent(new Ev.Animation.DialogEvent("event_a"));
+		EventManager.QueueEvent(new Ev.Animation.DialogEvent(closeMessage));
 	}
 
 	public void OnAnimation_OnOpen(){

@@ -92,8 +92,7 @@ public class FBFriendRewardEntry : MonoBehaviour, IPageItem
     public void OnClick_Claim()
     {
         BasicWaitDialog.Show();
-        // The wait dialog is shown but this call passes no callbacks, so nothing here closes it.
-        ServerConnect.ClaimFBFriendBonus(Singleton<SlotUserManager>.Instance._userData.usernameCode,transactionID.ToString());
+        ServerConnect.ClaimFBFriendBonus(Singleton<SlotUserManager>.Instance._userData.usernameCode,transactionID.ToString(), Callback_ClaimFBFriendBonus_Success, Callback_ClaimFBFriendBonus_Failed);
     }
 
     #region Connect server
@@ -118,9 +117,13 @@ public class FBFriendRewardEntry : MonoBehaviour, IPageItem
     private void Callback_ClaimFBFriendBonus_Success(IResult result)
     {
         Callback_ClaimFBFriendBonus_Log(MethodBase.GetCurrentMethod(), result);
+        BasicWaitDialog.CloseActiveDialog();
         switch (result.connectResult)
         {
             case ConnectResult.SUCCESS:
+                foreach (JSONObject item in result.jsonResult["mobile_user_info"]["item_list"].list)
+                    if (item["item_id"].n == 1) Singleton<SlotUserManager>.Instance._userData.coin = item["quantity"].n;
+                EventManager.QueueEvent(new SlotInfoEvent.OnSetMoney());
                 break;
 
             case ConnectResult.INVALID_JSON:
@@ -132,6 +135,7 @@ public class FBFriendRewardEntry : MonoBehaviour, IPageItem
 
     private void Callback_ClaimFBFriendBonus_Failed(IResult result)
     {
+        BasicWaitDialog.CloseActiveDialog();
         _logger.Error("{0} checkResult={1}",
             Logger.MethodName(MethodBase.GetCurrentMethod()),
              result.rawResult

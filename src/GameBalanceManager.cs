@@ -76,7 +76,7 @@ public class GameBalanceManager : MonoBehaviour
     {
         // Order of sources: the saved server copy first, then the bundled resource when that copy
         // is empty.
-        _balanceInfo = Psss.readFromDisk("SMBalance.txt");
+        _balanceInfo = Psss.readFromDisk("SMPointInfo");
         if (string.IsNullOrEmpty(_balanceInfo))
         {
             TextAsset tTextAsset = Resources.Load<TextAsset>("SMPointInfo");

@@ -129,6 +129,8 @@ public class GiftCtrl : MonoBehaviour
                 }
 
                 ResetLayers();
+                layerCollectGift.SetActive(true);
+                layerCollectGift.GetComponentInChildren<ClaimGiftEntryManager>().Init(_claimableItems);
         }
 
 

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
 using DevionGames.UIWidgets;
 using GALMEZA.Audio;
 using UnityEngine;
@@ -30,14 +28,8 @@ public class LoadOptionCtrl : MonoBehaviour
 	{
 		if (File.Exists(Application.persistentDataPath + "/savedOption.dat"))
 		{
-			BinaryFormatter bf = new BinaryFormatter();
-			// The binder limits deserialization to the game's own assembly, primitives, enums and
-			// strings; any other type makes Deserialize throw.
-			bf.Binder = new OptionDataBinder();
-			FileStream file = File.Open(Application.persistentDataPath + "/savedOption.dat", FileMode.Open);
-			// An exception during Deserialize skips Close, so the file handle is left open.
-			Singleton<OptionData>.Instance._data = (GameOption)bf.Deserialize(file);
-			file.Close();
+			// Read as the JSON text SettingController saves; an empty file gives the defaults.
+			Singleton<OptionData>.Instance._data = JsonUtility.FromJson<GameOption>(File.ReadAllText(Application.persistentDataPath + "/savedOption.dat")) ?? new GameOption();
 		}else
 		{
 			Singleton<OptionData>.Instance._data = new GameOption();
@@ -104,20 +96,6 @@ public class LoadOptionCtrl : MonoBehaviour
 		AudioManager.Instance.SetChannelVolume("SFX", tVol);
 		// Both effect channels share one on/off setting.
 		AudioManager.Instance.SetChannelVolume("SFX_MOVE", tVol);
-	}
-
-	sealed class OptionDataBinder : SerializationBinder
-	{
-		public override Type BindToType(string assemblyName, string typeName)
-		{
-			Type type = typeof(GameOption).Assembly.GetType(typeName) ?? Type.GetType(typeName + ", " + assemblyName, false);
-			// typeName is looked up in the option assembly first, then resolved together with its
-			// assembly name.
-			if (type != null && (type.Assembly == typeof(GameOption).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string)))
-				return type;
-
-			throw new SerializationException("Unexpected type in option data: " + typeName);
-		}
 	}
 
 }

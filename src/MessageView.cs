@@ -83,7 +83,7 @@ public class MessageView : MonoBehaviour {
 			if (!content.HasField("is_read"))
 			{			
 				ServerConnect.ReadMessage(
-					Singleton<SlotUserManager>.Instance._userData.userName, 
+					Singleton<SlotUserManager>.Instance._userData.usernameCode, 
 					content.SafeString("id"), 
 					UTCHelper.ConvertToUnixTimestamp(System.DateTime.Now).ToString(),
 					(IResult result) => {
@@ -97,7 +97,7 @@ public class MessageView : MonoBehaviour {
 		public void OnClicked_ClaimRewards()
 		{
 			ServerConnect.ClaimMessage(
-									Singleton<SlotUserManager>.Instance._userData.userName,
+									Singleton<SlotUserManager>.Instance._userData.usernameCode,
 									_json.SafeString("id"),
 									UTCHelper.ConvertToUnixTimestamp(System.DateTime.Now).ToString(),
 									Callback_ClaimMessage_Success,
@@ -132,6 +132,9 @@ public class MessageView : MonoBehaviour {
 			
 			if (result.connectResult == ConnectResult.SUCCESS)
 			{
+				foreach (JSONObject item in result.jsonResult["mobile_user_info"]["item_list"].list)
+					if (item["item_id"].n == 1) Singleton<SlotUserManager>.Instance._userData.coin = item["quantity"].n;
+				EventManager.QueueEvent(new SlotInfoEvent.OnSetMoney());
 				// Close runs again at the end of this method whatever the result, so the view
 				// always closes after a claim reply.
 				OnClicked_Close();

@@ -52,6 +52,7 @@ public class OpenIABCtrl : MonoBehaviour {
 		OpenIABEventManager.purchaseFailedEvent += purchaseFailedEvent;
 		OpenIABEventManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
 		OpenIABEventManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
+		EventManager.AddListener<SlotBarEvent.OnBuyProduct>(OnBuyProduct);
 		#endregion
 		
 		#region "CALLBACK for Restore Package."		
@@ -74,6 +75,7 @@ public class OpenIABCtrl : MonoBehaviour {
 		OpenIABEventManager.purchaseFailedEvent -= purchaseFailedEvent;
 		OpenIABEventManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
 		OpenIABEventManager.consumePurchaseFailedEvent -= consumePurchaseFailedEvent;
+		EventManager.RemoveListener<SlotBarEvent.OnBuyProduct>(OnBuyProduct);
 		#endregion
 		
 		#region "CALLBACK for Restore Package."		
@@ -210,6 +212,8 @@ public class OpenIABCtrl : MonoBehaviour {
 			string _payload = _itemPurchased.DeveloperPayload ;
 
 			string _some_productID = _ListProductID[_itemPurchased.Sku];
+			GameObject.FindObjectOfType<SeverConnect>().AddtransactionPurchaseToServer( Singleton<SlotUserManager>.Instance._userData.usernameCode, _itemPurchased.PackageName, _itemPurchased.OrderId,
+				_some_productID, _payload, _itemPurchased.PurchaseTime.ToString(), _itemPurchased.PurchaseState.ToString(), _itemPurchased.Token, 1, _transactionID, purchaseServerSucessed, purchaseServerFailed );
 		}
 	}
 	
@@ -337,6 +341,7 @@ public class OpenIABCtrl : MonoBehaviour {
 	void OnClick_BuyCoin_4(){ CheckForServer_CanPurchase( "coin_80000" ); }
 	void OnClick_BuyCoin_5(){ CheckForServer_CanPurchase( "coin_200000" ); }
 	void OnClick_BuyCoin_6(){ CheckForServer_CanPurchase( "coin_500000" ); }
+	void OnBuyProduct( SlotBarEvent.OnBuyProduct tEvent ){ CheckForServer_CanPurchase( tEvent.sku ); }
 
 	public void OnClick_BuyBlit( delegateOnSucessfulBuy _buyBlitCallback ){
 

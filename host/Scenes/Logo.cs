@@ -8,5 +8,6 @@ public static partial class SceneTable
 	{
 		var ctrl = Add<LogoSceneCtrl>("LogoSceneCtrl");
 		Get<Image>(ctrl, "logoObj").color = new Color(1, 1, 1, 0);
+		Logging();
 	}
 }

@@ -23,8 +23,9 @@ namespace GameServer
 		const int ERR_MOBILE_USER_NOT_FOUND = 4700;
 		const int ERR_FB_ID_NOT_FOUND = 4703;
 		const int ERR_MOBILE_USER_IS_EXIST_FB_ID = 4704;
-		const int ERR_ALREADY_CLAIMED = 4801;
 		const int ALREADY_GOT_LOGIN_BONUS = 4802;
+		/// <summary>SMResult names no other code for a reward taken before, so a second claim answers this one too.</summary>
+		const int ERR_ALREADY_CLAIMED = ALREADY_GOT_LOGIN_BONUS;
 		const int ERR_DAILY_BONUS_NOT_READY = 4812;
 		const int GIFT_OK = 200;
 		const int GIFT_FAILED = 400;

@@ -69,7 +69,7 @@ namespace GALMEZA.Audio
 
 		public void SetChannelVolume(string channelName, float volume)
 		{
-			var channel = GetChannel(channelName, false);
+			var channel = GetChannel(channelName, true);
 			if(channel != null)
 				channel.masterVolume = Mathf.Clamp(volume, 0f, 1f);
 		}

@@ -1,0 +1,111 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PreSceneTests
+{
+	static SlotUserData User => Singleton<SlotUserManager>.Instance._userData;
+
+	static void Press(TestKit kit, string button, string method)
+	{
+		Assert.True(kit.RunUntil(() => kit.FindObject(button) != null, 5f), button + " was not offered");
+		kit.Send("PreSceneCtrl", method);
+	}
+
+	[Fact]
+	public void GuestSignsUpThenChainReachesLoginBonus()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToLoginBonus(kit);
+		Assert.Contains("[server] signup -> 2000", kit.Log);
+		Assert.Contains("[server] getgamebalance -> 2000", kit.Log);
+		Assert.Contains("[server] getdailybonus -> 2000", kit.Log);
+		Assert.Contains("[server] getloginbonus -> 2000", kit.Log);
+	}
+
+	[Fact]
+	public void ReturningPlayerPlaysAndGoesToMainMenuWhenBonusTakenToday()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToLoginBonus(kit);
+		string name = User.usernameCode;
+		kit.Restart("PreScene");
+		Assert.Null(kit.FindObject("btn_later"));
+		Press(kit, "btn_play", "OnClickedPlay_PopLayerFacebook");
+		Assert.True(kit.RunUntilScene("MainMenu"));
+		Assert.Contains("[server] authenticate -> 2000", kit.Log);
+		Assert.Contains("[server] getloginbonus -> 4802", kit.Log);
+		Assert.Equal(name, User.usernameCode);
+	}
+
+	[Fact]
+	public void FacebookBindsAKnownPlayerAndSignsUpANewInstallToTheSameAccount()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToLoginBonus(kit);
+		string name = User.usernameCode;
+		kit.Restart("PreScene");
+		Press(kit, "btn_facebook", "OnClicked_ConnectToFacebook");
+		Assert.True(kit.RunUntilScene("MainMenu"));
+		Assert.Contains("[server] bindfacebook -> 2000", kit.Log);
+		Assert.Contains("[server] authenticate -> 2000", kit.Log);
+
+		// A new install: no saved player, so Facebook signs up by the Facebook id, which the server knows.
+		Engine.Quit();
+		Engine.Reset();
+		foreach (var f in Directory.GetFiles(kit.DataPath)) File.Delete(f);
+		kit.Load("PreScene");
+		Press(kit, "btn_facebook", "OnClicked_ConnectToFacebook");
+		Assert.True(kit.RunUntilScene("MainMenu"));
+		Assert.Equal(name, User.usernameCode);
+	}
+
+	[Fact]
+	public void OfflineShowsUnableToConnectAndRetryGoesOnOnceOnline()
+	{
+		using var kit = new TestKit();
+		kit.Offline = true;
+		kit.Load("PreScene");
+		kit.Run(1f);
+		Assert.NotNull(kit.Find<UnableToConnectDialog>());
+		Assert.Null(kit.FindObject("layerConnectFacebook"));
+		kit.Send("UnableToConnectDialog", "OnActiveRetryButton");
+		kit.Run(1f);
+		Assert.NotNull(kit.Find<UnableToConnectDialog>());
+		kit.Offline = false;
+		kit.Send("UnableToConnectDialog", "OnActiveRetryButton");
+		kit.Run(1f);
+		Assert.Null(kit.Find<UnableToConnectDialog>());
+		Assert.NotNull(kit.FindObject("btn_later"));
+	}
+
+	[Fact]
+	public void SavedPlayerReloadsWithCoinsLevelAndSessionKey()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToLoginBonus(kit);
+		User.coin = 12345;
+		User.slotLevel = 7;
+		string key = User.sessionKey;
+		kit.Restart("PreScene");
+		Assert.True(Singleton<SlotUserManager>.Instance._isUserLogedIn);
+		Assert.Equal(12345, User.coin);
+		Assert.Equal(7, User.slotLevel);
+		Assert.Equal(key, User.sessionKey);
+	}
+
+	[Fact]
+	public void FailedBalanceFetchKeepsTheSavedBalance()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToLoginBonus(kit);
+		kit.Restart("PreScene");
+		string saved = Path.Combine(kit.DataPath, "SMPointInfo");
+		File.WriteAllText(saved, "{\"gamebalance\":{\"gbversion\":\"9\"}}");
+		kit.Server.Stop();
+		EventManager.QueueEvent(new SlotGameBalanceEvent.OnGetGameBalance(User.usernameCode, User.sessionKey));
+		Assert.True(kit.RunUntil(() => kit.Log.Contains("OnGetGameBalanceFail"), 10f));
+		Assert.Equal("{\"gamebalance\":{\"gbversion\":\"9\"}}", File.ReadAllText(saved));
+		Assert.Equal("Unable to connect server.", kit.FindObject("TextMesh0").GetComponent<UnityEngine.UI.Text>().text);
+	}
+}
