@@ -42,11 +42,11 @@ public static class JSONObjectExtensions
 		return array;
 	}
 
-	public static int[] ToIntArray(this JSONObject json)
+	public static long[] ToIntArray(this JSONObject json)
 	{
-		int[] array = new int[json.list.Count];
+		long[] array = new long[json.list.Count];
 		for (int i = 0; i < array.Length; i++)
-			array[i] = json.list[i].IsString ? int.Parse(json.list[i].str) : (int)json.list[i].n;
+			array[i] = json.list[i].IsString ? long.Parse(json.list[i].str) : json.list[i].i;
 		return array;
 	}
 

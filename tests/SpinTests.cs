@@ -97,7 +97,6 @@ public class SpinTests
 		GamePlayFlow.Spin(kit, "OnClickSpin");
 		Assert.Equal(expected - 6, User.coin);
 		Assert.Equal(exp + 12, User.slotExp);
-		System.IO.File.WriteAllText("/tmp/spin_log.txt", kit.Log);
 	}
 
 	// Level 2 needs 200 experience (paided_money in SMLevelInfo); each coin spent is one.

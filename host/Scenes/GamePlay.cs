@@ -76,6 +76,8 @@ public static partial class SceneTable
 		Set(container, "_prefebFiveKindPopUp", Get<GameObject>(dialogs, "prefabFiveKindDialog"));
 		Set(container, "_prefebCongrat", Prefab<SlotBonusGameDialog>("SlotBonusGameDialog").gameObject);
 		GamePlaySettings();
+		GamePlayControls();
+		GamePlayFreeSpin();
 	}
 
 	// One reel cell: a hidden child per symbol of SMPointInfo (Number_1 … Number_8, Bonus, Scatter, Wild); the

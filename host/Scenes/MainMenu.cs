@@ -81,7 +81,9 @@ public static partial class SceneTable
 		var icons = Many<Image>(rewards, "reward", 3);
 		foreach (var icon in icons) Add<Text>("Quantity", icon.gameObject);
 		Set(view, "_listImgRewards", icons);
-		Set(view, "_btnClaimed", Add<Button>("btn_claim", root));
+		var claim = Add<Button>("btn_claim", root);
+		claim.onClick.AddListener(view.OnClicked_ClaimRewards);
+		Set(view, "_btnClaimed", claim);
 	}
 
 	// The friend panel: one reward row per friend-count tier, in pages.
