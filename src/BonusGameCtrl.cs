@@ -46,8 +46,8 @@ public class BonusGameCtrl : MonoBehaviour {
 
 	void OnClicked_GotoGameplay()
 	{
-		// Returns to the scene named tempMainMenu.
-		Loading.Load("tempMainMenu");
+		// Returns to the main menu, where the player picks a slot scene again.
+		Loading.Load("MainMenu");
 	}
 	#endregion
 }

@@ -110,6 +110,7 @@ public class LowwerBarCtrl : MonoBehaviour
 		EventManager.AddListener<SlotEvent.OnClickSpinEvent> (OnActiveClickSpin);
 
         EventManager.AddListener<SlotBarEvent.OnTriggerAutoSpinButton> (OnAutoSpinFull);
+        EventManager.AddListener<SlotEvent.OnSetBetValueFromLevelUpEvent> (SetBetValueFromLevel);
     }
 
     void OnDisable () 
@@ -123,6 +124,7 @@ public class LowwerBarCtrl : MonoBehaviour
 		EventManager.RemoveListener<SlotEvent.OnClickSpinEvent> (OnActiveClickSpin);
 
         EventManager.RemoveListener<SlotBarEvent.OnTriggerAutoSpinButton> (OnAutoSpinFull);
+        EventManager.RemoveListener<SlotEvent.OnSetBetValueFromLevelUpEvent> (SetBetValueFromLevel);
     }
 
     public void OnAutoSpinFull (SlotBarEvent.OnTriggerAutoSpinButton tEvent)
@@ -315,7 +317,7 @@ public class LowwerBarCtrl : MonoBehaviour
             var currLine = maxLine;
             Singleton<SlotUserManager>.Instance.SetSlotLine (currLine);
             lineText.text = (currLine).ToString();
-            isSpin = false;
+            isSpin = true;
 
             EventManager.QueueEvent (new SlotInfoEvent.OnSetTotalBet());
 
@@ -411,7 +413,8 @@ public class LowwerBarCtrl : MonoBehaviour
 
     void SetBetValueFromLevel (SlotEvent.OnSetBetValueFromLevelUpEvent events) 
     {
-        
+        maxBet = Singleton<SlotInfo>.Instance.GetLevelInfoByLevel(Singleton<SlotUserManager>.Instance._userData.slotLevel)["max_bet"].n;
+        maxBetIdx = _listofBetCount[maxBet];
     }
 
     /// <summary>

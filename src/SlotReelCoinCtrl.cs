@@ -163,7 +163,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
 
     void SendMoneyToSeverWithMoney(double moneyBefore, double money,double totalPaid, double totalSpend)
     {
-        if (Singleton<SlotMachine>.Instance.freeSpin > 0)
+        if (Singleton<SlotMachine>.Instance.freeSpin - Singleton<SlotMachine>.Instance.slotAmountOfFreeSpin > 0)
         {
             totalSpend = 0;
         }
@@ -330,7 +330,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
         _logger.Info("CalculateSpendMoney");
         double amountOfBet = Singleton<SlotUserManager>.Instance.GetSlotBet();
         double spendMoney = System.Math.Round(amountOfBet * events._amountOfline, 2);
-        int freespin = Singleton<SlotMachine>.Instance.freeSpin;
+        int freespin = Singleton<SlotMachine>.Instance.freeSpin - Singleton<SlotMachine>.Instance.slotAmountOfFreeSpin;
 
         _logger.Trace("CalculateSpendMoney :: spendMoney -- " + spendMoney + " amountOfBet :: " + amountOfBet + " Freespin -- " + freespin);
 

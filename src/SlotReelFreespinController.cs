@@ -110,7 +110,12 @@ public class SlotReelFreespinController : MonoBehaviour
     {
         int tempFreespin = Singleton<SlotMachine>.Instance.slotAmountOfFreeSpin;
 
-        isFirstSpin = true;
+        // The first award of a run starts the run's total won; the wins before it are not free-spin wins.
+        if (Singleton<SlotMachine>.Instance.slotTotalFreeSpin == tempFreespin)
+        {
+            Singleton<SlotMachine>.Instance.slotTotalWinForFreeSpin = 0;
+            Singleton<SlotUserManager>.Instance.SetFreeSpinTotalWin(0);
+        }
         SlotDialog.ShowFreeSpinBeginDialog(OnFreeSpinBeginFinish, tempFreespin);
 
     }

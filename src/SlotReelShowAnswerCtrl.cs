@@ -250,7 +250,7 @@ public class SlotReelShowAnswerCtrl : MonoBehaviour
 			// The win-to-bet ratio is truncated to an int. For example, a win of 560 on a 100 bet
 			// gives 5, which counts as a big win, while 499 gives 4. A zero total bet makes the
 			// division infinite or NaN.
-			int weight = (int)(Singleton<SlotMachine>.Instance.slotWin / amountBet);
+			int weight = (int)(Singleton<SlotMachine>.Instance.slotWin * Singleton<SlotUserManager>.Instance.GetSlotBet() / amountBet);
 			if(weight >= 5)
 			{
 				if(sfxBigWin)
@@ -326,6 +326,7 @@ public class SlotReelShowAnswerCtrl : MonoBehaviour
 	IEnumerator SpinSlotWithDelay(float delay = 1.3f ) 
 	{
 		yield return new WaitForSeconds(delay);
+		if(Singleton<SlotMachine>.Instance.slotAutoSpinCount <= 0 && Singleton<SlotMachine>.Instance.freeSpin <= 0) { ResetSlotSetting(); yield break; }
 		_logger.Info("Active OnSpinReelActiveEvent",NLog.MsgColor.blue );
 		EventManager.QueueEvent(new SlotEvent.OnSpinReelByAutoSpinEvent());
 	}

@@ -34,7 +34,8 @@ public sealed class TestKit : IDisposable
 	}
 
 	/// <summary>Everything printed since the kit was made (Debug lines, scene changes, send/show output).</summary>
-	public string Log => _log.ToString();
+	// Console.Out is the synchronized writer over _log; the server stand-in writes to it from its own thread.
+	public string Log { get { lock (Console.Out) return _log.ToString(); } }
 	public string Scene => SceneManager.GetActiveScene().name;
 	/// <summary>The setting GAME_OFFLINE: no internet for Application.internetReachability.</summary>
 	public bool Offline { set => Environment.SetEnvironmentVariable("GAME_OFFLINE", value ? "1" : null); }

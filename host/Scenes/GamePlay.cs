@@ -78,6 +78,7 @@ public static partial class SceneTable
 		GamePlaySettings();
 		GamePlayControls();
 		GamePlayFreeSpin();
+		GamePlayDialogs(dialogs);
 	}
 
 	// One reel cell: a hidden child per symbol of SMPointInfo (Number_1 … Number_8, Bonus, Scatter, Wild); the

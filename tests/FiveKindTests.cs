@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+// Item 3: SlotReelFiveKindController shows one SlotFiveKindDialog per five-of-a-kind line, one after another; the
+// last one's close lets the chain go on.
+public class FiveKindTests
+{
+	[Fact]
+	public void OneDialogPerFiveOfAKindLineThenTheChainGoesOn()
+	{
+		using var kit = new TestKit();
+		GamePlayFlow.Enter(kit);
+		kit.Send("LowwerBarCtrl", "OnClickLineUp");
+		kit.Send("LowwerBarCtrl", "OnClickLineUp");
+		// Three lines (the middle, top and bottom rows): five 8s on lines 1 and 2, 50 line bets each.
+		FixedGrid.Next(kit, SlotRand.PayoutType.HIGH_PAYOUT, "8 8 8 8 8", "8 8 8 8 8", "1 2 3 4 5");
+		int sent = FixedGrid.Sent(kit);
+		FixedGrid.Press(kit);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.True(kit.RunUntil(() => kit.Find<SlotFiveKindDialog>() != null, 10));
+			var dialog = kit.Find<SlotFiveKindDialog>();
+			Assert.Single(Object.FindObjectsOfType<SlotFiveKindDialog>());
+			Assert.Contains("SlotFiveKindDialog(Clone)/DailogObj", kit.Show());
+			kit.Run(1);
+			Assert.True(dialog != null && FixedGrid.Sent(kit) == sent);
+			kit.Send("SlotFiveKindDialog(Clone)", "OnAnimation_OnClose");
+			Assert.True(kit.RunUntil(() => dialog == null, 1));
+		}
+		// 100 line bets on a total bet of 3: the big win comes next, then the coins.
+		Assert.True(kit.RunUntil(() => kit.Find<SlotBigWinDialog>() != null, 5));
+		Assert.Null(kit.Find<SlotFiveKindDialog>());
+		Assert.Equal(100, Singleton<SlotMachine>.Instance.slotWin);
+		kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
+		Assert.True(FixedGrid.RunUntilSent(kit, sent));
+	}
+}
