@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using DevionGames.UIWidgets;
 using GALMEZA.Audio;
 using UnityEngine;
@@ -96,6 +98,20 @@ public class LoadOptionCtrl : MonoBehaviour
 		AudioManager.Instance.SetChannelVolume("SFX", tVol);
 		// Both effect channels share one on/off setting.
 		AudioManager.Instance.SetChannelVolume("SFX_MOVE", tVol);
+	}
+
+	sealed class OptionDataBinder : SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = typeof(GameOption).Assembly.GetType(typeName) ?? Type.GetType(typeName + ", " + assemblyName, false);
+			// typeName is looked up in the option assembly first, then resolved together with its
+			// assembly name.
+			if (type != null && (type.Assembly == typeof(GameOption).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string)))
+				return type;
+
+			throw new SerializationException("Unexpected type in option data: " + typeName);
+		}
 	}
 
 }
