@@ -7,7 +7,7 @@ public class BonusGameTests
 	// Three bonus symbols on the middle line (line 1) and a pair of 1s on the top line (line 2), which pays 2.
 	static readonly int[,] BonusLine = {
 		{ 1, 1, 3, 4, 5 },
-		{ GridFlow.Bonus, GridFlow.Bonus, GridFlow.Bonus, 4, 5 },
+		{ GamePlayFlow.Bonus, GamePlayFlow.Bonus, GamePlayFlow.Bonus, 4, 5 },
 		{ 6, 7, 8, 6, 7 } };
 
 	[Fact]
@@ -16,12 +16,11 @@ public class BonusGameTests
 		using var kit = new TestKit();
 		GamePlayFlow.Enter(kit);
 		kit.Send("LowwerBarCtrl", "OnClickLineUp");
-		GridFlow.FixGrid(kit, SlotRand.PayoutType.LOW_PAYOUT, BonusLine);
+		GamePlayFlow.FixGrid(kit, SlotRand.PayoutType.LOW_PAYOUT, BonusLine);
 		double coins = GamePlayFlow.User.coin;
-		kit.Send("SpinStateBtnCtrl", "OnPointerDown");
-		kit.Send("SpinStateBtnCtrl", "OnPointerUp");
+		GamePlayFlow.Press(kit);
 		Assert.True(kit.RunUntil(() => kit.Find<BonusGameBeginDialog>() != null, 20));
-		Assert.Equal(BonusLine, GridFlow.Shown(kit));
+		Assert.Equal(BonusLine, GamePlayFlow.Shown(kit));
 		Assert.NotNull(GameObject.Find("line1"));
 		Assert.Null(GameObject.Find("line2"));
 		Assert.Contains("total paid :: 2  totalmoney :: " + coins + "\n", kit.Log);
@@ -35,7 +34,7 @@ public class BonusGameTests
 		kit.Send("MainMenuCtrl", "OnClicked_GotoSpacewars");
 		Assert.True(kit.RunUntilScene("GP_Spacewars"));
 		kit.Run(0.5f);
-		Assert.Equal(BonusLine, GridFlow.Shown(kit));
+		Assert.Equal(BonusLine, GamePlayFlow.Shown(kit));
 		// The bars are back: a losing spin costs the two lines.
 		GamePlayFlow.FixSpins(kit, SlotRand.PayoutType.NO_PAYOUT);
 		GamePlayFlow.Spin(kit);

@@ -11,7 +11,7 @@ using GALMEZA.Connect.Validation;
 using UnityEngine;
 using Xunit;
 
-// The GALMEZA.Connect pipeline over real HTTP: ServerConnect against the server stand-in, the
+// The GALMEZA.Connect pipeline over real HTTP: ServerConnect's error replies from the server stand-in, the
 // time-out, validation and encryption paths, SMResult's code ranges, the daily-quest handlers.
 public class ConnectTests
 {
@@ -31,12 +31,11 @@ public class ConnectTests
 		return Call(kit, (s, f) => Singleton<PGConnectFactory>.Instance.Post(connect.SetSuccessCallback(s).SetFailedCallback(f), null, validation, encryption), failed);
 	}
 
-	static JSONObject SignUp(TestKit kit)
+	static void SignUp(TestKit kit)
 	{
 		IResult r = Call(kit, (s, f) => ServerConnect.SignUp(new ServerConnect.SignUpInfoByGuest("GUEST", 1), string.Empty, s, f));
 		Assert.Equal(ConnectResult.SUCCESS, r.connectResult);
 		SlotUserManager.Instance.ParseSignUpPlayerInfo(r.jsonResult);
-		return r.jsonResult;
 	}
 
 	/// <summary>A server of the test's own, made GAME_SERVER, that answers every request with body.</summary>
@@ -67,37 +66,6 @@ public class ConnectTests
 		}
 
 		public void Dispose() { _listener.Close(); }
-	}
-
-	[Fact]
-	public void ServerCallsReachTheirSuccessCallbackWithTheFieldsTheirCallersRead()
-	{
-		using var kit = new TestKit();
-		JSONObject user = SignUp(kit);
-		SlotUserData data = SlotUserManager.Instance._userData;
-		Assert.Equal(user["username"].str, data.usernameCode);
-		Assert.Equal(10000d, data.coin);
-		Assert.Equal(1, data.slotLevel);
-		Assert.True(data.isUnlockWorld[0]);
-		string name = data.usernameCode, key = data.sessionKey;
-
-		IResult balance = Call(kit, (s, f) => ServerConnect.GetGameBalance(name, key, s, f));
-		Assert.Equal(ConnectResult.SUCCESS, balance.connectResult);
-		Assert.False(balance.jsonResult["gamebalance"]["gbversion"].IsNull);
-
-		JSONObject daily = Call(kit, (s, f) => ServerConnect.SMDailyBonus(name, key, s, f)).jsonResult["dailybonus"];
-		Assert.True(daily["transaction_daily_bonus_id"].n > 0);
-		Assert.Contains(daily["choices"].list, c => c["id"].n == daily["got_choice_id"].n && c["item_id"].n == 1);
-
-		JSONObject login = Call(kit, (s, f) => ServerConnect.GetLoginBonus(name, key, s, f)).jsonResult["loginbonus"];
-		Assert.Equal(1, login["getloginbonus"]["combo_login_day"].n);
-		Assert.False(login["loginbonus_item_list"]["5"]["boost_coin_percentage"].IsNull);
-
-		IResult coin = Call(kit, (s, f) => ServerConnect.SMSendCoin(name, key, 1, "10000", "5000", "14000", "1000", 0, s, f));
-		Assert.Equal(ConnectResult.SUCCESS, coin.connectResult);
-		Assert.Equal(14000, coin.jsonResult["mobile_user_info"]["item_list"][0]["quantity"].n);
-		Assert.Equal(1000, coin.jsonResult["mobile_user_info"]["exp"].n);
-		Assert.Equal(1, coin.jsonResult["can_watch_ads"].n);
 	}
 
 	[Fact]

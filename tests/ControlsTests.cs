@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,7 +6,6 @@ using Xunit;
 public class ControlsTests
 {
 	static SlotUserData User => GamePlayFlow.User;
-	static int Spins(TestKit kit) => Regex.Matches(kit.Log, @"\[server\] sendcoin").Count;
 	static bool Active(string name) => GameObject.Find(name) != null;
 	static bool BarsBack(TestKit kit) => !SceneTable.Get<bool>(kit.Find<LowwerBarCtrl>(), "isSpin") && Active("Btn_spin_Spacewars");
 
@@ -21,8 +19,7 @@ public class ControlsTests
 
 	static void PressSpin(TestKit kit)
 	{
-		kit.Send("SpinStateBtnCtrl", "OnPointerDown");
-		kit.Send("SpinStateBtnCtrl", "OnPointerUp");
+		GamePlayFlow.Press(kit);
 		kit.Run(0.2f);
 	}
 
@@ -35,7 +32,7 @@ public class ControlsTests
 		GamePlayFlow.FixSpins(kit, SlotRand.PayoutType.LOW_PAYOUT);
 		double exp = User.slotExp;
 		StartAutoSpin(kit);
-		Assert.True(kit.RunUntil(() => Spins(kit) >= 3, 30));
+		Assert.True(kit.RunUntil(() => GamePlayFlow.Sent(kit) >= 3, 30));
 		Assert.True(Active("Btn_stop_Spacewars"));
 		Assert.False(Active("Btn_spin_Spacewars"));
 
@@ -43,7 +40,7 @@ public class ControlsTests
 		Assert.True(kit.RunUntil(() => BarsBack(kit), 20));
 		Assert.False(Active("Btn_stop_Spacewars"));
 		kit.Run(5);
-		Assert.Equal(3, Spins(kit));
+		Assert.Equal(3, GamePlayFlow.Sent(kit));
 		Assert.Equal(exp + 3, User.slotExp);
 	}
 
@@ -58,9 +55,9 @@ public class ControlsTests
 		double coins = User.coin;
 		kit.Send("LowwerBarCtrl", "OnClickMaxLine");
 		PressSpin(kit);
-		Assert.True(kit.RunUntil(() => Spins(kit) >= 1 && BarsBack(kit), 20));
+		Assert.True(kit.RunUntil(() => GamePlayFlow.Sent(kit) >= 1 && BarsBack(kit), 20));
 		kit.Run(3);
-		Assert.Equal(1, Spins(kit));
+		Assert.Equal(1, GamePlayFlow.Sent(kit));
 		Assert.Equal(20, Singleton<SlotUserManager>.Instance.GetSlotLine());
 		Assert.Equal(coins - 20, User.coin);
 	}
@@ -70,19 +67,20 @@ public class ControlsTests
 	{
 		using var kit = new TestKit();
 		GamePlayFlow.Enter(kit);
+		GamePlayFlow.FixSpins(kit, SlotRand.PayoutType.NO_PAYOUT);
 		kit.Send("LowwerBarCtrl", "OnClickPayTable");
 		kit.Run(0.1f);
 		Assert.True(Active("PayTable"));
 		Assert.All(SceneTable.Get<Button[]>(kit.Find<SlotMachineUpperBarButtonController>(), "btnList"), b => Assert.False(b.interactable));
 		PressSpin(kit);
-		Assert.Equal(0, Spins(kit));
+		Assert.Equal(0, GamePlayFlow.Sent(kit));
 
 		Assert.True(kit.Send("btn_back", "OnPointerClick"));
 		kit.Run(0.1f);
 		Assert.False(Active("PayTable"));
 		Assert.All(SceneTable.Get<Button[]>(kit.Find<SlotMachineUpperBarButtonController>(), "btnList"), b => Assert.True(b.interactable));
 		GamePlayFlow.Spin(kit);
-		Assert.Equal(1, Spins(kit));
+		Assert.Equal(1, GamePlayFlow.Sent(kit));
 	}
 
 	[Fact]
@@ -107,7 +105,7 @@ public class ControlsTests
 		kit.Send("BuyDialogCtrl", "OnClickClose");
 		kit.Run(0.1f);
 		Assert.False(Active("buyObj"));
-		Assert.Equal(0, Spins(kit));
+		Assert.Equal(0, GamePlayFlow.Sent(kit));
 		Assert.Equal(0.5, User.coin);
 	}
 

@@ -55,21 +55,10 @@ public class EventManagerTests
 		Assert.Equal(1, _closed);
 		var later = NewDialog();
 		EventManager.TriggerEvent(Close());
-		EventManager.QueueEvent(Close());
-		kit.Run(0.1f);
-		// Only the new dialog, added after its Start, closed on the queued event.
-		Assert.Equal(2, _closed);
-		Assert.True(later == null);
-	}
-
-	[Fact]
-	public void QueueEventTypedAsItsClassIsDeliveredToo()
-	{
-		using var kit = new TestKit();
-		NewDialog();
-		kit.Run(0.1f);
 		EventManager.QueueEvent<Ev.Animation.DialogEvent>(Close());
 		kit.Run(0.1f);
-		Assert.Equal(1, _closed);
+		// Only the new dialog, added after its Start, closed on the queued event (typed as its class).
+		Assert.Equal(2, _closed);
+		Assert.True(later == null);
 	}
 }

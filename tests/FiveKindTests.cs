@@ -13,9 +13,9 @@ public class FiveKindTests
 		kit.Send("LowwerBarCtrl", "OnClickLineUp");
 		kit.Send("LowwerBarCtrl", "OnClickLineUp");
 		// Three lines (the middle, top and bottom rows): five 8s on lines 1 and 2, 50 line bets each.
-		FixedGrid.Next(kit, SlotRand.PayoutType.HIGH_PAYOUT, "8 8 8 8 8", "8 8 8 8 8", "1 2 3 4 5");
-		int sent = FixedGrid.Sent(kit);
-		FixedGrid.Press(kit);
+		GamePlayFlow.FixGrid(kit, SlotRand.PayoutType.HIGH_PAYOUT, new[,] { { 8, 8, 8, 8, 8 }, { 8, 8, 8, 8, 8 }, { 1, 2, 3, 4, 5 } });
+		int sent = GamePlayFlow.Sent(kit);
+		GamePlayFlow.Press(kit);
 		for (int i = 0; i < 2; i++)
 		{
 			Assert.True(kit.RunUntil(() => kit.Find<SlotFiveKindDialog>() != null, 10));
@@ -23,7 +23,7 @@ public class FiveKindTests
 			Assert.Single(Object.FindObjectsOfType<SlotFiveKindDialog>());
 			Assert.Contains("SlotFiveKindDialog(Clone)/DailogObj", kit.Show());
 			kit.Run(1);
-			Assert.True(dialog != null && FixedGrid.Sent(kit) == sent);
+			Assert.True(dialog != null && GamePlayFlow.Sent(kit) == sent);
 			kit.Send("SlotFiveKindDialog(Clone)", "OnAnimation_OnClose");
 			Assert.True(kit.RunUntil(() => dialog == null, 1));
 		}
@@ -32,6 +32,6 @@ public class FiveKindTests
 		Assert.Null(kit.Find<SlotFiveKindDialog>());
 		Assert.Equal(100, Singleton<SlotMachine>.Instance.slotWin);
 		kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
-		Assert.True(FixedGrid.RunUntilSent(kit, sent));
+		Assert.True(GamePlayFlow.RunUntilSent(kit, sent));
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -7,55 +5,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Fixing the next spin's grid: SlotRand draws the given symbols, so SlotGenerateAnswer and SlotCheckAnswer
-/// take the grid through their own rules.</summary>
-public static class GridFlow
-{
-	// Galaxy Wars' symbol codes after the numbers 1 … 8.
-	public const int Bonus = 9, Scatter = 10, Wild = 11;
-
-	/// <summary>The next spin draws grid (rows top to bottom, columns left to right), which must fit tier; every
-	/// later draw comes from the seeded random, the tier kept (GamePlayFlow.FixSpins).</summary>
-	public static void FixGrid(TestKit kit, SlotRand.PayoutType tier, int[,] grid, int seed = 1)
-	{
-		GamePlayFlow.FixSpins(kit, tier, seed);
-		var rand = kit.Find<SlotRand>();
-		var pool = SceneTable.Get<int[]>(rand, "_poolNumber");
-		var draws = new Queue<int>();
-		for (int col = 0; col < grid.GetLength(1); col++)
-			for (int row = 0; row < grid.GetLength(0); row++)
-				draws.Enqueue(Array.IndexOf(pool, grid[row, col], 1));
-		SceneTable.Set(rand, "rand", new Scripted(draws, seed));
-	}
-
-	class Scripted : System.Random
-	{
-		readonly Queue<int> _draws;
-		public Scripted(Queue<int> draws, int seed) : base(seed) { _draws = draws; }
-		public override int Next(int minValue, int maxValue) => _draws.Count > 0 ? _draws.Dequeue() : base.Next(minValue, maxValue);
-	}
-
-	/// <summary>The symbol each visible cell of the result strips shows, as the grid above.</summary>
-	public static int[,] Shown(TestKit kit)
-	{
-		var engine = kit.Find<SlotMachineEngine>();
-		var grid = new int[3, 5];
-		for (int col = 0; col < 5; col++)
-			for (int row = 0; row < 3; row++)
-				foreach (Transform s in GameObject.Find("SlotColumn3_" + (col + 1)).transform.Find("SlotRow" + (row + 1)))
-					if (s.gameObject.activeSelf)
-						for (int code = 1; code <= Wild; code++)
-							if (engine.GetSymbolNameBySymbolIdx(code) == s.name) grid[row, col] = code;
-		return grid;
-	}
-}
-
 // Free spins: three scatters (with a paying line, as a low payout) give five free spins, which run by themselves.
 public class FreeSpinTests
 {
 	// Three scatters on the top row and a pair of 1s on the middle line: pays 2, awards 5 free spins.
 	static readonly int[,] ThreeScatters = {
-		{ GridFlow.Scatter, 4, GridFlow.Scatter, 5, GridFlow.Scatter },
+		{ GamePlayFlow.Scatter, 4, GamePlayFlow.Scatter, 5, GamePlayFlow.Scatter },
 		{ 1, 1, 3, 4, 5 },
 		{ 6, 7, 8, 6, 7 } };
 
@@ -75,14 +30,13 @@ public class FreeSpinTests
 		GamePlayFlow.FixSpins(kit, SlotRand.PayoutType.LOW_PAYOUT, 7);
 		GamePlayFlow.Spin(kit);
 		GamePlayFlow.Spin(kit);
-		GridFlow.FixGrid(kit, SlotRand.PayoutType.LOW_PAYOUT, ThreeScatters, 2);
+		GamePlayFlow.FixGrid(kit, SlotRand.PayoutType.LOW_PAYOUT, ThreeScatters, 2);
 		double coins = User.coin, exp = User.slotExp;
-		int sent = Regex.Matches(kit.Log, @"\[server\] sendcoin -> 2000").Count;
-		kit.Send("SpinStateBtnCtrl", "OnPointerDown");
-		kit.Send("SpinStateBtnCtrl", "OnPointerUp");
+		int sent = GamePlayFlow.Sent(kit);
+		GamePlayFlow.Press(kit);
 		Assert.True(kit.RunUntil(() => kit.Find<FreeSpinBeginDialog>() != null, 20));
-		Assert.Equal(sent + 1, Regex.Matches(kit.Log, @"\[server\] sendcoin -> 2000").Count);
-		Assert.Equal(ThreeScatters, GridFlow.Shown(kit));
+		Assert.Equal(sent + 1, GamePlayFlow.Sent(kit));
+		Assert.Equal(ThreeScatters, GamePlayFlow.Shown(kit));
 		// The spin that lands the scatters is a paid spin: bet 1 spent (and counted as experience), 2 won.
 		Assert.Equal(coins - 1 + 2, User.coin);
 		Assert.Equal(exp + 1, User.slotExp);
@@ -133,8 +87,7 @@ public class FreeSpinTests
 		Award(kit);
 		kit.Send("FreeSpinBeginDialog(Clone)", "OnAnimation_OnClose");
 		Assert.True(kit.RunUntil(() => Counter(kit) == "3", 20));
-		int sent = Regex.Matches(kit.Log, @"\[server\] sendcoin").Count;
-		Assert.True(kit.RunUntil(() => Regex.Matches(kit.Log, @"\[server\] sendcoin").Count > sent, 10));
+		Assert.True(GamePlayFlow.RunUntilSent(kit, GamePlayFlow.Sent(kit), bars: false));
 		double coins = User.coin;
 		var before = Singleton<SlotMachine>.Instance.slotTotalWinForFreeSpin;
 

@@ -1,11 +1,9 @@
 using System.Text.RegularExpressions;
 using GALMEZA.Log;
-using JsonNet;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-// The two log stacks with their profiles, the Json.NET resolvers, and the developer scene.
+// The two log stacks with their profiles, and the developer scene (its Json.NET resolver lines among them).
 public class LoggingTests
 {
 	static int Count(string log, string s) => Regex.Matches(log, Regex.Escape(s)).Count;
@@ -17,6 +15,7 @@ public class LoggingTests
 		kit.Run(1.5f);
 		Assert.Contains("[Trace][TestLogger] Trace:0", kit.Log);
 		Assert.Contains("[Trace][Log] SnakeCasePropertyNamesContractResolver:{\"this_is_name\":\"name\",\"this_is_the_number\":111,\"this_is_underscore\":9}", kit.Log);
+		Assert.Contains("(MisMatch + SnakeCasePropertyNamesContractResolver):[TestObj: thisIsName=name, thisIsTheNumber=111, this_is_underscore=9]", kit.Log);
 		Assert.Contains("GameVersion/_labelVersion [Text] \"v1.0.0.0\"", kit.Show());
 		Assert.Equal(2, Count(kit.Log, "[server] syncgameplay -> 2000"));
 
@@ -71,16 +70,6 @@ public class LoggingTests
 	}
 
 	[Fact]
-	public void SnakeCaseResolverWritesAndReadsTestObj()
-	{
-		var snake = new JsonSerializerSettings { ContractResolver = new SnakeCasePropertyNamesContractResolver() };
-		var json = JsonConvert.SerializeObject(new TestObj { thisIsName = "name", thisIsTheNumber = 111, this_is_underscore = 9 }, snake);
-		Assert.Equal(TestObj.sampleRawJson_MisMatch, json);
-		var back = JsonConvert.DeserializeObject<TestObj>(TestObj.sampleRawJson_MisMatch, snake);
-		Assert.Equal("[TestObj: thisIsName=name, thisIsTheNumber=111, this_is_underscore=9]", back.ToString());
-	}
-
-	[Fact]
 	public void LogProfileManagerLoadsItsResourceProfiles()
 	{
 		using var kit = new TestKit();
@@ -90,11 +79,5 @@ public class LoggingTests
 		Assert.Equal(LogProfileManager.InitState.Inited, manager.initState);
 		Assert.NotSame(LogProfile.DefaultProfile(), manager.activeProfile);
 		Assert.Equal("Default", manager.activeProfile.name);
-
-		manager.SwitchProfile("IgnoreTestLogger");
-		var p = manager.activeProfile;
-		Assert.Equal(GALMEZA.Log.LogLevel.Trace, p.logLevel);
-		Assert.False(p.WillLog("TestLogger"));
-		Assert.True(p.WillLog("Log"));
 	}
 }

@@ -24,12 +24,17 @@ public class PreSceneTests
 	}
 
 	[Fact]
-	public void ReturningPlayerPlaysAndGoesToMainMenuWhenBonusTakenToday()
+	public void ReturningPlayerIsReloadedPlaysAndGoesToMainMenuWhenBonusTakenToday()
 	{
 		using var kit = new TestKit();
 		Flows.GuestToLoginBonus(kit);
-		string name = User.usernameCode;
+		string name = User.usernameCode, key = User.sessionKey;
+		User.coin = 12345;
+		User.slotLevel = 7;
 		kit.Restart("PreScene");
+		// The saved player is loaded as it was left.
+		Assert.True(Singleton<SlotUserManager>.Instance._isUserLogedIn);
+		Assert.Equal((12345d, 7, key), (User.coin, User.slotLevel, User.sessionKey));
 		Assert.Null(kit.FindObject("btn_later"));
 		Press(kit, "btn_play", "OnClickedPlay_PopLayerFacebook");
 		Assert.True(kit.RunUntilScene("MainMenu"));
@@ -77,21 +82,6 @@ public class PreSceneTests
 		kit.Run(1f);
 		Assert.Null(kit.Find<UnableToConnectDialog>());
 		Assert.NotNull(kit.FindObject("btn_later"));
-	}
-
-	[Fact]
-	public void SavedPlayerReloadsWithCoinsLevelAndSessionKey()
-	{
-		using var kit = new TestKit();
-		Flows.GuestToLoginBonus(kit);
-		User.coin = 12345;
-		User.slotLevel = 7;
-		string key = User.sessionKey;
-		kit.Restart("PreScene");
-		Assert.True(Singleton<SlotUserManager>.Instance._isUserLogedIn);
-		Assert.Equal(12345, User.coin);
-		Assert.Equal(7, User.slotLevel);
-		Assert.Equal(key, User.sessionKey);
 	}
 
 	[Fact]

@@ -1,12 +1,11 @@
 using UnityEngine;
 using Xunit;
+using static GamePlayFlow;
 
 // SlotCheckAnswer's rules on fixed grids and SlotRand's pool, for the galaxy theme of
 // src/Resources/SMPointInfo.txt: numbers 1..8, then Bonus 9, Scatter 10, Wild 11.
 public class SlotRulesTests
 {
-	const int Bonus = 9, Scatter = 10, Wild = 11;
-
 	SlotCheckAnswer _check;
 	SlotAnswerInfo _grid;
 
@@ -148,6 +147,7 @@ public class SlotRulesTests
 		var rand = new GameObject("script--SlotRand").AddComponent<SlotRand>();
 		Engine.Frame();
 		rand.SlotRandInit();
+		SceneTable.Set(rand, "rand", new System.Random(1));
 		Assert.Equal(8, rand.highestNumber);
 		Assert.Equal(Bonus, rand.BonusIdx);
 		Assert.Equal(Scatter, rand.ScatterIdx);
@@ -181,6 +181,7 @@ public class SlotRulesTests
 		var gen = new GameObject("script--GenerateAnswer").AddComponent<SlotGenerateAnswer>();
 		Engine.Frame();
 		rand.SlotRandInit();
+		SceneTable.Set(rand, "rand", new System.Random(1));
 		gen.InitSlotGenerateAnswer(rand.highestNumber);
 
 		var tiers = new int[3];

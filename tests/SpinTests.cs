@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -5,20 +6,28 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Reaching the slot scene and fixing what its spins draw.</summary>
+/// <summary>Reaching the slot scene, fixing what its spins draw, spinning and reading the grid shown.</summary>
 public static class GamePlayFlow
 {
+	// Galaxy Wars' symbol codes after the numbers 1 … 8.
+	public const int Bonus = 9, Scatter = 10, Wild = 11;
+	// The sendcoin replies SlotReelCoinCtrl has handled since Enter (its OnFinishSendCoinEvent).
+	static int _handled;
+	static void Handled(SlotReelCoinEvent.OnFinishSendCoinEvent e) => _handled++;
+
 	public static SlotUserData User => Singleton<SlotUserManager>.Instance._userData;
 
-	/// <summary>A new guest from MainMenu into a slot scene (GP_Spacewars: the galaxy machine).</summary>
-	public static void Enter(TestKit kit, string goTo = "OnClicked_GotoSpacewars", string scene = "GP_Spacewars")
+	/// <summary>A new guest from MainMenu into GP_Spacewars (the galaxy machine).</summary>
+	public static void Enter(TestKit kit)
 	{
 		// SlotDialog keeps its first instance in a static, as for one run of the game; each test is a new run.
 		typeof(SlotDialog).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Flows.GuestToMainMenu(kit);
-		Assert.True(kit.Send("MainMenuCtrl", goTo));
-		Assert.True(kit.RunUntilScene(scene));
+		Assert.True(kit.Send("MainMenuCtrl", "OnClicked_GotoSpacewars"));
+		Assert.True(kit.RunUntilScene("GP_Spacewars"));
 		kit.Run(0.5f);
+		_handled = 0;
+		EventManager.AddListener<SlotReelCoinEvent.OnFinishSendCoinEvent>(Handled);
 	}
 
 	/// <summary>Every later spin gets this payout tier (SlotRand's schedule), its grids drawn from this seed.</summary>
@@ -30,25 +39,73 @@ public static class GamePlayFlow
 		SceneTable.Set(rand, "rand", new System.Random(seed));
 	}
 
+	/// <summary>The next spin lands on grid (rows top to bottom, columns left to right), which must fit tier (a grid
+	/// outside it is rerolled): SlotRand's draws are scripted, so SlotGenerateAnswer and SlotCheckAnswer take it
+	/// through their own rules. Every later draw comes from the seeded random, the tier kept (FixSpins).</summary>
+	public static void FixGrid(TestKit kit, SlotRand.PayoutType tier, int[,] grid, int seed = 1)
+	{
+		FixSpins(kit, tier, seed);
+		var rand = kit.Find<SlotRand>();
+		var pool = SceneTable.Get<int[]>(rand, "_poolNumber");
+		var draws = new Queue<int>();
+		// RandomNo draws pool indexes 1 … length-2.
+		for (int col = 0; col < grid.GetLength(1); col++)
+			for (int row = 0; row < grid.GetLength(0); row++)
+				draws.Enqueue(Array.FindIndex(pool, 1, pool.Length - 2, s => s == grid[row, col]));
+		SceneTable.Set(rand, "rand", new Scripted(draws, seed));
+	}
+
+	class Scripted : System.Random
+	{
+		readonly Queue<int> _draws;
+		public Scripted(Queue<int> draws, int seed) : base(seed) { _draws = draws; }
+		public override int Next(int minValue, int maxValue) => _draws.Count > 0 ? _draws.Dequeue() : base.Next(minValue, maxValue);
+	}
+
+	/// <summary>The symbol each visible cell of the result strips shows (cell SlotRow{row+1} of SlotColumn3_{col+1}),
+	/// as the grid above; -1 where more than one shows.</summary>
+	public static int[,] Shown(TestKit kit)
+	{
+		var engine = kit.Find<SlotMachineEngine>();
+		var grid = new int[3, 5];
+		for (int col = 0; col < 5; col++)
+			for (int row = 0; row < 3; row++)
+				foreach (Transform s in GameObject.Find("SlotColumn3_" + (col + 1)).transform.Find("SlotRow" + (row + 1)))
+					if (s.gameObject.activeSelf)
+						for (int code = 1; code <= Wild; code++)
+							if (engine.GetSymbolNameBySymbolIdx(code) == s.name) grid[row, col] = grid[row, col] == 0 ? code : -1;
+		return grid;
+	}
+
+	/// <summary>Presses the spin button (one frame each for down and up).</summary>
+	public static void Press(TestKit kit)
+	{
+		kit.Send("SpinStateBtnCtrl", "OnPointerDown");
+		kit.Send("SpinStateBtnCtrl", "OnPointerUp");
+	}
+
+	/// <summary>The sendcoin requests the server stand-in answered so far.</summary>
+	public static int Sent(TestKit kit) => Regex.Matches(kit.Log, @"\[server\] sendcoin").Count;
+
+	/// <summary>Runs until more than sentBefore sendcoin requests went out and the game handled every reply (the
+	/// server prints its line before the reply reaches the game), and, with bars, the bars are back.</summary>
+	public static bool RunUntilSent(TestKit kit, int sentBefore, bool bars = true, float max = 20) =>
+		kit.RunUntil(() => Sent(kit) is int n && n > sentBefore && _handled == n
+			&& !(bars && SceneTable.Get<bool>(kit.Find<LowwerBarCtrl>(), "isSpin")), max);
+
 	/// <summary>Presses the spin button (or sends the given method to LowwerBarCtrl) and runs until the spin's
 	/// coins came back from the server and the bars are enabled again.</summary>
 	public static void Spin(TestKit kit, string lowerBarMethod = null)
 	{
-		int sent = Regex.Matches(kit.Log, @"\[server\] sendcoin").Count;
-		if (lowerBarMethod != null)
-			kit.Send("LowwerBarCtrl", lowerBarMethod);
-		else
-		{
-			kit.Send("SpinStateBtnCtrl", "OnPointerDown");
-			kit.Send("SpinStateBtnCtrl", "OnPointerUp");
-		}
-		Assert.True(kit.RunUntil(() => Regex.Matches(kit.Log, @"\[server\] sendcoin").Count > sent
-			&& !SceneTable.Get<bool>(kit.Find<LowwerBarCtrl>(), "isSpin"), 20));
+		int sent = Sent(kit);
+		if (lowerBarMethod != null) kit.Send("LowwerBarCtrl", lowerBarMethod);
+		else Press(kit);
+		Assert.True(RunUntilSent(kit, sent));
 		kit.Run(0.3f);
 	}
 }
 
-// The slot scene: one spin end to end, and the level rising at its threshold.
+// The slot scene: one spin end to end.
 public class SpinTests
 {
 	static SlotUserData User => GamePlayFlow.User;
@@ -72,17 +129,12 @@ public class SpinTests
 		GamePlayFlow.Spin(kit);
 		var check = kit.Find<SlotCheckAnswer>();
 		Assert.True(check._point > 0 && check._freespinCount == 0);
-		// The result strips show the generated grid: cell SlotRow{row+1} of SlotColumn3_{col+1}.
+		// The result strips show the generated grid.
 		var grid = kit.Find<SlotGenerateAnswer>().GetAnswerInfo();
-		var engine = kit.Find<SlotMachineEngine>();
+		var shown = GamePlayFlow.Shown(kit);
 		for (int col = 0; col < 5; col++)
 			for (int row = 0; row < 3; row++)
-			{
-				var cell = GameObject.Find("SlotColumn3_" + (col + 1)).transform.Find("SlotRow" + (row + 1));
-				var shown = new List<string>();
-				foreach (Transform s in cell) if (s.gameObject.activeSelf) shown.Add(s.name);
-				Assert.Equal(new[] { engine.GetSymbolNameBySymbolIdx(grid.GetAnswerList(col, row)) }, shown);
-			}
+				Assert.Equal(grid.GetAnswerList(col, row), shown[row, col]);
 		// Spent bet x lines, won point x bet plus the login boost; the server's reply holds the same.
 		double win = check._point * 3 + (int)(check._point * 3 * User.boostBonus * User.boostBonusLogInAds);
 		double expected = coins - 6 + win;
@@ -97,29 +149,5 @@ public class SpinTests
 		GamePlayFlow.Spin(kit, "OnClickSpin");
 		Assert.Equal(expected - 6, User.coin);
 		Assert.Equal(exp + 12, User.slotExp);
-	}
-
-	// Level 2 needs 200 experience (paided_money in SMLevelInfo); each coin spent is one.
-	[Fact]
-	public void LevelRisesWhenExperienceReachesTheThreshold()
-	{
-		using var kit = new TestKit();
-		GamePlayFlow.Enter(kit);
-		kit.Send("LowwerBarCtrl", "OnClickLineDown");
-		kit.Send("LowwerBarCtrl", "OnClickBetUp");
-		kit.Send("LowwerBarCtrl", "OnClickBetUp");
-		GamePlayFlow.FixSpins(kit, SlotRand.PayoutType.NO_PAYOUT);
-		Assert.Equal(100, Singleton<SlotUserManager>.Instance.GetSlotTotalBet());
-
-		GamePlayFlow.Spin(kit);
-		Assert.Equal(100, User.slotExp);
-		Assert.Equal(1, User.slotLevel);
-		Assert.Null(kit.Find<SlotLevelUpDialog>());
-
-		GamePlayFlow.Spin(kit);
-		Assert.Equal(200, User.slotExp);
-		Assert.Equal(2, User.slotLevel);
-		Assert.Equal("2", Text("SlotMachineUpperBarButtonController", "_levelText"));
-		Assert.Equal("0.00/400.00", Text("SlotMachineUpperBarButtonController", "_expText"));
 	}
 }

@@ -61,16 +61,8 @@ public static partial class SceneTable
 	static void MainMenuInbox()
 	{
 		var popup = Make("PopUpMessagesCtrl").AddComponent<PopUpMessagesCtrl>();
-		var panel = Make("panelMessage", popup.gameObject);
-		Set(popup, "panelMessage", panel);
-		var inbox = Make("MessageInBox", panel).AddComponent<MessageInBoxCtrl>();
-		Set(popup, "_messageInBoxCtrl", inbox);
-		Set(inbox, "_prefebMessageEntry", Prefab<MessageEntry>("MessageEntry"));
-		var list = Make("rootOfMSG", inbox.gameObject);
-		Set(inbox, "_rootOfMSG", list);
-		Set(inbox, "_pageCtrl", Pages(list));
-
-		var view = Make("MessageView", panel).AddComponent<MessageView>();
+		var inbox = PagedList<MessageInBoxCtrl, MessageEntry>(popup, "panelMessage", "MessageInBox", "_messageInBoxCtrl", "rootOfMSG");
+		var view = Make("MessageView", inbox.transform.parent.gameObject).AddComponent<MessageView>();
 		Set(inbox, "_messageView", view);
 		var root = Make("root", view.gameObject);
 		Set(view, "_root", root);
@@ -90,14 +82,22 @@ public static partial class SceneTable
 	static void MainMenuFriends()
 	{
 		var popup = Make("PopUpFriendCtrl").AddComponent<PopUpFriendCtrl>();
-		var panel = Make("panelInviteFriend", popup.gameObject);
-		Set(popup, "panelInviteFriend", panel);
-		var invite = Make("FBFriendInvite", panel).AddComponent<FBFriendInviteCtrl>();
-		Set(popup, "_inviteFriendCtrl", invite);
-		Set(invite, "_prefebFBFriendRewardEntry", Prefab<FBFriendRewardEntry>("FBFriendRewardEntry"));
-		var list = Make("rootOfFriend", invite.gameObject);
-		Set(invite, "_rootOfFriend", list);
-		Set(invite, "_pageCtrl", Pages(list));
+		PagedList<FBFriendInviteCtrl, FBFriendRewardEntry>(popup, "panelInviteFriend", "FBFriendInvite", "_inviteFriendCtrl", "rootOfFriend");
+	}
+
+	// The popup's panel (field named as the object) holding the list controller L (in the popup's field listField), its
+	// entry prefab E (_prefeb<E>) and the list root (_<root>) with its pages.
+	static L PagedList<L, E>(Component popup, string panel, string list, string listField, string root) where L : Component where E : Component
+	{
+		var p = Make(panel, popup.gameObject);
+		Set(popup, panel, p);
+		var ctrl = Make(list, p).AddComponent<L>();
+		Set(popup, listField, ctrl);
+		Set(ctrl, "_prefeb" + typeof(E).Name, Prefab<E>(typeof(E).Name));
+		var r = Make(root, ctrl.gameObject);
+		Set(ctrl, "_" + root, r);
+		Set(ctrl, "_pageCtrl", Pages(r));
+		return ctrl;
 	}
 
 	// The gift panel: collect layer with its rows (each with the children ClaimGiftEntry looks up by name).

@@ -12,7 +12,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		ObscuredInt(int v) { value = v; }
 		public static implicit operator ObscuredInt(int v) { return new ObscuredInt(v); }
 		public static implicit operator int(ObscuredInt o) { return o.value; }
-		public override string ToString() { return value.ToString(); }
 	}
 
 	[Serializable]
@@ -22,7 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		ObscuredDouble(double v) { value = v; }
 		public static implicit operator ObscuredDouble(double v) { return new ObscuredDouble(v); }
 		public static implicit operator double(ObscuredDouble o) { return o.value; }
-		public override string ToString() { return value.ToString(); }
 	}
 
 	[Serializable]
@@ -32,7 +30,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		ObscuredString(string v) { value = v; }
 		public static implicit operator ObscuredString(string v) { return v == null ? null : new ObscuredString(v); }
 		public static implicit operator string(ObscuredString o) { return o == null ? null : o.value; }
-		public override string ToString() { return value; }
 	}
 
 	public static class ObscuredPrefs

@@ -6,16 +6,14 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-	public delegate void TweenCallback();
-
-	public enum Ease { Unset, Linear, OutQuad, OutSine, OutBounce }
+	public enum Ease { OutQuad, OutSine, OutBounce }
 
 	public abstract class Tween
 	{
 		internal object target;
 		internal float delay, duration, elapsed;
 		internal Ease ease = Ease.OutQuad;
-		internal TweenCallback onComplete;
+		internal Action onComplete;
 		internal bool started, done, independent;
 
 		internal bool Step(float dt) { return Goto(elapsed + dt); }
@@ -46,14 +44,13 @@ namespace DG.Tweening
 		internal static float Eval(Ease e, float t)
 		{
 			switch (e) {
-				case Ease.Linear: return t;
 				case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
 				case Ease.OutBounce:
 					if (t < 1 / 2.75f) return 7.5625f * t * t;
 					if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
 					if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
 					t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-				default: return 1 - (1 - t) * (1 - t); // OutQuad, DOTween's default ease (also for Unset)
+				default: return 1 - (1 - t) * (1 - t); // OutQuad, DOTween's default ease
 			}
 		}
 	}
@@ -75,7 +72,7 @@ namespace DG.Tweening
 	public sealed class Sequence : Tween
 	{
 		readonly List<Tween> items = new List<Tween>();
-		internal Sequence() { ease = Ease.Linear; DOTween.Add(this); }
+		internal Sequence() { DOTween.Add(this); }
 		public Sequence Append(Tween t)
 		{
 			DOTween.Remove(t);
@@ -137,17 +134,13 @@ namespace DG.Tweening
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
 		// An independent tween runs on unscaled time, so it keeps moving while Time.timeScale is 0.
 		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
-		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+		public static T OnComplete<T>(this T t, Action action) where T : Tween { t.onComplete = action; return t; }
 	}
 
 	public static class ShortcutExtensions
 	{
 		static float Lerp(float a, float b, float t) { return a + (b - a) * t; }
-		static Vector3 Lerp(Vector3 a, Vector3 b, float t, bool snap)
-		{
-			var v = new Vector3(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t), Lerp(a.z, b.z, t));
-			return snap ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
-		}
+		static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return new Vector3(Lerp(a.x, b.x, t), Lerp(a.y, b.y, t), Lerp(a.z, b.z, t)); }
 
 		public static Tweener DOFade(this Image target, float endValue, float duration)
 		{
@@ -158,17 +151,18 @@ namespace DG.Tweening
 		public static Tweener DOScale(this Transform target, float endValue, float duration)
 		{
 			Vector3 s0 = Vector3.zero, s1 = new Vector3(endValue, endValue, endValue);
-			return new Tweener(target, () => s0 = target.localScale, t => target.localScale = Lerp(s0, s1, t, false), duration);
+			return new Tweener(target, () => s0 = target.localScale, t => target.localScale = Lerp(s0, s1, t), duration);
 		}
-		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+		// DOMove and DOLocalMove: the code moves without snapping (snapping: false).
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping)
 		{
 			Vector3 p0 = Vector3.zero;
-			return new Tweener(target, () => p0 = target.position, t => target.position = Lerp(p0, endValue, t, snapping), duration);
+			return new Tweener(target, () => p0 = target.position, t => target.position = Lerp(p0, endValue, t), duration);
 		}
-		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping)
 		{
 			Vector3 p0 = Vector3.zero;
-			return new Tweener(target, () => p0 = target.localPosition, t => target.localPosition = Lerp(p0, endValue, t, snapping), duration);
+			return new Tweener(target, () => p0 = target.localPosition, t => target.localPosition = Lerp(p0, endValue, t), duration);
 		}
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
@@ -179,6 +173,6 @@ namespace DG.Tweening
 				target.localPosition = p;
 			}, duration);
 		}
-		public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+		public static int DOKill(this Component target, bool complete) { return DOTween.Kill(target, complete); }
 	}
 }

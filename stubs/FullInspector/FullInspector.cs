@@ -4,9 +4,8 @@ using UnityEngine;
 
 namespace FullInspector
 {
-	public abstract class BaseSerializer { }
-	public class FullSerializerSerializer : BaseSerializer { }
-	public abstract class BaseBehavior<TSerializer> : MonoBehaviour where TSerializer : BaseSerializer { }
+	public class FullSerializerSerializer { }
+	public abstract class BaseBehavior<TSerializer> : MonoBehaviour { }
 
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class InspectorButtonAttribute : Attribute { }

@@ -15,7 +15,6 @@ namespace GameServer
 	{
 		public string username;
 		public string sessionKey;
-		public string name = string.Empty;
 		public string fbID = string.Empty;
 		public double coins = 10000;
 		/// <summary>Sum of the coins spent, compared with SMLevelInfo's paided_money.</summary>

@@ -255,7 +255,6 @@ namespace GameServer
 			if (p == null)
 			{
 				p = NewPlayer("u" + NewKey().Substring(0, 10), NewKey());
-				p.name = r["name"] ?? string.Empty;
 				p.fbID = fbID ?? string.Empty;
 			}
 			else
@@ -483,7 +482,7 @@ namespace GameServer
 		/// <summary>A gift of 100 coins to each player whose Facebook id is named.</summary>
 		JObject SendGift(Request r, Player p)
 		{
-			var ids = r.input["sendgift_to_fbid"] as JArray ?? new JArray(r["friend_id"] ?? string.Empty);
+			var ids = r.input["sendgift_to_fbid"] as JArray ?? new JArray();
 			foreach (JToken id in ids)
 			{
 				Player friend = _players.Values.FirstOrDefault(x => x.fbID.Length > 0 && x.fbID == id.ToString());
@@ -493,18 +492,18 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Adds the coins the product names (the number in its sku or product id) once per order;
+		/// Adds the coins the product names (the number in its product id) once per order;
 		/// a repeated order answers the same transaction without paying again.
 		/// </summary>
 		JObject Purchase(Request r, Player p)
 		{
-			string order = r["order_id"] ?? r["purchase_token"] ?? string.Empty;
+			string order = r["order_id"] ?? string.Empty;
 			int id;
 			if (!p.transactions.TryGetValue("order:" + order, out id))
 			{
 				id = _nextID++;
 				p.transactions["order:" + order] = id;
-				MatchCollection digits = Regex.Matches(r["sku"] ?? r["product_id"] ?? string.Empty, "[0-9]+");
+				MatchCollection digits = Regex.Matches(r["product_id"] ?? string.Empty, "[0-9]+");
 				p.coins += digits.Count > 0 ? double.Parse(digits[digits.Count - 1].Value) : 0;
 			}
 			JObject reply = Reply(GIFT_OK, "transaction_id", id.ToString());

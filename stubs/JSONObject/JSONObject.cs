@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -22,8 +21,6 @@ public class JSONObject : IEnumerable
 	public int Count { get { return list == null ? -1 : list.Count; } }
 	public bool IsNull { get { return type == Type.NULL; } }
 	public bool IsString { get { return type == Type.STRING; } }
-	public bool IsNumber { get { return type == Type.NUMBER; } }
-	public bool IsArray { get { return type == Type.ARRAY; } }
 	public bool IsObject { get { return type == Type.OBJECT; } }
 
 	public static JSONObject nullJO { get { return new JSONObject(Type.NULL); } }
@@ -37,7 +34,6 @@ public class JSONObject : IEnumerable
 	}
 	public JSONObject(bool v) { type = Type.BOOL; b = v; }
 	public JSONObject(int v) { Set(v); }
-	public JSONObject(float v) { Set(v); }
 	public JSONObject(double v) { Set(v); }
 	// Text that is not JSON gives a NULL object; depth and strictness are not used.
 	public JSONObject(string text, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false) { Parse(text); }
@@ -119,17 +115,11 @@ public class JSONObject : IEnumerable
 	}
 	public JSONObject this[string key]
 	{
-		get { return GetField(key); }
+		get { int k = type == Type.OBJECT ? keys.IndexOf(key) : -1; return k < 0 ? null : list[k]; }
 		set { SetField(key, value); }
 	}
 
 	public bool HasField(string name) { return type == Type.OBJECT && keys.Contains(name); }
-	public JSONObject GetField(string name)
-	{
-		if (type != Type.OBJECT) return null;
-		int k = keys.IndexOf(name);
-		return k < 0 ? null : list[k];
-	}
 
 	void MakeObject() { if (type != Type.OBJECT) { type = Type.OBJECT; list = new List<JSONObject>(); keys = new List<string>(); } }
 	void MakeArray() { if (type != Type.ARRAY) { type = Type.ARRAY; list = new List<JSONObject>(); keys = null; } }

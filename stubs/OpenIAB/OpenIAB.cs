@@ -2,13 +2,11 @@
 // only a test may make the next purchase succeed (OpenIAB.SetNextPurchasePaidForTest). Events come on the next frame.
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json;
-using UnityEngine;
 
 namespace OnePF
 {
-	public enum OptionsVerifyMode { VERIFY_EVERYTHING, VERIFY_SKIP, VERIFY_ONLY_KNOWN }
-	public enum SearchStrategy { INSTALLER, BEST_FIT, INSTALLER_THEN_BEST_FIT }
+	public enum OptionsVerifyMode { VERIFY_SKIP }
+	public enum SearchStrategy { INSTALLER_THEN_BEST_FIT }
 
 	public class Options
 	{
@@ -27,7 +25,6 @@ namespace OnePF
 
 	public class Purchase
 	{
-		public string ItemType { get; internal set; }
 		public string OrderId { get; internal set; }
 		public string PackageName { get; internal set; }
 		public string Sku { get; internal set; }
@@ -35,17 +32,12 @@ namespace OnePF
 		public int PurchaseState { get; internal set; }
 		public string DeveloperPayload { get; internal set; }
 		public string Token { get; internal set; }
-		public string OriginalJson { get; internal set; }
-		public string Signature { get; internal set; }
-		public string AppstoreName { get; internal set; }
-		public string Receipt { get; internal set; }
 	}
 
 	public class Inventory
 	{
-		readonly Dictionary<string, Purchase> purchases = new Dictionary<string, Purchase>();
-		public List<Purchase> GetAllPurchases() { return new List<Purchase>(purchases.Values); }
-		public bool HasPurchase(string sku) { return purchases.ContainsKey(sku); }
+		public List<Purchase> GetAllPurchases() { return new List<Purchase>(); }
+		public bool HasPurchase(string sku) { return false; }
 	}
 
 	public static class OpenIABEventManager
@@ -61,34 +53,17 @@ namespace OnePF
 		public static event Action restoreSucceededEvent;
 		public static event Action<string> restoreFailedEvent;
 
-		internal static void BillingSupported() { Later(() => { if (billingSupportedEvent != null) billingSupportedEvent(); }); }
-		internal static void InventoryQueried(Inventory inv) { Later(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(inv); }); }
-		internal static void Purchased(Purchase p) { Later(() => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(p); }); }
-		internal static void PurchaseFailed(int code, string msg) { Later(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(code, msg); }); }
-		internal static void Consumed(Purchase p) { Later(() => { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }); }
-		internal static void ConsumeFailed(string msg) { Later(() => { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(msg); }); }
-		internal static void Restored() { Later(() => { if (restoreSucceededEvent != null) restoreSucceededEvent(); }); }
-
-		class Dispatcher : MonoBehaviour
-		{
-			internal readonly Queue<Action> pending = new Queue<Action>();
-			void Update() { for (int k = pending.Count; k > 0; k--) pending.Dequeue()(); }
-		}
-		static Dispatcher dispatcher;
-		static void Later(Action a)
-		{
-			if (dispatcher == null) {
-				var go = new GameObject("OpenIABEventManager");
-				UnityEngine.Object.DontDestroyOnLoad(go);
-				dispatcher = go.AddComponent<Dispatcher>();
-			}
-			dispatcher.pending.Enqueue(a);
-		}
+		internal static void BillingSupported() { NextFrame.Run(() => { if (billingSupportedEvent != null) billingSupportedEvent(); }); }
+		internal static void InventoryQueried(Inventory inv) { NextFrame.Run(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(inv); }); }
+		internal static void Purchased(Purchase p) { NextFrame.Run(() => { if (purchaseSucceededEvent != null) purchaseSucceededEvent(p); }); }
+		internal static void PurchaseFailed(int code, string msg) { NextFrame.Run(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(code, msg); }); }
+		internal static void Consumed(Purchase p) { NextFrame.Run(() => { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }); }
+		internal static void ConsumeFailed(string msg) { NextFrame.Run(() => { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(msg); }); }
+		internal static void Restored() { NextFrame.Run(() => { if (restoreSucceededEvent != null) restoreSucceededEvent(); }); }
 	}
 
 	public static class OpenIAB
 	{
-		static readonly Dictionary<string, string> storeSkus = new Dictionary<string, string>();
 		static readonly HashSet<string> unconsumed = new HashSet<string>();
 		static bool nextPaid;
 		static int orders;
@@ -96,29 +71,23 @@ namespace OnePF
 		// For tests only: the next purchaseProduct is paid and succeeds.
 		public static void SetNextPurchasePaidForTest() { nextPaid = true; }
 
-		public static void mapSku(string sku, string storeName, string storeSku) { storeSkus[storeName + "/" + sku] = storeSku; }
+		// The store's own product ids matter only to a real store.
+		public static void mapSku(string sku, string storeName, string storeSku) { }
 		public static void init(Options options) { OpenIABEventManager.BillingSupported(); }
 		public static void queryInventory() { OpenIABEventManager.InventoryQueried(new Inventory()); }
 		public static void queryInventory(string[] skus) { OpenIABEventManager.InventoryQueried(new Inventory()); }
 		public static void restoreTransactions() { OpenIABEventManager.Restored(); }
 
-		public static void purchaseProduct(string sku, string developerPayload = "")
+		public static void purchaseProduct(string sku, string developerPayload)
 		{
 			if (!nextPaid) { OpenIABEventManager.PurchaseFailed(6, "Not paid: the billing stand-in takes no payment"); return; }
 			nextPaid = false;
 			orders++;
 			var p = new Purchase {
-				ItemType = "inapp", OrderId = "STANDIN." + orders, PackageName = "standin.app", Sku = sku,
+				OrderId = "STANDIN." + orders, PackageName = "standin.app", Sku = sku,
 				PurchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), PurchaseState = 0, DeveloperPayload = developerPayload,
-				Token = "standin-token-" + orders + "-" + Guid.NewGuid().ToString("N"), Signature = "", AppstoreName = OpenIAB_Android.STORE_GOOGLE
+				Token = "standin-token-" + orders + "-" + Guid.NewGuid().ToString("N")
 			};
-			string storeSku;
-			p.OriginalJson = JsonConvert.SerializeObject(new {
-				orderId = p.OrderId, packageName = p.PackageName,
-				productId = storeSkus.TryGetValue(OpenIAB_Android.STORE_GOOGLE + "/" + sku, out storeSku) ? storeSku : sku,
-				purchaseTime = p.PurchaseTime, purchaseState = p.PurchaseState, developerPayload = p.DeveloperPayload, purchaseToken = p.Token
-			});
-			p.Receipt = p.OriginalJson;
 			unconsumed.Add(p.Token);
 			OpenIABEventManager.Purchased(p);
 		}

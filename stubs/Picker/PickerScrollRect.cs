@@ -12,7 +12,6 @@ namespace Picker
 		{
 			readonly List<Action<GameObject>> listeners = new List<Action<GameObject>>();
 			public void AddListener(Action<GameObject> call) { listeners.Add(call); }
-			public void RemoveListener(Action<GameObject> call) { listeners.Remove(call); }
 			public void Invoke(GameObject item) { foreach (var l in listeners.ToArray()) l(item); }
 		}
 

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Skipped, Finished }
 
 	public class ShowOptions
 	{
@@ -12,11 +12,8 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
-		public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
-		public static bool IsReady(string placementId = null) => true;
 		/// <summary>The ad plays to the end at once and reports Finished.</summary>
-		public static void Show(string placementId = null, ShowOptions showOptions = null)
+		public static void Show(string placementId, ShowOptions showOptions)
 		{
 			showOptions?.resultCallback?.Invoke(ShowResult.Finished);
 		}

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { English }
 
 	public static class Application
@@ -42,11 +42,8 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild => true;
 		public static void Log(object message) => Print("", message);
-		public static void Log(object message, Object context) => Print("", message);
 		public static void LogWarning(object message) => Print("Warning: ", message);
-		public static void LogWarning(object message, Object context) => Print("Warning: ", message);
 		public static void LogError(object message) => Print("Error: ", message);
-		public static void LogError(object message, Object context) => Print("Error: ", message);
 		public static void LogException(Exception e) =>
 			Print("Exception: ", e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
 		static void Print(string kind, object message) =>
@@ -72,17 +69,15 @@ namespace UnityEngine
 				return _prefs;
 			}
 		}
-		public static int GetInt(string key, int defaultValue = 0) =>
+		public static int GetInt(string key, int defaultValue) =>
 			Prefs.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) =>
+		public static float GetFloat(string key, float defaultValue) =>
 			Prefs.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out var v) ? v : defaultValue;
+		public static string GetString(string key, string defaultValue) => Prefs.TryGetValue(key, out var v) ? v : defaultValue;
 		public static void SetInt(string key, int value) { Prefs[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static void SetFloat(string key, float value) { Prefs[key] = value.ToString("R", CultureInfo.InvariantCulture); }
 		public static void SetString(string key, string value) { Prefs[key] = value; }
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 		public static void Save()
 		{
 			if (_prefs != null) File.WriteAllText(_file, JsonConvert.SerializeObject(_prefs));
@@ -112,7 +107,7 @@ namespace UnityEngine
 			var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
 			var file = Directory.Exists(dir) ? Directory.GetFiles(dir, name + ".*").OrderBy(f => f.Length).FirstOrDefault() : null;
 			if (type.IsAssignableFrom(typeof(TextAsset)))
-				return file == null ? null : new TextAsset { name = name, text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+				return file == null ? null : new TextAsset { name = name, text = File.ReadAllText(file) };
 			if (type == typeof(GameObject)) return Engine.Prefab(name);
 			if (type.IsAbstract || typeof(Component).IsAssignableFrom(type)) return null;
 			var x = (Object)Activator.CreateInstance(type);

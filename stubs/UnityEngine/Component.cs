@@ -11,15 +11,8 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go?.transform;
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string tag) => go.CompareTag(tag);
+		public bool CompareTag(string tag) => go.tag == tag;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-			go.SendMessage(methodName, value, options);
 	}
 
 	/// <summary>A component the engine drives: Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit.</summary>

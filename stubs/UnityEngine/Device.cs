@@ -50,8 +50,8 @@ namespace UnityEngine
 			}
 		}
 		static readonly JsonSerializerSettings _settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
-		public static string ToJson(object obj, bool prettyPrint = false) =>
-			obj == null ? string.Empty : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, _settings);
+		public static string ToJson(object obj) =>
+			obj == null ? string.Empty : JsonConvert.SerializeObject(obj, _settings);
 		public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, _settings);
 	}
 }

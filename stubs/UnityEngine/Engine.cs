@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly List<GameObject> all = new List<GameObject>();
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly MethodInfo shallow = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		internal static string scene = string.Empty;
@@ -30,9 +30,9 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> Live => all.Where(g => !g.destroyed && !IsPrefab(g));
 
 		/// <summary>A blank object kept out of the scene: not found, no lifecycle calls; it only serves Instantiate.</summary>
-		public static GameObject Prefab(string name) => MakePrefab(new GameObject(name));
-		public static GameObject MakePrefab(GameObject go)
+		public static GameObject Prefab(string name)
 		{
+			var go = new GameObject(name);
 			bool was = Active(go);
 			go.prefab = true;
 			Refresh(go, was);
@@ -225,9 +225,9 @@ namespace UnityEngine
 			foreach (var c in go.transform.children.ToArray()) if (c.go.active) Sleep(c.go);
 		}
 
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
-			if (obj != null) doomed.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
+			if (obj != null) doomed.Add(obj);
 		}
 		internal static void DestroyNow(Object obj)
 		{
@@ -257,8 +257,7 @@ namespace UnityEngine
 		}
 		static void Sweep()
 		{
-			for (int i = 0; i < doomed.Count; i++)
-				if (doomed[i].Value <= Time.now + 1e-6) { var o = doomed[i].Key; doomed.RemoveAt(i--); DestroyNow(o); }
+			while (doomed.Count > 0) { var o = doomed[0]; doomed.RemoveAt(0); DestroyNow(o); }
 			all.RemoveAll(g => g.destroyed);
 			behaviours.RemoveAll(b => b.destroyed);
 		}
@@ -352,7 +351,7 @@ namespace UnityEngine
 
 		// ---- Instantiate
 
-		internal static Object Clone(Object original, Transform parent)
+		internal static Object Clone(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var src = original as GameObject ?? (original as Component)?.go;
@@ -368,7 +367,6 @@ namespace UnityEngine
 			foreach (var c in map.Values.OfType<Component>().ToArray()) Remap(c, map);
 			root.name = src.name + "(Clone)";
 			root.prefab = root.keep = false;
-			if (!ReferenceEquals(parent, null)) { root.transform._parent = parent; parent.children.Add(root.transform); }
 			Wake(root, false);
 			return original is GameObject ? root : (Object)map[original];
 		}

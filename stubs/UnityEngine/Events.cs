@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> _calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { _calls.Add(call); }
-		public void RemoveListener(UnityAction call) { _calls.Remove(call); }
 		public void Invoke() { foreach (var c in _calls.ToArray()) c(); }
 	}
 }

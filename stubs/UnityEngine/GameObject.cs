@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine: GameObject (components, activation, Find, SendMessage)
+// Stand-in for the Unity engine: GameObject (components, activation, Find)
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal List<Component> comps = new List<Component>();
@@ -22,20 +20,17 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; internal set; }
-		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (ReferenceEquals(transform._parent, null) || transform._parent.go.activeInHierarchy);
 		public void SetActive(bool value) => Engine.SetActive(this, value);
-		public bool CompareTag(string tag) => this.tag == tag;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type componentType) => Engine.Add(this, componentType);
 		public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default(T); }
 		public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
@@ -46,13 +41,6 @@ namespace UnityEngine
 		{
 			list.AddRange(g.comps.OfType<T>());
 			foreach (var c in g.transform.children) if (includeInactive || c.go.active) Collect(c.go, list, includeInactive);
-		}
-
-		/// <summary>Calls the named method (private too) on every script of this object.</summary>
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		/// <summary>The first active object with this name.</summary>

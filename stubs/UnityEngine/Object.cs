@@ -12,7 +12,6 @@ namespace UnityEngine
 		string _name = string.Empty;
 
 		public virtual string name { get => _name; set => _name = value; }
-		public int GetInstanceID() => id;
 		internal void NewId() { id = ++_lastId; destroyed = false; }
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -24,13 +23,9 @@ namespace UnityEngine
 		public override bool Equals(object o) => o == null ? destroyed : ReferenceEquals(this, o);
 		public override int GetHashCode() => id;
 
-		public static Object Instantiate(Object original) => Engine.Clone(original, null);
-		public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent);
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-		/// <summary>Destroyed at the end of the frame, or t seconds later.</summary>
-		public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
+		/// <summary>Destroyed at the end of the frame.</summary>
+		public static void Destroy(Object obj) => Engine.Destroy(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -48,6 +43,5 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; } = string.Empty;
-		public byte[] bytes { get; internal set; } = new byte[0];
 	}
 }

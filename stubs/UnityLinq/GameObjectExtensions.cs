@@ -36,12 +36,10 @@ namespace Unity.Linq
 			for (int k = 0; k < t.childCount; k++) { var c = t.GetChild(k); list.Add(c.gameObject); Collect(c, list); }
 		}
 
-		public static void Destroy(this IEnumerable<GameObject> source, bool immediate = false)
+		// The code always asks for the deferred destroy (immediate: false).
+		public static void Destroy(this IEnumerable<GameObject> source, bool immediate)
 		{
-			foreach (var go in new List<GameObject>(source)) {
-				if (go == null) continue;
-				if (immediate) Object.DestroyImmediate(go); else Object.Destroy(go);
-			}
+			foreach (var go in new List<GameObject>(source)) if (go != null) Object.Destroy(go);
 		}
 	}
 }

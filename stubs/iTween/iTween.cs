@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { easeInOutQuad, easeOutSine, easeInOutSine, easeOutExpo }
+	public enum EaseType { easeInOutQuad, easeOutSine, easeInOutSine }
 
 	static readonly List<iTween> running = new List<iTween>();
 
@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
 	Kind kind;
 	Hashtable args;
 	float time = 1, delay, elapsed;
-	EaseType ease = EaseType.easeOutExpo;
+	EaseType ease;
 	bool started, stopped;
 	double fromValue, toValue;
 	Vector3 from, to;
@@ -71,9 +71,7 @@ public class iTween : MonoBehaviour
 	{
 		if (kind == Kind.Move) {
 			from = to = transform.position;
-			if (args.ContainsKey("x")) to.x = Convert.ToSingle(args["x"]);
-			if (args.ContainsKey("y")) to.y = Convert.ToSingle(args["y"]);
-			if (args.ContainsKey("z")) to.z = Convert.ToSingle(args["z"]);
+			to.y = Convert.ToSingle(args["y"]);
 		}
 		else if (kind == Kind.Rotate) {
 			from = transform.localEulerAngles;
@@ -125,8 +123,7 @@ public class iTween : MonoBehaviour
 		switch (e) {
 			case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 			case EaseType.easeOutSine: return (float)Math.Sin(t * Math.PI / 2);
-			case EaseType.easeInOutSine: return (1 - (float)Math.Cos(Math.PI * t)) / 2;
-			default: return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t); // easeOutExpo
+			default: return (1 - (float)Math.Cos(Math.PI * t)) / 2; // easeInOutSine
 		}
 	}
 }
