@@ -48,7 +48,7 @@ public static class Program
 
 	/// <summary>Calls method (private too) on the active component whose class is named target, else on every
 	/// script of the active object named target; arg is converted to the parameter type.</summary>
-	public static bool Send(string target, string method, string arg = null)
+	public static bool Send(string target, string method, string arg)
 	{
 		var to = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == target) ?? (UnityEngine.Object)GameObject.Find(target);
 		if (to == null) Console.WriteLine("send: nothing active is named " + target);

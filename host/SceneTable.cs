@@ -15,7 +15,7 @@ public static partial class SceneTable
 		else if (scene == "LoginBonus") LoginBonus();
 		else if (scene == "MainMenu") MainMenu();
 		else if (scene.StartsWith("GP_")) GamePlay(scene);
-		else if (scene.StartsWith("BonusGame_")) BonusGame(scene);
+		else if (scene.StartsWith("BonusGame_")) BonusGame();
 		else if (scene == "Developer") Developer();
 		else Debug.LogError("Scene '" + scene + "' is not in the scene table");
 	}

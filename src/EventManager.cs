@@ -61,15 +61,10 @@ public static class EventManager
 		}
 	}
 
-	public static void QueueEvent(GameEvent e)
+	public static void QueueEvent<T>(T e) where T : GameEvent
 	{
 		CheckPump();
 		_queue.Enqueue(new KeyValuePair<int, GameEvent>(Time.frameCount, e));
-	}
-
-	public static void QueueEvent<T>(T e) where T : GameEvent
-	{
-		QueueEvent((GameEvent)e);
 	}
 
 	static void CheckPump()

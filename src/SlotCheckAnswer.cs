@@ -103,10 +103,6 @@ public class SlotCheckAnswer : MonoBehaviour
 			Answers ans = _answers[i];
 			SlotLine line = _slotPayline.GetSlotPayLineByIdx (i);
 			ans.ResetValue ();
-			ans.lineNo = i;
-			for (int c = 0; c < _maxCol; c++) {
-				line.numberActive[c] = false;
-			}
 			if (i >= betLines)
 				continue;
 
@@ -150,14 +146,10 @@ public class SlotCheckAnswer : MonoBehaviour
 				}
 			}
 
-			ans.answerType = (int)(linePoint >= HIGH_PAYOUT_RATIO ? SlotRand.PayoutType.HIGH_PAYOUT
-				: linePoint > 0 ? SlotRand.PayoutType.LOW_PAYOUT : SlotRand.PayoutType.NO_PAYOUT);
 			if (ans.lineActive || ans.lineBonusActive) {
 				ans.amountofSymbol = count;
-				ans.lastAnswerIdx = count - 1;
 				for (int c = 0; c < count; c++) {
 					ans.showAnsInColRow[c] = line.LineIdx[c];
-					line.numberActive[c] = true;
 				}
 			}
 			info.point += linePoint;

@@ -7,7 +7,7 @@ public class SlotLine
 {
 	public int LineNo;
 	public Vector2[] LineIdx; // cell the line crosses on each reel
-	public bool[] numberActive; // reels in the line's last winning or bonus run
+	public bool[] numberActive; // one flag per reel, cleared by SlotComponant
 
 	public SlotLine(int maxColumn)
 	{
@@ -18,7 +18,6 @@ public class SlotLine
 		for (int i = 0; i < maxColumn; i++)
 		{
 			LineIdx[i] = new Vector2(i, -1);
-			numberActive[i] = false;
 		}
 	}
 

@@ -61,21 +61,6 @@ namespace NLog
             log(LogLevel.Info, message, color.ToString());
         }
 
-        public void Warn(string message, params object[] args)
-        {
-            log(LogLevel.Warn, string.Format(message, args));
-        }
-
-        public void Error(string message, params object[] args)
-        {
-            log(LogLevel.Error, string.Format(message, args));
-        }
-
-        public void Fatal(string message, params object[] args)
-        {
-            log(LogLevel.Fatal, string.Format(message, args));
-        }
-
         /// <summary>
         /// No formatting is done here, so braces pass through unchanged.
         /// </summary>

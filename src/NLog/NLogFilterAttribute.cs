@@ -8,15 +8,8 @@ namespace NLog
     [AttributeUsage(AttributeTargets.Class)]
     public class NLogFilterAttribute : Attribute
     {
-        public bool filter { get; private set; }
-
-        public NLogFilterAttribute() : this(true)
+        public NLogFilterAttribute(bool filter = true)
         {
-        }
-
-        public NLogFilterAttribute(bool filter)
-        {
-            this.filter = filter;
         }
     }
 }

@@ -16,14 +16,13 @@ namespace GALMEZA.Connect
 	{
 		public enum State
 		{
-			UNASSIGNED,
 			DONE,
 			ERROR,
 			TIMEOUT
 		}
 
 		public WWW www {get; private set;}
-		State _state = State.UNASSIGNED;
+		State _state;
 
 		WebRequest(WWW www)
 		{
@@ -35,11 +34,9 @@ namespace GALMEZA.Connect
 			return _state;
 		}
 
-		public static WebRequest Request(WWW www, float timeout, MonoBehaviour launcher, Action<WebRequest> f)
+		public static void Request(WWW www, float timeout, MonoBehaviour launcher, Action<WebRequest> f)
 		{
-			WebRequest request = new WebRequest(www);
-			launcher.StartCoroutine(request.Wait(timeout, f));
-			return request;
+			launcher.StartCoroutine(new WebRequest(www).Wait(timeout, f));
 		}
 
 		IEnumerator Wait(float timeout, Action<WebRequest> f)

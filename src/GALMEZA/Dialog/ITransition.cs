@@ -1,11 +1,7 @@
-using System;
-
 namespace GALMEZA.Dialog {
     /// <summary>
-    /// Moves a dialog on and off screen and calls onFinished when the move ends.
+    /// Marks a component that moves a dialog on and off screen.
     /// </summary>
     public interface ITransition {
-        void MoveIn(Action onFinished);
-        void MoveOut(Action onFinished);
     }
 }

@@ -9,6 +9,5 @@ namespace GALMEZA.Connect.Result
 		string rawResult {get;}
 		JSONObject jsonResult {get;}
 		int serverCode {get;}
-		JSONObject jsonInternalValues {get;}
 	}
 }
