@@ -41,8 +41,7 @@ public static class Vector3Extensions
 {
 	public static float DistanceTo(this Vector3 from, Vector3 to)
 	{
-		float x = from.x - to.x, y = from.y - to.y, z = from.z - to.z;
-		return (float)System.Math.Sqrt(x * x + y * y + z * z);
+		return (from - to).magnitude;
 	}
 }
 

@@ -45,10 +45,7 @@ public class ConnectTests
 
 		public Loopback(string body)
 		{
-			var free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
+			string url = TestKit.FreeUrl();
 			Environment.SetEnvironmentVariable("GAME_SERVER", url);
 			_listener.Prefixes.Add(url + "/");
 			_listener.Start();

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -97,7 +96,6 @@ public class FreeSpinTests
 		Assert.True(kit.RunUntilScene("MainMenu"));
 		// The count left is kept per theme in the saved player data.
 		Assert.Equal(3, User.freespinList[User.sceneNameList["galaxy"]]);
-		typeof(SlotDialog).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		int mark = kit.Log.Length;
 		kit.Send("MainMenuCtrl", "OnClicked_GotoSpacewars");
 		Assert.Equal("GP_Spacewars", kit.Scene);

@@ -7,15 +7,12 @@ using Xunit;
 // stand-in and, when paid, to the server stand-in.
 public class ShopTests
 {
-	static SlotUserData User => Singleton<SlotUserManager>.Instance._userData;
+	static SlotUserData User => GamePlayFlow.User;
 
 	/// <summary>A guest in GP_Spacewars with the shop opened from the upper bar.</summary>
 	static void OpenShop(TestKit kit)
 	{
-		Flows.GuestToMainMenu(kit);
-		kit.Send("MainMenuCtrl", "OnClicked_GotoSpacewars");
-		Assert.True(kit.RunUntilScene("GP_Spacewars"));
-		kit.Run(0.5f);
+		GamePlayFlow.Enter(kit);
 		Assert.True(OpenIABCtrl.instance.isInitialized);
 		kit.Send("SlotMachineUpperBarButtonController", "OnBuyButtonActive");
 		kit.Run(0.1f);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -18,19 +19,33 @@ public sealed class TestKit : IDisposable
 	public TestKit(string scene = null)
 	{
 		Console.SetOut(_log);
-		Engine.Reset();
+		NewRun();
 		DataPath = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(DataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
 		Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		ServerUrl = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
+		ServerUrl = FreeUrl();
 		Environment.SetEnvironmentVariable("GAME_SERVER", ServerUrl);
 		Server = GameServer.Server.Start(ServerUrl);
 		Engine.SceneBuilder = SceneTable.Build;
 		if (scene != null) Load(scene);
+	}
+
+	/// <summary>An http address on a loopback port that nothing listens on now.</summary>
+	public static string FreeUrl()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return url;
+	}
+
+	// The engine reset; SlotDialog keeps its first instance in a static, as for one run of the game, so that goes too.
+	static void NewRun()
+	{
+		Engine.Reset();
+		typeof(SlotDialog).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	/// <summary>Everything printed since the kit was made (Debug lines, scene changes, send/show output).</summary>
@@ -43,7 +58,7 @@ public sealed class TestKit : IDisposable
 	/// <summary>Loads the scene now, then runs one frame (Start).</summary>
 	public void Load(string scene) { Engine.LoadScene(scene); Engine.Frame(); }
 	/// <summary>A second start of the game on the same data and server: quit, reset, load.</summary>
-	public void Restart(string scene) { Engine.Quit(); Engine.Reset(); Load(scene); }
+	public void Restart(string scene) { Engine.Quit(); NewRun(); Load(scene); }
 	public void Run(float seconds) => Engine.Run(seconds);
 	public bool RunUntil(Func<bool> cond, float maxSeconds = 30f) => Engine.RunUntil(cond, maxSeconds);
 	public bool RunUntilScene(string scene, float maxSeconds = 30f) => Engine.RunUntil(() => Scene == scene, maxSeconds);

@@ -77,7 +77,7 @@ public static partial class SceneTable
 		Set(container, "_prefebCongrat", Prefab<SlotBonusGameDialog>("SlotBonusGameDialog").gameObject);
 		GamePlaySettings();
 		GamePlayControls();
-		GamePlayFreeSpin();
+		GamePlayFreeSpin(dialogs);
 		GamePlayDialogs(dialogs);
 	}
 

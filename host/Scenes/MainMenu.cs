@@ -134,8 +134,7 @@ public static partial class SceneTable
 		Set(ctrl, "_pickerScrollRect", pages.AddComponent<Picker.PickerScrollRect>());
 		var page = Prefab<PageEntry>("Page");
 		Set(page, "rowCount", 2);
-		Make("row0", page.gameObject);
-		Make("row1", page.gameObject);
+		Many<GameObject>(page.gameObject, "row", 2);
 		Set(ctrl, "_prefebPage", page);
 		var numbers = Make("PageNumber", ctrl.gameObject).AddComponent<PageNumberCtrl>();
 		Set(numbers, "_rootBullets", Make("Bullets", numbers.gameObject).transform);

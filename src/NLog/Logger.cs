@@ -16,11 +16,11 @@ namespace NLog
         public LogLevel logLevel { get; set; }
 
         /// <summary>
-        /// Builds "Class.Method()" from the reflected type.
+        /// Builds "Class.Method()" from the reflected type, as GALMEZA.Log.Logger does.
         /// </summary>
         public static string MethodName(System.Reflection.MethodBase method)
         {
-            return method.ReflectedType.Name + "." + method.Name + "()";
+            return GALMEZA.Log.Logger.MethodName(method);
         }
 
         /// <summary>

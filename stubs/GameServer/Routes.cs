@@ -497,15 +497,9 @@ namespace GameServer
 		/// </summary>
 		JObject Purchase(Request r, Player p)
 		{
-			string order = r["order_id"] ?? string.Empty;
-			int id;
-			if (!p.transactions.TryGetValue("order:" + order, out id))
-			{
-				id = _nextID++;
-				p.transactions["order:" + order] = id;
-				MatchCollection digits = Regex.Matches(r["product_id"] ?? string.Empty, "[0-9]+");
-				p.coins += digits.Count > 0 ? double.Parse(digits[digits.Count - 1].Value) : 0;
-			}
+			MatchCollection digits = Regex.Matches(r["product_id"] ?? string.Empty, "[0-9]+");
+			int id = Offer(p, "order:" + (r["order_id"] ?? string.Empty), digits.Count > 0 ? double.Parse(digits[digits.Count - 1].Value) : 0);
+			Claim(p, "order", id);
 			JObject reply = Reply(GIFT_OK, "transaction_id", id.ToString());
 			reply["coin"] = Number(p.coins);
 			return reply;

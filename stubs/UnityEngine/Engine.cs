@@ -33,9 +33,7 @@ namespace UnityEngine
 		public static GameObject Prefab(string name)
 		{
 			var go = new GameObject(name);
-			bool was = Active(go);
 			go.prefab = true;
-			Refresh(go, was);
 			return go;
 		}
 

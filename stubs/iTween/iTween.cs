@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -61,7 +60,7 @@ public class iTween : MonoBehaviour
 		Apply(p);
 		if (p < 1) return;
 		running.Remove(this);
-		Send("oncomplete", args["oncompleteparams"], args.ContainsKey("oncompleteparams"));
+		Send("oncomplete", args["oncompleteparams"]);
 		Destroy(this);
 	}
 
@@ -84,38 +83,21 @@ public class iTween : MonoBehaviour
 	{
 		float e = Eval(ease, p);
 		if (kind == Kind.Value) {
-			Send("onupdate", p >= 1 ? toValue : fromValue + (toValue - fromValue) * e, true);
+			Send("onupdate", p >= 1 ? toValue : fromValue + (toValue - fromValue) * e);
 			return;
 		}
 		var v = new Vector3(from.x + (to.x - from.x) * e, from.y + (to.y - from.y) * e, from.z + (to.z - from.z) * e);
 		if (kind == Kind.Move) transform.position = v; else transform.localEulerAngles = v;
 	}
 
-	// SendMessage to the callback's target (this object unless "<name>target" is given), the value converted
-	// to the parameter type of the method it finds.
-	void Send(string key, object value, bool hasValue)
+	// SendMessage to the callback's target (this object unless "<name>target" is given); Engine.Send converts
+	// the value to the parameter type of the method it finds.
+	void Send(string key, object value)
 	{
 		var name = args[key] as string;
 		if (string.IsNullOrEmpty(name)) return;
 		var go = (args[key + "target"] as GameObject) ?? gameObject;
-		if (go == null) return;
-		foreach (var c in go.GetComponents<MonoBehaviour>()) {
-			for (var type = c.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType) {
-				var m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
-					x => x.Name == name && x.GetParameters().Length <= 1);
-				if (m == null) continue;
-				var ps = m.GetParameters();
-				m.Invoke(c, ps.Length == 0 ? null : new[] { hasValue ? ToParam(value, ps[0].ParameterType) : null });
-				break;
-			}
-		}
-	}
-
-	static object ToParam(object value, Type to)
-	{
-		if (value == null || to.IsInstanceOfType(value)) return value;
-		if (value is double && (to == typeof(int) || to == typeof(long))) value = Math.Round((double)value);
-		return System.Convert.ChangeType(value, to);
+		if (go != null) Engine.Send(go, name, value);
 	}
 
 	static float Eval(EaseType e, float t)

@@ -29,7 +29,7 @@ namespace GALMEZA.Audio
 		}
 
 		/// <summary>
-		/// The AudioSource plays at volume times the channel's masterVolume, followed every frame.
+		/// The AudioSource plays at volume times the channel's masterVolume.
 		/// </summary>
 		public float volume
 		{
@@ -37,8 +37,16 @@ namespace GALMEZA.Audio
 			set
 			{
 				_volume = value;
-				_source.volume = _volume * channel.masterVolume;
+				ApplyVolume();
 			}
+		}
+
+		/// <summary>
+		/// Called again by the channel when its masterVolume changes.
+		/// </summary>
+		internal void ApplyVolume()
+		{
+			_source.volume = _volume * channel.masterVolume;
 		}
 
 		public void Play()
@@ -51,7 +59,6 @@ namespace GALMEZA.Audio
 			if (_finished)
 				return;
 
-			_source.volume = _volume * channel.masterVolume;
 			if (delay > 0)
 				_source.PlayDelayed(delay);
 			else
@@ -67,7 +74,6 @@ namespace GALMEZA.Audio
 			if (_finished)
 				return;
 
-			_source.volume = _volume * channel.masterVolume;
 			if (_started && !_source.loop && !_source.isPlaying)
 				Finish();
 		}
