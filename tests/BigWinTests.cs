@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Xunit;
 
-// Item 2: a win of five times the total bet or more shows SlotBigWinDialog counting the win up; its close lets the
+// A win of five times the total bet or more shows SlotBigWinDialog counting the win up; its close lets the
 // chain go on. Bets start at one line at bet 3, so the win in line bets and the win in total bets differ.
 public class BigWinTests
 {

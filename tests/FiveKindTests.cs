@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Item 3: SlotReelFiveKindController shows one SlotFiveKindDialog per five-of-a-kind line, one after another; the
+// SlotReelFiveKindController shows one SlotFiveKindDialog per five-of-a-kind line, one after another; the
 // last one's close lets the chain go on.
 public class FiveKindTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Item 4: a level reached at the end of a spin shows SlotLevelUpDialog (it closes itself after two seconds), then,
+// A level reached at the end of a spin shows SlotLevelUpDialog (it closes itself after two seconds), then,
 // when the level unlocks a world, UnlockNewGameDialog; the bet cap follows the new level.
 public class LevelUpTests
 {

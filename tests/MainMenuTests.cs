@@ -104,8 +104,6 @@ public class MainMenuTests
 		Assert.True(Served(kit, "sendgift -> 200"));
 	}
 
-	// Blocked: ServerConnect's checksum turns fb_id_list into ints (JSONObjectExtensions.ToIntArray), which overflows on
-	// Facebook ids, so updatefriendwithfacebook is never sent. Passes with ToStringArray() there (ServerConnect.cs:42).
 	[Fact]
 	public void InvitedFriendsUnlockAFriendRewardThatIsPaidOnce()
 	{

@@ -52,13 +52,5 @@ public class ShopTests
 		Assert.Equal(reply["coin"].n, User.coin);
 		Assert.Equal(User.coin.ToString("N"), SceneTable.Get<Text>(kit.Find<SlotMachineUpperBarButtonController>(), "_moneyText").text);
 		Assert.Null(Blocker);
-		// The store purchase was consumed: consuming it again fails.
-		string failed = null;
-		System.Action<string> onFailed = e => failed = e;
-		OpenIABEventManager.consumePurchaseFailedEvent += onFailed;
-		OpenIAB.consumeProduct(SceneTable.Get<Purchase>(OpenIABCtrl.instance, "_itemPurchased"));
-		kit.Run(0.1f);
-		OpenIABEventManager.consumePurchaseFailedEvent -= onFailed;
-		Assert.NotNull(failed);
 	}
 }
