@@ -44,8 +44,7 @@ public class DialogCtrl : MonoBehaviour
 
 
         /// <summary>
-        /// Any open dialog is replaced. targetObj and message are accepted, but this method never
-        /// uses them to route the button.
+        /// Any open dialog is replaced. The OK button sends message to targetObj.
         /// </summary>
         public void PushDialogOK(string body, string btnStr, GameObject targetObj, string message)
         {
@@ -64,6 +63,7 @@ public class DialogCtrl : MonoBehaviour
                 Transform trBtn = _dialog.transform.Find("btn_ok");
                 Text tmBtn = trBtn.Find("TextMesh0").GetComponent<Text>();
                 tmBtn.text = btnStr;
+                trBtn.GetComponent<Button>().onClick.AddListener(() => targetObj.SendMessage(message));
         }
 
         public void PushDialogYESNO(string head, string body, string btnStr_yes, GameObject targetObj_yes, string message_yes, string btnStr_no, GameObject targetObj_no, string message_no)

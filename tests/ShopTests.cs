@@ -35,6 +35,10 @@ public class ShopTests
 		Assert.Null(Blocker);
 		Assert.Equal(before, User.coin);
 		Assert.DoesNotContain("addtransactionpurchase", kit.Log);
+		// Its OK button pops it.
+		Assert.True(kit.Send("btn_ok", "OnPointerClick"));
+		kit.Run(0.5f);
+		Assert.Null(SceneTable.Get<GameObject>(DialogCtrl.instance, "_dialog"));
 	}
 
 	[Fact]

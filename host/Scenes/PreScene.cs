@@ -40,7 +40,7 @@ public static partial class SceneTable
 		Shop();
 	}
 
-	/// <summary>A prefab holding a Text at each path ("a/b": Text b under child a).</summary>
+	/// <summary>A prefab holding a Text at each path ("a/b": Text b under child a); a "btn_" child is a Button.</summary>
 	static GameObject DialogPrefab(string name, params string[] texts)
 	{
 		var p = Engine.Prefab(name);
@@ -48,6 +48,7 @@ public static partial class SceneTable
 		{
 			var at = p;
 			foreach (var part in path.Split('/')) at = at.transform.Find(part)?.gameObject ?? Make(part, at);
+			if (at.transform.parent.name.StartsWith("btn_")) at.transform.parent.gameObject.AddComponent<Button>();
 			at.AddComponent<Text>();
 		}
 		return p;

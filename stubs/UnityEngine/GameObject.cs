@@ -24,6 +24,11 @@ namespace UnityEngine
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (ReferenceEquals(transform._parent, null) || transform._parent.go.activeInHierarchy);
 		public void SetActive(bool value) => Engine.SetActive(this, value);
+		/// <summary>Calls the method on every script of this object; none having it is an error, as in Unity.</summary>
+		public void SendMessage(string methodName, object value = null)
+		{
+			if (!Engine.Send(this, methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type componentType) => Engine.Add(this, componentType);
