@@ -288,6 +288,8 @@ public class SlotReelShowAnswerCtrl : MonoBehaviour
 			{
 				_logger.Trace("OnCompleteBigwin :: 1",NLog.MsgColor.blue);
 				_slotReelLine.ShowLineEndGameFastVersion();
+				// The last free spin ends in OnFreeSpinActive's end dialog, which sends nothing.
+				if(_isFreeSpinEnd) EventManager.QueueEvent(new SlotReelCoinEvent.OnSendCoinEvent());
 			}
 			else 
 			{

@@ -42,11 +42,15 @@ public class FreeSpinTests
 		Assert.Equal("5", Text<FreeSpinBeginDialog>(kit, "freespinText"));
 	}
 
-	[Fact]
-	public void ScattersGiveFreeSpinsThatRunFreeAndEndWithTheirCountAndTotal()
+	// With auto spin on, the free spins take the fast line display; the last one's win was never sent.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ScattersGiveFreeSpinsThatRunFreeAndEndWithTheirCountAndTotal(bool autoSpin)
 	{
 		using var kit = new TestKit();
 		Award(kit);
+		if (autoSpin) Assert.True(kit.Send("AutoSpinBtnCtrl", "OnAutoSpinBarFull"));
 		double coins = User.coin, exp = User.slotExp;
 		int mark = kit.Log.Length;
 		kit.Send("FreeSpinBeginDialog(Clone)", "OnAnimation_OnClose");
@@ -67,6 +71,7 @@ public class FreeSpinTests
 		Assert.Equal("5", Text<SlotFreeSpinDialog>(kit, "_amountOfFreeSpin"));
 		Assert.Equal(won.ToString("N"), Text<SlotFreeSpinDialog>(kit, "_amountOfWin"));
 		Assert.Null(Counter(kit));
+		if (autoSpin) return;
 
 		kit.Send("SlotFreeSpinDialog(Clone)", "OnAnimation_OnClose");
 		kit.Run(1f);
