@@ -58,11 +58,11 @@ public class ClainBigWinAds : MonoBehaviour
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
-            // The error branch queues no failed event; only the transport failure does.
             _logger.Trace("Callback_Success --> ConnectResult.ERROR");
             GALMEZA.Dialog.ButtonEntryInfo buttonInfo = new GALMEZA.Dialog.ButtonEntryInfo("OK", GALMEZA.Dialog.DialogResult.OK);
             GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, buttonInfo);
             GALMEZA.Dialog.BasicMessageBox.Show(messageBoxInfo);
+            EventManager.QueueEvent(new Ev.ServerAds.FailedEvent("ClaimBigWinBonusAds"));
         }
     }
     void Callback_Failed(GALMEZA.Connect.Result.IResult result)

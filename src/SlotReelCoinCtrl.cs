@@ -5,6 +5,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
 
     private double tempCountWin;
     private double tempCountMoney;
+    private int adID;
 
     private static readonly NLog.Logger _logger = NLog.LoggerFactory.GetLogger("SlotReelCoinCtrl");
 
@@ -21,6 +22,10 @@ public class SlotReelCoinCtrl : MonoBehaviour
         EventManager.AddListener<SlotReelCoinEvent.OnSendCoinEvent>(OnSendMoneyToSeverWithLose);
         EventManager.AddListener<SlotReelCoinEvent.OnCheckAuthenticateCoinEvent>(CheckAuthenticateSendMoneyToSever);
         EventManager.AddListener<SlotReelCoinEvent.CalculateSpendMoney>(CalculateSpendMoney);
+        EventManager.AddListener<Ev.Animation.DialogEvent>(Callback_BigWinClose);
+        EventManager.AddListener<Ev.ServerAds.SucessfulEvent>(Callback_SuccessfulServerAds);
+        EventManager.AddListener<Ev.ServerAds.FailedEvent>(Callback_FailedServerAds);
+        EventManager.AddListener<Ev.Ads.CloseAdsEvent>(Callback_CloseAds);
     }
 
     void OnDisable()
@@ -30,6 +35,10 @@ public class SlotReelCoinCtrl : MonoBehaviour
         EventManager.RemoveListener<SlotReelCoinEvent.OnSendCoinEvent>(OnSendMoneyToSeverWithLose);
         EventManager.RemoveListener<SlotReelCoinEvent.OnCheckAuthenticateCoinEvent>(CheckAuthenticateSendMoneyToSever);
         EventManager.RemoveListener<SlotReelCoinEvent.CalculateSpendMoney>(CalculateSpendMoney);
+        EventManager.RemoveListener<Ev.Animation.DialogEvent>(Callback_BigWinClose);
+        EventManager.RemoveListener<Ev.ServerAds.SucessfulEvent>(Callback_SuccessfulServerAds);
+        EventManager.RemoveListener<Ev.ServerAds.FailedEvent>(Callback_FailedServerAds);
+        EventManager.RemoveListener<Ev.Ads.CloseAdsEvent>(Callback_CloseAds);
     }
 
 
@@ -356,5 +365,67 @@ public class SlotReelCoinCtrl : MonoBehaviour
     void SetTextWin(double number) 
     {
         EventManager.QueueEvent(new SlotInfoEvent.OnSetTotalWin(number));
+    }
+
+    /// <summary>
+    /// A big-win dialog shown while an ad id is kept (canBoostBigWin 2) only hides on close; the
+    /// ad is offered here and the answer replays or closes it.
+    /// </summary>
+    void Callback_BigWinClose(Ev.Animation.DialogEvent tEvent)
+    {
+        if (tEvent.message != "bigwin_close" || Singleton<SlotUserManager>.Instance._userData.canBoostBigWin != 2)
+        {
+            return;
+        }
+        GALMEZA.Dialog.BasicMessageBox.Show(
+            new GALMEZA.Dialog.BasicMessageBoxInfo(
+                headerText: "!!! GOT EXTRA BONUS !!!",
+                bodyText: "Watch an ad for your big win",
+                btns: new[]
+                {
+                    new GALMEZA.Dialog.ButtonEntryInfo("WATCH    AD", GALMEZA.Dialog.DialogResult.Yes),
+                    new GALMEZA.Dialog.ButtonEntryInfo("NO", GALMEZA.Dialog.DialogResult.No),
+                }
+            ),
+            callback: (r) =>
+            {
+                Singleton<SlotUserManager>.Instance._userData.canBoostBigWin = 0;
+                if (r == GALMEZA.Dialog.DialogResult.Yes)
+                {
+                    EventManager.QueueEvent(new Ev.Ads.OpenAdsEvent());
+                }
+                else
+                {
+                    EventManager.QueueEvent(new Ev.BigWin.CloseBigWin());
+                }
+            }
+        );
+    }
+
+    void Callback_SuccessfulServerAds(Ev.ServerAds.SucessfulEvent tEvent)
+    {
+        if (tEvent.message == "GetBigWinBonusAds")
+        {
+            adID = int.Parse(tEvent._result["transaction_watch_ads_id"].str);
+        }
+        else if (tEvent.message == "ClaimBigWinBonusAds")
+        {
+            // The sendcoin after the replayed dialog's close carries the claimed id.
+            Singleton<SlotUserManager>.Instance._userData.bigWinAdID = adID;
+            EventManager.QueueEvent(new Ev.BigWin.ReplayDialog(Singleton<SlotMachine>.Instance.slotMoneyTotalPaided, 0));
+        }
+    }
+
+    void Callback_FailedServerAds(Ev.ServerAds.FailedEvent tEvent)
+    {
+        if (tEvent.message == "ClaimBigWinBonusAds")
+        {
+            EventManager.QueueEvent(new Ev.BigWin.CloseBigWin());
+        }
+    }
+
+    void Callback_CloseAds(Ev.Ads.CloseAdsEvent tEvent)
+    {
+        EventManager.QueueEvent(new Ev.ServerAds.ConnectServerEvent("ClaimBigWinBonusAds", adID));
     }
 }

@@ -21,12 +21,18 @@ public class BigWinTests
 		return sent;
 	}
 
-	[Fact]
-	public void BigWinCountsUpClosesAndItsAdIsClaimed()
+	// The big win earns an ad id; the next big win's close offers the ad. NO ends the chain; WATCH AD claims the id,
+	// shows the win again and sends it with the id; a refused claim ends the chain.
+	[Theory]
+	[InlineData(false, false)]
+	[InlineData(true, false)]
+	[InlineData(true, true)]
+	public void BigWinCountsUpClosesAndTheNextOneOffersItsAd(bool watchAd, bool claimedBefore)
 	{
 		using var kit = new TestKit();
 		// 8 8 8 8 on the middle row (line 1) pays 15 line bets: 45 coins on a total bet of 3.
-		int sent = SpinToBigWin(kit, new[,] { { 1, 2, 3, 4, 5 }, { 8, 8, 8, 8, 1 }, { 2, 3, 4, 5, 6 } });
+		var grid = new[,] { { 1, 2, 3, 4, 5 }, { 8, 8, 8, 8, 1 }, { 2, 3, 4, 5, 6 } };
+		int sent = SpinToBigWin(kit, grid);
 		var text = SceneTable.Get<Text>(kit.Find<SlotBigWinDialog>(), "winText");
 		string paid = Machine.slotMoneyTotalPaided.ToString("N");
 		Assert.True(Machine.slotMoneyTotalPaided >= 45);
@@ -35,26 +41,46 @@ public class BigWinTests
 		Assert.Contains(shown, s => s != "" && s != paid);
 		Assert.Equal(sent, GamePlayFlow.Sent(kit));
 
-		var got = new List<Ev.ServerAds.SucessfulEvent>();
-		EventManager.EventDelegate<Ev.ServerAds.SucessfulEvent> listen = e => got.Add(e);
-		EventManager.AddListener(listen);
-		try
+		kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
+		Assert.True(GamePlayFlow.RunUntilSent(kit, sent));
+		Assert.Null(kit.Find<SlotBigWinDialog>());
+		// The reply says an ad may be watched: SlotReelCoinCtrl asks GetBigWinAds for one.
+		Assert.True(kit.RunUntil(() => kit.Log.Contains("[server] getadsbigwin -> 2000"), 5));
+		Assert.Equal(2, GamePlayFlow.User.canBoostBigWin);
+		kit.Run(0.3f);
+		int adID = SceneTable.Get<int>(kit.Find<SlotReelCoinCtrl>(), "adID");
+		if (claimedBefore)
 		{
-			kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
-			Assert.True(GamePlayFlow.RunUntilSent(kit, sent));
-			Assert.Null(kit.Find<SlotBigWinDialog>());
-			// The reply says an ad may be watched: SlotReelCoinCtrl asks GetBigWinAds for one.
-			Assert.True(kit.RunUntil(() => got.Count == 1, 5));
-			Assert.Equal("GetBigWinBonusAds", got[0].message);
-			Assert.Equal(2, GamePlayFlow.User.canBoostBigWin);
-			// The ad's own screens are not in this code; their claim is the event ClainBigWinAds answers.
-			int id = int.Parse(got[0]._result["transaction_watch_ads_id"].str);
-			EventManager.QueueEvent(new Ev.ServerAds.ConnectServerEvent("ClaimBigWinBonusAds", id));
-			Assert.True(kit.RunUntil(() => got.Count == 2, 5));
-			Assert.Equal("ClaimBigWinBonusAds", got[1].message);
-			Assert.Contains("[server] claimadsbigwin -> 2000", kit.Log);
+			ServerConnect.ClaimBigWinAds(GamePlayFlow.User.usernameCode, GamePlayFlow.User.sessionKey, adID);
+			Assert.True(kit.RunUntil(() => kit.Log.Contains("[server] claimadsbigwin -> 2000"), 5));
 		}
-		finally { EventManager.RemoveListener(listen); }
+
+		GamePlayFlow.FixGrid(kit, SlotRand.PayoutType.HIGH_PAYOUT, grid);
+		sent = GamePlayFlow.Sent(kit);
+		GamePlayFlow.Press(kit);
+		Assert.True(kit.RunUntil(() => kit.Find<SlotBigWinDialog>() != null, 10));
+		text = SceneTable.Get<Text>(kit.Find<SlotBigWinDialog>(), "winText");
+		kit.Run(2);
+		kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
+		Assert.NotNull(kit.FindObject("BasicMessageBox"));
+		Assert.Null(kit.FindObject("winText"));
+		kit.Send("BasicMessageBox", "OnClicked_Button", watchAd ? "0" : "1");
+		if (watchAd && !claimedBefore)
+		{
+			Assert.True(kit.RunUntil(() => kit.FindObject("winText") != null, 5));
+			Assert.Contains("[server] claimadsbigwin -> 2000", kit.Log);
+			Assert.Equal(sent, GamePlayFlow.Sent(kit));
+			Assert.NotEqual(0, adID);
+			Assert.Equal(adID, GamePlayFlow.User.bigWinAdID);
+			kit.Run(2);
+			Assert.Equal(paid, text.text);
+			kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
+		}
+		Assert.True(GamePlayFlow.RunUntilSent(kit, sent));
+		Assert.Null(kit.Find<SlotBigWinDialog>());
+		Assert.Equal(watchAd, kit.Log.Contains("claimadsbigwin"));
+		Assert.Equal(claimedBefore, kit.Log.Contains("[server] claimadsbigwin -> 4"));
+		Assert.Equal(0, GamePlayFlow.User.bigWinAdID);
 	}
 
 	[Fact]
