@@ -30,7 +30,7 @@ public class SeverConnect : MonoBehaviour
         maxstate,
     }
 
-    const string _serverURL = "http://testlab.slotserver.example/slot/web";
+    const string _serverURL = "https://testlab.slotserver.example/slot/web";
 
     const string _post_authenticate = "/mobile-service/authenticate";
     const string _post_sipnup = "/mobile-service/signup";

@@ -105,6 +105,16 @@ public class ConnectTests
 	}
 
 	[Fact]
+	public void SeverConnectRequestsGoOverHttps()
+	{
+		using var kit = new TestKit();
+		Flows.GuestToMainMenu(kit);
+		kit.Send("MainMenuCtrl", "OnClicked_OpenLayerGift");
+		Assert.True(kit.RunUntil(() => kit.Find<ClaimGiftEntry>() != null, 5f));
+		Assert.Contains("_Post [https://testlab.slotserver.example/slot/web/mobile-service/getgiftlist]", kit.Log);
+	}
+
+	[Fact]
 	public void ExampleValidationPassesACodedReplyAndFailsOneWithoutCode()
 	{
 		using var kit = new TestKit();
