@@ -38,10 +38,12 @@ public class ConnectTests
 		SlotUserManager.Instance.ParseSignUpPlayerInfo(r.jsonResult);
 	}
 
-	/// <summary>A server of the test's own, made GAME_SERVER, that answers every request with body.</summary>
+	/// <summary>A server of the test's own, made GAME_SERVER, that answers every request with body (none when null)
+	/// and keeps the forms it was sent.</summary>
 	sealed class Loopback : IDisposable
 	{
 		readonly HttpListener _listener = new HttpListener();
+		public readonly List<string> Forms = new List<string>();
 
 		public Loopback(string body)
 		{
@@ -51,11 +53,13 @@ public class ConnectTests
 			_listener.Start();
 			Task.Run(async () =>
 			{
-				byte[] b = Encoding.UTF8.GetBytes(body);
+				byte[] b = Encoding.UTF8.GetBytes(body ?? "");
 				while (true)
 				{
 					HttpListenerContext c;
 					try { c = await _listener.GetContextAsync(); } catch { return; }
+					lock (Forms) Forms.Add(new System.IO.StreamReader(c.Request.InputStream).ReadToEnd());
+					if (body == null) continue;
 					c.Response.OutputStream.Write(b, 0, b.Length);
 					c.Response.Close();
 				}
@@ -102,6 +106,22 @@ public class ConnectTests
 		Assert.Equal("MAX_RETRY", Post(kit, connect, failed: true).rawResult);
 		Assert.Equal(3, connect.requestCount);
 		silent.Stop();
+	}
+
+	[Fact]
+	public void RetriedRequestCarriesTheChecksumOfItsOwnCount()
+	{
+		using var kit = new TestKit();
+		using var silent = new Loopback(null);
+		var connect = new PGConnect().AddBasicRequirements().SetUrl("https://server.example/m/signup").SetTimeout(1f).SetTimeOutCallback(() => { });
+		Singleton<PGConnectFactory>.Instance.Post(connect);
+		Assert.True(kit.RunUntil(() => { lock (silent.Forms) return silent.Forms.Count == 2; }, 10));
+		for (int count = 0; count < 2; count++)
+		{
+			var form = System.Web.HttpUtility.ParseQueryString(silent.Forms[count]);
+			Assert.Equal(count.ToString(), form["reqcount"]);
+			Assert.Equal(Md5.Create(Application.version + SystemInfo.deviceModel + SystemInfo.operatingSystem + Application.systemLanguage + false + count), form["checksum"]);
+		}
 	}
 
 	[Fact]

@@ -56,6 +56,7 @@ namespace GALMEZA.Connect
 		{
 			requestCount += 1;
 			pgWWWForm.AddField ("reqcount", requestCount);
+			BuildChecksum ();
 		}
 			
 		// FLUENT SETTER
