@@ -70,6 +70,14 @@ public class LoggingTests
 	}
 
 	[Fact]
+	public void LoggerWithNoHandlerDropsTheLine()
+	{
+		using var kit = new TestKit();
+		new Logger("Unheard").Info("nobody listens");
+		Assert.DoesNotContain("nobody listens", kit.Log);
+	}
+
+	[Fact]
 	public void LogProfileManagerLoadsItsResourceProfiles()
 	{
 		using var kit = new TestKit();

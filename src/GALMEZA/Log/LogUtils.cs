@@ -181,7 +181,7 @@ namespace GALMEZA.Log
 
             LogInfomation logInfo = new LogInfomation(this, logLvl, message, hash);
             //输出
-            OnLog(logInfo);
+            if (OnLog != null) { OnLog(logInfo); }
         }
     }
 
