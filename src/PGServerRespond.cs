@@ -30,7 +30,7 @@ public static class PGServerRespond
         // serverCode is assigned on every return path, as an out parameter requires.
         jsonResult = new JSONObject(wwwText, -2, false, false);
 
-        if (jsonResult == null)
+        if (jsonResult.IsNull)
         {
             _logger.Warn("Check(): INVALID JSON , raw_content=" + wwwText);
             serverCode = -1;

@@ -83,8 +83,8 @@ public class SMResult : IResult
 		}
 		jsonResult = new JSONObject (content);
 		connectResult = ConnectResult.UNASSIGNED;
-		// Only a null JSONObject counts as INVALID_JSON.
-		if (jsonResult == null) {
+		// Content that is not JSON parses to a NULL JSONObject, which counts as INVALID_JSON.
+		if (jsonResult.IsNull) {
 			_logger.Warn ("Check(): INVALID JSON , raw_content=" + content);
 			serverCode = -1;
 			connectResult = ConnectResult.INVALID_JSON;

@@ -19,7 +19,7 @@ namespace GALMEZA.Connect.Result
 			this.jsonInternalValues = jsonInternalValues;
 			connectResult = ConnectResult.UNASSIGNED;
 
-			if (jsonResult == null) 
+			if (jsonResult.IsNull) 
 			{
 				_logger.Warn ("Check(): INVALID JSON , raw_content=" + content);
 				serverCode = -1;
