@@ -86,7 +86,7 @@ namespace GALMEZA.Connect
 
 		public void AddField(string key, float str) 
 		{
-			_json.SetField (key, str.ToString());
+			_json.SetField (key, str.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 }
