@@ -41,6 +41,7 @@ namespace GALMEZA.Connect
 				resultFactory = new BasicResultFactory ();
 			}
 
+			_listConnection.Add (handler);
 			handler.Connect (pConnect, resultFactory, this);
 		}
 
