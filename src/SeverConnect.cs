@@ -124,8 +124,9 @@ public class SeverConnect : MonoBehaviour
 
     IEnumerator CheckConnectionTimeOut(int index)
     {
+        WWW www = _listWWWForm[index];
         yield return new WaitForSeconds(_CONNECTION_TIME_OUT);
-        if (_listWWWForm[index] == null)
+        if (_listWWWForm[index] != www)
             yield break;
 
         _listWWWForm[index].Dispose();
@@ -150,7 +151,8 @@ public class SeverConnect : MonoBehaviour
                 callbackError_("timeout");
             yield break;
         }
-        _listWWWForm[myIndex] = null;
+        if (_listWWWForm[myIndex] == download)
+            _listWWWForm[myIndex] = null;
         if (string.IsNullOrEmpty(download.error))
         {
             string headerLog = string.Empty;
@@ -176,6 +178,7 @@ public class SeverConnect : MonoBehaviour
             if (callbackError_ != null)
                 callbackError_(download.error);
         }
+        download.Dispose();
     }
 
     IEnumerator _Get(string url, OnWWWCompleteDelegate callback_, OnWWWCompleteDelegate callbackError_)
@@ -195,7 +198,8 @@ public class SeverConnect : MonoBehaviour
             yield break;
         }
 
-        _listWWWForm[myIndex] = null;
+        if (_listWWWForm[myIndex] == download)
+            _listWWWForm[myIndex] = null;
         if (string.IsNullOrEmpty(download.error))
         {
             Debug.Log("get result:" + download.text);
@@ -208,6 +212,7 @@ public class SeverConnect : MonoBehaviour
             if (callbackError_ != null)
                 callbackError_(download.error);
         }
+        download.Dispose();
     }
 
     public void AutheticateToServer(string username, string fbData, OnWWWCompleteDelegate callback_, OnWWWCompleteDelegate callbackError_)
