@@ -20,6 +20,10 @@ SlotReelFiveKindController : MonoBehaviour
         EventManager.AddListener<SlotFiveKindEvent.OnShowDialog>(ShowSlotFiveKind);
 
     }
+    void OnEnable()
+    {
+        EventManager.AddListener<SlotFiveKindEvent.OnShowDialog>(ShowSlotFiveKind);
+    }
     void OnDisable()
     {
         EventManager.RemoveListener<SlotFiveKindEvent.OnShowDialog>(ShowSlotFiveKind);

@@ -34,4 +34,18 @@ public class FiveKindTests
 		kit.Send("SlotBigWinDialog(Clone)", "OnAnimation_OnClose");
 		Assert.True(GamePlayFlow.RunUntilSent(kit, sent));
 	}
+
+	// The controller turned off and on again still hears the next five of a kind.
+	[Fact]
+	public void FiveOfAKindAfterTheControllerWasDisabledAndEnabled()
+	{
+		using var kit = new TestKit();
+		GamePlayFlow.Enter(kit);
+		var controller = kit.FindObject("SlotReelFiveKindController");
+		controller.SetActive(false);
+		controller.SetActive(true);
+		GamePlayFlow.FixGrid(kit, SlotRand.PayoutType.HIGH_PAYOUT, new[,] { { 1, 2, 3, 4, 5 }, { 8, 8, 8, 8, 8 }, { 1, 2, 3, 4, 5 } });
+		GamePlayFlow.Press(kit);
+		Assert.True(kit.RunUntil(() => kit.Find<SlotFiveKindDialog>() != null, 10));
+	}
 }
