@@ -658,9 +658,9 @@ public class SlotComponant
             {
                 Line.SetLineIdx(0, new Vector2(0, 2));
                 Line.SetLineIdx(1, new Vector2(1, 1));
-                Line.SetLineIdx(2, new Vector2(2, 0));
-                Line.SetLineIdx(3, new Vector2(3, 0));
-                Line.SetLineIdx(4, new Vector2(4, 1));
+                Line.SetLineIdx(2, new Vector2(2, 1));
+                Line.SetLineIdx(3, new Vector2(3, 2));
+                Line.SetLineIdx(4, new Vector2(4, 3));
             }
             else if (i == 38)
             {

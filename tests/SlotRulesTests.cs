@@ -9,18 +9,18 @@ public class SlotRulesTests
 	SlotCheckAnswer _check;
 	SlotAnswerInfo _grid;
 
-	// A fresh game with the scene objects the checker finds, on the galaxy machine (20 lines, 3x5).
-	TestKit NewChecker()
+	// A fresh game with the scene objects the checker finds, on the galaxy machine (20 lines, 3x5) or the one named.
+	TestKit NewChecker(string scene = "galaxy", int lines = 20, int rows = 3)
 	{
 		var kit = new TestKit();
-		Singleton<SlotMachine>.Instance.currSceneName = "galaxy";
+		Singleton<SlotMachine>.Instance.currSceneName = scene;
 		var pointInfo = new GameObject("script--SlotPointInfo");
 		pointInfo.AddComponent<SlotPointManager>();
 		pointInfo.AddComponent<SlotCalculateScore>();
 		_check = new GameObject("script--CheckAnswer").AddComponent<SlotCheckAnswer>();
 		Engine.Frame();
-		_grid = new SlotAnswerInfo(20, 3, 5);
-		_check.InitCheckAnswer(20, 8, _grid, 20, 5, 3);
+		_grid = new SlotAnswerInfo(lines, rows, 5);
+		_check.InitCheckAnswer(lines, 8, _grid, lines, 5, rows);
 		Filler();
 		return kit;
 	}
@@ -137,6 +137,18 @@ public class SlotRulesTests
 		Assert.Equal(3, ans.countBonus);
 		// Line 1 is not bet on with one line: no bonus.
 		Assert.False(_check.CheckPayline(1).isBonus);
+	}
+
+	// The 50-line machines (4 rows) pair lines with their mirrors (row 3 - row): line 37 is line 36's, 1 2 2 1 0.
+	[Fact]
+	public void FiftyLineMachinesMirrorLine36InLine37()
+	{
+		using var kit = NewChecker("ninja", 50, 4);
+		int[] rows = { 2, 1, 1, 2, 3 };
+		for (int c = 0; c < 5; c++)
+			_grid.SetAnswerList(c, rows[c], 7);
+		_check.CheckPayline(50);
+		Assert.True(_check.GetAnswerList(37).isFiveKind);
 	}
 
 	[Fact]
