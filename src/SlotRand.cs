@@ -332,12 +332,12 @@ public class SlotRand : MonoBehaviour {
     }
 
     /// <summary>
-    /// System.Random.Next has an exclusive upper bound, so the index runs from 1 to _maxPool-2, and
-    /// the first and last pool slots are never drawn.
+    /// System.Random.Next has an exclusive upper bound, so the index runs from 0 to _maxPool-1 and
+    /// every pool slot can be drawn.
     /// </summary>
     public int RandomNo() {
 
-        int _randIdx = rand.Next(this._minRange, this._maxPool - 1);
+        int _randIdx = rand.Next(0, this._maxPool);
 
         if (_poolNumber.GetLength(0) <= _randIdx) {
             _randIdx = _minRange;

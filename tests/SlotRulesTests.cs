@@ -166,7 +166,7 @@ public class SlotRulesTests
 		Assert.Equal(Wild, rand.WildIdx);
 
 		var seen = new int[Wild + 1];
-		for (int i = 0; i < 5000; i++) {
+		for (int i = 0; i < 94000; i++) {
 			int code = rand.RandomNo();
 			Assert.InRange(code, 1, Wild);
 			seen[code]++;
@@ -175,6 +175,9 @@ public class SlotRulesTests
 			Assert.True(seen[code] > 0);
 		// Droprate 13 of 94 for symbol 7 against 4 for Wild.
 		Assert.True(seen[7] > seen[Wild]);
+		// The pool's first and last slots are drawn too: symbol 1 (6 of 94) and Wild come at their rates.
+		Assert.InRange(seen[1], 5700, 6300);
+		Assert.InRange(seen[Wild], 3800, 4200);
 
 		var tiers = new int[3];
 		for (int i = 0; i < 100; i++)
