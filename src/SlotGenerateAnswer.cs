@@ -86,24 +86,23 @@ public class SlotGenerateAnswer : MonoBehaviour
         slotTestAnsCount++;
     }
 	/// <summary>
-	/// Recurses until CheckIsReroll accepts a grid, with no depth limit, so a tier that can rarely
-	/// be produced means deep recursion. _countReroll counts the attempts.
+	/// Loops until CheckIsReroll accepts a grid, so a tier that can rarely be produced takes many
+	/// attempts but no deeper stack. _countReroll counts the attempts.
 	/// </summary>
 	public void ReRollAnswerSlot(){
-		this._countReroll ++;
-		// Scatters are counted per grid, so the count must restart on each attempt.
-		this._countScatter = 0;
-		for (int i = 0; i < this._maxCoulmn; i++) {
-			this.RandomNormalNumberOnSlot (i);
-		}
+		SlotCheckAnswer.SlotPayoutType tempInfo;
+		do {
+			this._countReroll ++;
+			// Scatters are counted per grid, so the count must restart on each attempt.
+			this._countScatter = 0;
+			for (int i = 0; i < this._maxCoulmn; i++) {
+				this.RandomNormalNumberOnSlot (i);
+			}
 
-		SlotCheckAnswer.SlotPayoutType tempInfo = _slotCheckAns.CheckPayline (_amountOfLine);
-		if (CheckIsReroll (tempInfo)) {
-			ReRollAnswerSlot ();
-		} else {
-			this._slotAnsInfo.PrintSlotAnswerList ();
-			EventManager.QueueEvent(new SlotEvent.OnFinishGenerateAnsEvent(this._slotCheckAns._point, this._slotCheckAns._freespinCount, tempInfo));
-		}
+			tempInfo = _slotCheckAns.CheckPayline (_amountOfLine);
+		} while (CheckIsReroll (tempInfo));
+		this._slotAnsInfo.PrintSlotAnswerList ();
+		EventManager.QueueEvent(new SlotEvent.OnFinishGenerateAnsEvent(this._slotCheckAns._point, this._slotCheckAns._freespinCount, tempInfo));
 	}
 
 	/// <summary>
