@@ -154,8 +154,8 @@ public class SlotGenerateAnswer : MonoBehaviour
                 if (_countScatter >= _maxCoulmn)
                 {
                     // Random.Range with int arguments excludes the upper bound, so this yields 1
-                    // to _amountOfNumber - 1.
-                    numRandom = UnityEngine.Random.Range(1, _amountOfNumber );
+                    // to _amountOfNumber.
+                    numRandom = UnityEngine.Random.Range(1, _amountOfNumber + 1);
 					this._slotAnsInfo.SetAnswerList (col, i, numRandom);
 				}
 			}
