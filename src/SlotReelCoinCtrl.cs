@@ -177,7 +177,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
             totalSpend = 0;
         }
 
-        int tempBeforeMoney = ConvertDoubleToIntAndRound(Singleton<SlotMachine>.Instance.slotMoneyBeforeSpin);
+        int tempBeforeMoney = ConvertDoubleToIntAndRound(moneyBefore);
         int tempPaid = ConvertDoubleToIntAndRound(totalPaid);
         int tempTotalMoney = ConvertDoubleToIntAndRound(money);
         int tempTotalSpend = ConvertDoubleToIntAndRound(totalSpend);
