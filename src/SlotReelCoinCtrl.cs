@@ -73,7 +73,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
            + " Boost Rate :: " + Singleton<SlotUserManager>.Instance._userData.boostBonus +" Boost Result :: " + winboost, NLog.MsgColor.yellow);
 
 
-        tempCountMoney = Singleton<SlotUserManager>.Instance._userData.coin + tempCountWin;
+        tempCountMoney = Singleton<SlotUserManager>.Instance._userData.coin + Singleton<SlotMachine>.Instance.slotMoneyTotalPaided + tempMoney;
 
         Singleton<SlotMachine>.Instance.slotTotalWin += tempMoney;
         Singleton<SlotMachine>.Instance.slotTotalWinForFreeSpin = Singleton<SlotMachine>.Instance.slotTotalWinForFreeSpin + tempMoney;
