@@ -156,9 +156,10 @@ public class SlotMachineCtrl : MonoBehaviour
             dist *= -1f;
 
             var rt = g.transform as RectTransform;
-            // SetUpdate(true) runs these tweens on unscaled time, so they keep moving when
-            // Time.timeScale is 0, matching the real-time waits.
-            DG.Tweening.DOTween.Sequence()
+            // SetUpdate(true) on the sequence (a nested tween's own setting is ignored) runs these
+            // tweens on unscaled time, so they keep moving when Time.timeScale is 0, matching the
+            // real-time waits.
+            DG.Tweening.DOTween.Sequence().SetUpdate(true)
                 .Append(rt.DOLocalMoveY(dist - effectOffset, time, true).SetEase(DG.Tweening.Ease.OutSine).SetUpdate(true))
                 .Append(rt.DOLocalMoveY(dist, 0.6f, true).SetEase(DG.Tweening.Ease.OutBounce).SetUpdate(true));
             index++;
@@ -184,7 +185,7 @@ public class SlotMachineCtrl : MonoBehaviour
     IEnumerator _debugDelyedRewardFinished()
     {
         _logger.Debug("Fake delay for reward display");
-        yield return new WaitForSeconds(4f);
+        yield return StartCoroutine(CoroutineUtilities.WaitForRealTime(4f));
 
         OnRewardDisplayFinished();
     }
