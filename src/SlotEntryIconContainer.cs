@@ -40,6 +40,6 @@ public class SlotEntryIconContainer : MonoBehaviour
         if (_icons.Length == 0)
             return null;
 
-        return Instantiate(_icons[Random.Range(0, _icons.Length - 1)]);
+        return Instantiate(_icons[Random.Range(0, _icons.Length)]);
     }
 }
