@@ -214,7 +214,7 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
             return;
         }
         EventManager.QueueEvent(new SlotEvent.OnDisableInteracableLowerBar());
-        OnDeactiveUpperBarManual(true);
+        OnDeactiveUpperBarManual(false);
         EventManager.QueueEvent(new SlotUpperBarEvent.OnOpenLayerSetting());
     }
     
