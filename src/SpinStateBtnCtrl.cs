@@ -71,6 +71,9 @@ public class SpinStateBtnCtrl : MonoBehaviour ,IPointerDownHandler,IPointerUpHan
 	{
 		if(!_isEnable)
 		{
+			// A press taken before the bar was disabled still ends here, back to idle.
+			if(_pressed) EventManager.QueueEvent(new SlotBarEvent.OnAnimateAutoSpinButton("idle"));
+			_pressed = false;
 			return;
 		}
 		if(!_pressed)
