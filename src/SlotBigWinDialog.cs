@@ -86,7 +86,6 @@ public class SlotBigWinDialog : MonoBehaviour {
     }
 
     void OnReplayEvent(ReplayDialog ev) {
-        GALMEZA.Audio.AudioManager.Instance.PlaySound("Sound/big_win_1" , "SFX" , Singleton<OptionData>.Instance._data.sfxVol);
         DisplayDailogWithNoAnimate(ev._amountofWin, ev._canWatchAds);
     }
 
