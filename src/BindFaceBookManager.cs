@@ -67,15 +67,19 @@ public class BindFaceBookManager : MonoBehaviour
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
+            Callback_Failed(result);
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
+            Callback_Failed(result);
         }
 	}
 
 	private void Callback_Failed(GALMEZA.Connect.Result.IResult result)
 	{        
         _logger.Trace("Callback_Failed :: " + result.rawResult);
+        GALMEZA.Dialog.BasicWaitDialog.CloseActiveDialog();
+        GALMEZA.Dialog.BasicMessageBox.Show(new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), new GALMEZA.Dialog.ButtonEntryInfo("OK", GALMEZA.Dialog.DialogResult.OK)));
     }
 
     private void Start()

@@ -62,16 +62,15 @@ public class ClaimLogInBonusAd : MonoBehaviour
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
             _logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
-
+            Callback_Failed(result);
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
-            // This error branch shows a dialog but queues no failed event, unlike the transport
-            // failure below.
             _logger.Trace("Callback_Success --> ConnectResult.ERROR");
             GALMEZA.Dialog.ButtonEntryInfo buttonInfo = new GALMEZA.Dialog.ButtonEntryInfo("OK", GALMEZA.Dialog.DialogResult.OK);
             GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, buttonInfo);
             GALMEZA.Dialog.BasicMessageBox.Show(messageBoxInfo);
+            EventManager.QueueEvent(new Ev.ServerAds.FailedEvent("ClaimLogInBonusAds"));
         }
     }
     void Callback_Failed(GALMEZA.Connect.Result.IResult result)
@@ -79,7 +78,7 @@ public class ClaimLogInBonusAd : MonoBehaviour
         _logger.Trace("Callback_Failed " + result.rawResult);
 
         GALMEZA.Dialog.ButtonEntryInfo buttonInfo = new GALMEZA.Dialog.ButtonEntryInfo("OK", GALMEZA.Dialog.DialogResult.OK);
-        GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, buttonInfo);
+        GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), buttonInfo);
         GALMEZA.Dialog.BasicMessageBox.Show(messageBoxInfo);
 
         EventManager.QueueEvent(new Ev.ServerAds.FailedEvent("ClaimLogInBonusAds"));

@@ -54,7 +54,7 @@ public class ClainBigWinAds : MonoBehaviour
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
             _logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
-
+            Callback_Failed(result);
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
@@ -70,7 +70,7 @@ public class ClainBigWinAds : MonoBehaviour
         _logger.Trace("Callback_Failed " + result.rawResult);
 
         GALMEZA.Dialog.ButtonEntryInfo buttonInfo = new GALMEZA.Dialog.ButtonEntryInfo("OK", GALMEZA.Dialog.DialogResult.OK);
-        GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, buttonInfo);
+        GALMEZA.Dialog.BasicMessageBoxInfo messageBoxInfo = new GALMEZA.Dialog.BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), buttonInfo);
         GALMEZA.Dialog.BasicMessageBox.Show(messageBoxInfo);
 
         EventManager.QueueEvent(new Ev.ServerAds.FailedEvent("ClaimBigWinBonusAds"));

@@ -46,7 +46,6 @@ public class GetBigWinAds : MonoBehaviour
 	{
 		_logger.Trace("Callback_Success " + result.rawResult );
 		
-		// INVALID_JSON only logs, so listeners get neither a success nor a failure event.
 		if (result.connectResult == ConnectResult.SUCCESS) {
 			_logger.Trace("Callback_Success --> ConnectResult.SUCCESS");
 			EventManager.QueueEvent(new SucessfulEvent("GetBigWinBonusAds", result.jsonResult));
@@ -54,15 +53,16 @@ public class GetBigWinAds : MonoBehaviour
 		} 
 		else if (result.connectResult == ConnectResult.INVALID_JSON) {
 			_logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
+			Callback_Failed(result);
 		}
 		
 		else if (result.connectResult == ConnectResult.ERROR) {
-			// ERROR shows a dialog but queues no FailedEvent, unlike Callback_Failed.
 			_logger.Trace("Callback_Success --> ConnectResult.ERROR");
 			   
 			// Reads the "result" field of the server reply for the dialog text.
 			BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
 			BasicMessageBox.Show(info);
+			EventManager.QueueEvent(new FailedEvent("GetBigWinBonusAds"));
 		}
 	  
 	}
@@ -73,7 +73,7 @@ public class GetBigWinAds : MonoBehaviour
 		
 		// The dialog reads jsonResult, which SMResult sets to null for a "500 Internal Server
 		// Error" reply.
-		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
+		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), new ButtonEntryInfo("OK", DialogResult.OK));
 		BasicMessageBox.Show(info);
 		EventManager.QueueEvent(new FailedEvent("GetBigWinBonusAds"));
 	}

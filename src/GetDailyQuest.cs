@@ -45,7 +45,7 @@ public class GetDailyQuest : MonoBehaviour
 	{
 		_logger.Trace("Callback_Success " + result.rawResult );
 		
-		// Only SUCCESS and ERROR queue an event; INVALID_JSON and UNASSIGNED queue nothing.
+		// UNASSIGNED queues nothing.
 		if (result.connectResult == ConnectResult.SUCCESS) {
 			_logger.Trace("Callback_Success --> ConnectResult.SUCCESS");
 			
@@ -53,11 +53,10 @@ public class GetDailyQuest : MonoBehaviour
 		} 
 		else if (result.connectResult == ConnectResult.INVALID_JSON) {
 			_logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
+			Callback_Failed(result);
 		}
 		
 		else if (result.connectResult == ConnectResult.ERROR) {
-			// Unlike the ad handlers, an ERROR code here also queues FailedEvent, so listeners
-			// always hear about server errors.
 			_logger.Trace("Callback_Success --> ConnectResult.ERROR");
 			   
 			BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
@@ -73,7 +72,7 @@ public class GetDailyQuest : MonoBehaviour
 		
 		// The dialog reads jsonResult, which is null when the reply held "500 Internal Server
 		// Error".
-		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
+		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), new ButtonEntryInfo("OK", DialogResult.OK));
 		BasicMessageBox.Show(info);
 		EventManager.QueueEvent(new FailedEvent("GetDailyQuest"));
 	}

@@ -55,14 +55,15 @@ public class GetLogInBonusAd : MonoBehaviour
 		} 
 		else if (result.connectResult == ConnectResult.INVALID_JSON) {
 			_logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
+			Callback_Failed(result);
 		}
 		
 		else if (result.connectResult == ConnectResult.ERROR) {
-			// ERROR shows a dialog but queues no FailedEvent; INVALID_JSON does neither.
 			_logger.Trace("Callback_Success --> ConnectResult.ERROR");
 			   
 			BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
 			BasicMessageBox.Show(info);
+			EventManager.QueueEvent(new FailedEvent("GetLogInBonusAds"));
 		}
 	  
 	}
@@ -73,7 +74,7 @@ public class GetLogInBonusAd : MonoBehaviour
 		
 		// The dialog reads jsonResult, which is null when the reply held "500 Internal Server
 		// Error".
-		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
+		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), new ButtonEntryInfo("OK", DialogResult.OK));
 		BasicMessageBox.Show(info);
 		EventManager.QueueEvent(new FailedEvent("GetLogInBonusAds"));
 	}

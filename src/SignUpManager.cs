@@ -71,7 +71,7 @@ public class SignUpManager : MonoBehaviour {
 		_logger.Trace("Callback_Failed " + result.rawResult );
 		
 		// jsonResult is null for a "500 Internal Server Error" reply.
-		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult["result"].str, new ButtonEntryInfo("OK", DialogResult.OK));
+		BasicMessageBoxInfo info = new BasicMessageBoxInfo("SERVER_ISSUE --> ", result.jsonResult.SafeString("result"), new ButtonEntryInfo("OK", DialogResult.OK));
 		BasicMessageBox.Show(info);
 	}
 }

@@ -40,16 +40,20 @@ public class LoginBonusTests
 		Assert.Equal(1, User.boostBonusLogInAds);
 	}
 
-	[Fact]
-	public void WithoutAnAdIdTheContinueLayerComesWithoutOffer()
+	// The ad id request is refused (a stale session key) or gets no answer (the server is down); a box says so.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void WithoutAnAdIdTheContinueLayerComesWithoutOffer(bool serverDown)
 	{
 		using var kit = new TestKit();
 		Flows.GuestToLoginBonus(kit);
 		kit.Run(0.5f);
-		User.sessionKey = "stale";
+		if (serverDown) kit.Server.Stop();
+		else User.sessionKey = "stale";
 		kit.Load("LoginBonus");
 		Assert.True(kit.RunUntil(() => kit.FindObject("BasicMessageBox") != null, 5f));
-		Assert.Contains("[server] getadsloginbonus -> 4103", kit.Log);
+		Assert.Equal(!serverDown, kit.Log.Contains("[server] getadsloginbonus -> 4103"));
 		kit.Send("BasicMessageBox", "OnClicked_Button", "0");
 		kit.Send("BonusPanel", "OnAnimation_OnClose");
 		kit.Run(1.1f);

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PreSceneTests
@@ -63,6 +64,26 @@ public class PreSceneTests
 		Press(kit, "btn_facebook", "OnClicked_ConnectToFacebook");
 		Assert.True(kit.RunUntilScene("MainMenu"));
 		Assert.Equal(name, User.usernameCode);
+
+		// A guest on another new install cannot bind that Facebook id: the server's refusal is shown, no wait is left.
+		Engine.Quit();
+		Engine.Reset();
+		foreach (var f in Directory.GetFiles(kit.DataPath)) File.Delete(f);
+		Flows.GuestToLoginBonus(kit);
+		kit.Restart("PreScene");
+		Press(kit, "btn_facebook", "OnClicked_ConnectToFacebook");
+		Assert.True(kit.RunUntil(() => kit.FindObject("BasicMessageBox") != null, 5f));
+		Assert.Equal("facebook id belongs to another player", kit.FindObject("Body").GetComponent<Text>().text);
+		Assert.Null(kit.FindObject("BasicWaitDialog"));
+	}
+
+	[Fact]
+	public void SignUpTheServerDoesNotAnswerShowsTheServerIssue()
+	{
+		using var kit = new TestKit("PreScene");
+		kit.Server.Stop();
+		Press(kit, "btn_later", "OnClickedLater_PopLayerFacebook");
+		Assert.True(kit.RunUntil(() => kit.FindObject("BasicMessageBox") != null, 10f));
 	}
 
 	[Fact]
