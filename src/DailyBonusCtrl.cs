@@ -47,6 +47,9 @@ public class DailyBonusCtrl : MonoBehaviour
         /// </summary>
         private int _updateClickCount;
 
+        /// <summary>Number of MakeDailyBonusBtnReady waits started; only the latest shows the button.</summary>
+        private int _btnReadyCount;
+
         // Use this for initialization
         void Start()
         {
@@ -75,12 +78,14 @@ public class DailyBonusCtrl : MonoBehaviour
         }
 
         /// <summary>
-        /// Uses the remaining time given by the server. It leaves "daily_bonus_Date" unchanged.
+        /// Uses the remaining time given by the server, measured from now ("daily_bonus_Date").
         /// </summary>
         private void PrepareNewTimer(long secondRemain)
         {
                 ResetClock(secondRemain);
                 SetNewInitTime(secondRemain);
+                ObscuredPrefs.SetLong("daily_bonus_Date", DateTime.Now.Ticks);
+                ObscuredPrefs.Save();
         }
 
         private void OnSucessFullyGetDailyBonus(string message)
@@ -335,7 +340,12 @@ public class DailyBonusCtrl : MonoBehaviour
         /// </summary>
         private IEnumerator MakeDailyBonusBtnReady(float wait)
         {
+                int count = ++_btnReadyCount;
                 yield return new WaitForSeconds(wait);
+                if (count != _btnReadyCount)
+                {
+                        yield break;
+                }
                 tmCountDown.text = string.Empty;
                 objClickForBonus.SetActive(true);
 

@@ -56,16 +56,21 @@ public class DailyBonusManager : MonoBehaviour
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
             _logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
+            OnFailGetDailyBonus(result);
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
             _logger.Trace("Callback_Success --> ConnectResult.ERROR");
 
             // Error code 4812 still carries a daily-bonus body, so it is parsed like a success;
-            // any other error is only logged.
+            // any other error fails the fetch.
             if (result.serverCode == 4812)
             {
                 ParseResultgetDailyBonusJson(result);
+            }
+            else
+            {
+                OnFailGetDailyBonus(result);
             }
        }
     }
@@ -159,8 +164,9 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
-                // Only the remaining seconds are reset here; the stored date time stays as it was.
+                // No remaining time: the bonus is ready now, as after a fetch without one.
                 Singleton<SlotUserManager>.Instance._userData.dailyBonusRemain = 0;
+                Singleton<SlotUserManager>.Instance._userData.dailyBonusRemainDateTime = DateTime.MinValue;
                
             }               
            
@@ -170,11 +176,12 @@ public class DailyBonusManager : MonoBehaviour
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
             _logger.Trace("Callback_Success --> ConnectResult.INVALID_JSON");
-
+            OnFailClaimDailyBonus(result);
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.ERROR)
         {
             _logger.Trace("Callback_Success --> ConnectResult.ERROR");
+            OnFailClaimDailyBonus(result);
         }
     }
 
