@@ -125,10 +125,12 @@ public class FBManager : Singleton<FBManager>
 
     public void GetDisplayProfile(Action<Sprite> callback)
     {
-        // The cached image is reused so the large picture is fetched only once per userid.
-        if (Singleton<ImageManager>.Instance.IsExist(userid))
+        // The cached image is reused so the large picture is fetched only once per userid. It is
+        // kept apart from the small picture the login caches under userid.
+        string largeID = userid + "?type=large";
+        if (Singleton<ImageManager>.Instance.IsExist(largeID))
         {
-            callback(Singleton<ImageManager>.Instance.GetImage(userid));
+            callback(Singleton<ImageManager>.Instance.GetImage(largeID));
         }
         else
         {
@@ -136,8 +138,8 @@ public class FBManager : Singleton<FBManager>
             {
                 if (string.IsNullOrEmpty(result.Error) && result.Texture != null)
                 {
-                    Singleton<ImageManager>.Instance.AddImage(userid, result.Texture);
-                    callback(Singleton<ImageManager>.Instance.GetImage(userid));
+                    Singleton<ImageManager>.Instance.AddImage(largeID, result.Texture);
+                    callback(Singleton<ImageManager>.Instance.GetImage(largeID));
                 }
                 else
                 {
