@@ -330,6 +330,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
 
     public void ParseAuthenticatePlayerInfo(JSONObject json){
         _logger.Trace("ParseAuthenticatePlayerInfo");
+        if(_userData.usernameCode != Psss.removeQuotes(json["username"].ToString()))
+        {
+            InitSlotUserData();
+        }
         LoadUserInfoFromLocal();
         foreach(JSONObject item in json["mobile_user_info"]["item_list"].list)
         {
@@ -383,7 +387,7 @@ public class SlotUserManager : Singleton<SlotUserManager>
     }
 
     public void ParseSignUpPlayerInfo(JSONObject json){
-        if(_userData == null)
+        if(_userData == null || _userData.usernameCode != Psss.removeQuotes(json["username"].ToString()))
         {
             InitSlotUserData();
         }

@@ -44,6 +44,20 @@ public class PreSceneTests
 	}
 
 	[Fact]
+	public void AfterALogOutANewGuestGetsItsOwnSaveNotThePreviousPlayersData()
+	{
+		using var kit = new TestKit();
+		GamePlayFlow.Enter(kit);
+		string file = User.fileID;
+		User.freespinList[User.sceneNameList["galaxy"]] = 3;
+		kit.Send("SlotReelCoinCtrl", "OnClickOKLogOutFB");
+		Press(kit, "btn_later", "OnClickedLater_PopLayerFacebook");
+		Assert.True(kit.RunUntilScene("LoginBonus"));
+		Assert.NotEqual(file, User.fileID);
+		Assert.Equal(0, User.freespinList[User.sceneNameList["galaxy"]]);
+	}
+
+	[Fact]
 	public void FacebookBindsAKnownPlayerAndSignsUpANewInstallToTheSameAccount()
 	{
 		using var kit = new TestKit();
