@@ -321,5 +321,5 @@ public class PreSceneCtrl : MonoBehaviour
 	/// <summary>
 	/// The logger is static, so all instances share it.
 	/// </summary>
-	private static readonly Logger _logger = LoggerFactory.GetLogger("PreSceneCtrl", LogLevel.Unassigned);
+	private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("PreSceneCtrl", LogLevel.Unassigned);
 }

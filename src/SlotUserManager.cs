@@ -7,7 +7,7 @@ using System;
 public class SlotUserManager : Singleton<SlotUserManager>
 {
     #region Properties
-    private static readonly Logger _logger = LoggerFactory.GetLogger("SlotUserManager", LogLevel.Unassigned);
+    private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("SlotUserManager", LogLevel.Unassigned);
     JSONObject _userInfoJson, _userActiveInfoJson;
     [HideInInspector]
     public string _sceneName;
@@ -448,6 +448,7 @@ public class SlotUserManager : Singleton<SlotUserManager>
  
     public int GetSlotFreespinCount()
     {
+        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.freespinList[key];
     }
