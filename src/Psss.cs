@@ -63,7 +63,7 @@ public class Psss
     static public string randomCitizenID() {
         string _cid = string.Empty;
         for (int i = 0; i < 13; i++) {
-            _cid += UnityEngine.Random.Range (0, 9).ToString();
+            _cid += UnityEngine.Random.Range (0, 10).ToString();
         }
 
         return  _cid;
@@ -143,10 +143,12 @@ public class Psss
         UnityEngine.Debug.Log ("fileLocation :: " + fileLocation + "   writeToDisk(" + filename +")");
 
         try {
-            using (System.IO.StreamWriter writer = new System.IO.StreamWriter (fileLocation + "/" + filename, false, System.Text.Encoding.ASCII)) {
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter (fileLocation + "/" + filename, false, new System.Text.UTF8Encoding())) {
                 writer.Write (data);
             }
-        } catch { }
+        } catch (System.Exception ex) {
+            UnityEngine.Debug.LogError ("catch[" + ex + "]: writeToDisk(" + filename + ") file not written.");
+        }
     }
 
     static public string readFromDisk (string filename)
@@ -182,7 +184,7 @@ public class Psss
         }
         
         try {
-            using (System.IO.StreamReader reader = new System.IO.StreamReader (fullPathFilename, System.Text.Encoding.ASCII)) {
+            using (System.IO.StreamReader reader = new System.IO.StreamReader (fullPathFilename, new System.Text.UTF8Encoding())) {
                 string readerResult = reader.ReadToEnd ();
 
                 return readerResult;

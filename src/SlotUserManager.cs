@@ -139,9 +139,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
         {
             _logger.Trace("LoadUserInfoFromSave :: Found");
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream fs = File.Open(path,FileMode.Open);
-            _userData = (SlotUserData)formatter.Deserialize(fs);
-            fs.Close();
+            using (FileStream fs = File.Open(path,FileMode.Open))
+            {
+                _userData = (SlotUserData)formatter.Deserialize(fs);
+            }
             _userData.PrintInfo();
         }
     }
@@ -286,9 +287,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
         else{
             _logger.Trace("loadUserActiveJSON :: LoadFromSave");
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(path,FileMode.Open);
-            _userActiveData = (SlotUserActiveData)formatter.Deserialize(stream);
-            stream.Close();
+            using (FileStream stream = File.Open(path,FileMode.Open))
+            {
+                _userActiveData = (SlotUserActiveData)formatter.Deserialize(stream);
+            }
         }
         return true;
     }
