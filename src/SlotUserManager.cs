@@ -7,7 +7,7 @@ using System;
 public class SlotUserManager : Singleton<SlotUserManager>
 {
     #region Properties
-    private static readonly Logger _logger = LoggerFactory.GetLogger("SlotUserManager", LogLevel.Unassigned);
+    private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("SlotUserManager", LogLevel.Unassigned);
     JSONObject _userInfoJson, _userActiveInfoJson;
     [HideInInspector]
     public string _sceneName;
@@ -139,9 +139,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
         {
             _logger.Trace("LoadUserInfoFromSave :: Found");
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream fs = File.Open(path,FileMode.Open);
-            _userData = (SlotUserData)formatter.Deserialize(fs);
-            fs.Close();
+            using (FileStream fs = File.Open(path,FileMode.Open))
+            {
+                _userData = (SlotUserData)formatter.Deserialize(fs);
+            }
             _userData.PrintInfo();
         }
     }
@@ -286,9 +287,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
         else{
             _logger.Trace("loadUserActiveJSON :: LoadFromSave");
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(path,FileMode.Open);
-            _userActiveData = (SlotUserActiveData)formatter.Deserialize(stream);
-            stream.Close();
+            using (FileStream stream = File.Open(path,FileMode.Open))
+            {
+                _userActiveData = (SlotUserActiveData)formatter.Deserialize(stream);
+            }
         }
         return true;
     }
@@ -330,6 +332,10 @@ public class SlotUserManager : Singleton<SlotUserManager>
 
     public void ParseAuthenticatePlayerInfo(JSONObject json){
         _logger.Trace("ParseAuthenticatePlayerInfo");
+        if(_userData.usernameCode != Psss.removeQuotes(json["username"].ToString()))
+        {
+            InitSlotUserData();
+        }
         LoadUserInfoFromLocal();
         foreach(JSONObject item in json["mobile_user_info"]["item_list"].list)
         {
@@ -383,7 +389,7 @@ public class SlotUserManager : Singleton<SlotUserManager>
     }
 
     public void ParseSignUpPlayerInfo(JSONObject json){
-        if(_userData == null)
+        if(_userData == null || _userData.usernameCode != Psss.removeQuotes(json["username"].ToString()))
         {
             InitSlotUserData();
         }
@@ -444,6 +450,7 @@ public class SlotUserManager : Singleton<SlotUserManager>
  
     public int GetSlotFreespinCount()
     {
+        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.freespinList[key];
     }
