@@ -61,10 +61,9 @@ public class MessageView : MonoBehaviour {
 
 				for (int i = 0; i < content["item_list"].Count; i++)
 				{
-					// Rewards beyond the number of icon slots are not shown; the early return also
-					// skips the read-message call below.
+					// Rewards beyond the number of icon slots are not shown.
 					if(i >= _listImgRewards.Length)
-						return;
+						break;
 						
 					JSONObject json = content["item_list"][i];
 					

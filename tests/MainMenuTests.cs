@@ -57,13 +57,18 @@ public class MainMenuTests
 		Assert.Matches(@"^SPECIAL BONUS IN +0(3:5\d|4:0[0-2]):\d\d$", Text(kit, "TimeText"));
 	}
 
-	[Fact]
-	public void InboxMessageIsReadThenItsRewardClaimedOnce()
+	// A message with more rewards than the view's three icons is read as well.
+	[Theory]
+	[InlineData(1)]
+	[InlineData(4)]
+	public void InboxMessageIsReadThenItsRewardClaimedOnce(int rewards)
 	{
 		using var kit = MainMenu();
 		kit.Send("PopUpMessagesCtrl", "OnClicked_TabInbox");
 		Assert.True(kit.RunUntil(() => kit.Find<MessageEntry>() != null, 5f));
 		Assert.NotNull(kit.FindObject("collectButton"));
+		var items = kit.Find<MessageEntry>().json["item_list"];
+		while (items.Count < rewards) items.Add(items[0]);
 		kit.Send("MessageEntry", "OnClicked");
 		kit.Run(0.5f);
 		Assert.Equal("Welcome", Text(kit, "Title"));
