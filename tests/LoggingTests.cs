@@ -33,6 +33,25 @@ public class LoggingTests
 	}
 
 	[Fact]
+	public void DialogTransitionFromAboveStartsOverTheScreenAndEachMoveInFinishesOnce()
+	{
+		using var kit = new TestKit("Developer");
+		var move = kit.Find<GALMEZA.Dialog.DialogMoveTransition>();
+		SceneTable.Set(move, "moveInType", GALMEZA.Dialog.DialogMoveTransition.MoveInType.FromScreenUpperCenter);
+		var dialog = kit.FindObject("Dialog").transform;
+		var done = new System.Collections.Generic.List<int>();
+		move.MoveIn(() => done.Add(1));
+		Assert.Equal(Screen.height + 200f, dialog.position.y);
+		kit.Run(0.1f);
+		// A second move-in while the first runs: the first finishes at once, the second when its tween ends.
+		move.MoveIn(() => done.Add(2));
+		Assert.Equal(new[] { 1 }, done);
+		kit.Run(0.5f);
+		Assert.Equal(new[] { 1, 2 }, done);
+		Assert.Equal(Vector3.zero, dialog.localPosition);
+	}
+
+	[Fact]
 	public void LogProfileSwitchSilencesTestLoggerUntilSwitchedBack()
 	{
 		using var kit = new TestKit("Developer");

@@ -49,11 +49,10 @@ namespace GALMEZA.Dialog {
         }
         public void MoveIn(Action onFinished) {
             ///Kill tweens
-            _onFinishedMoveIn = onFinished;
-
             // Running tweens are completed before being killed, so they jump to their end value
             // and fire their OnComplete before the new tween starts.
             rootTransitionTarget.DOKill(true);
+            _onFinishedMoveIn = onFinished;
 
             // UNASSIGNED matches no branch, so nothing moves and onFinished is never called.
             if (moveInType == MoveInType.FromScreenBottomCenter) {
@@ -80,11 +79,10 @@ namespace GALMEZA.Dialog {
 
         }
         public void MoveOut(Action onFinished) {
-            _onFinishedMoveOut = onFinished;
-
             // Same as in MoveIn: completes any running tween first, so its OnComplete fires before
             // the move-out begins.
             rootTransitionTarget.DOKill(true);
+            _onFinishedMoveOut = onFinished;
 
             if (moveOutType == MoveOutType.ToScreenBottomCenter) {
                 MoveOutToPosition(ReferancePosition.BottomCenter(rootTransitionTarget));
@@ -152,8 +150,8 @@ namespace GALMEZA.Dialog {
                 return new Vector3(Screen.width / 2, -rootTransitionTarget.sizeDelta.y * 0.5f, 0f);
             }
             public static Vector3 UpperCenter(RectTransform rootTransitionTarget) {
-                // y does not depend on screen height. With height 400, y is 700.
-                return new Vector3(Screen.width / 2, rootTransitionTarget.sizeDelta.y * 1.75f, 0f);
+                // Half the panel's height above the screen's top edge.
+                return new Vector3(Screen.width / 2, Screen.height + rootTransitionTarget.sizeDelta.y * 0.5f, 0f);
             }
             public static Vector3 LeftCenter(RectTransform rootTransitionTarget) {
                 return new Vector3(-rootTransitionTarget.sizeDelta.x / 2, Screen.height / 2, 0f);
