@@ -87,11 +87,13 @@ public class DialogCtrl : MonoBehaviour
                 Transform trBtnYes = _dialog.transform.Find("btn_yes");
                 Text tmBtnYes = trBtnYes.Find("TextMeshYes").GetComponent<Text>();
                 tmBtnYes.text = btnStr_yes;
+                trBtnYes.GetComponent<Button>().onClick.AddListener(() => targetObj_yes.SendMessage(message_yes));
 
 
                 Transform trBtnNo = _dialog.transform.Find("btn_no");
                 Text tmBtnNO = trBtnNo.Find("TextMeshNo").GetComponent<Text>();
                 tmBtnNO.text = btnStr_no;
+                trBtnNo.GetComponent<Button>().onClick.AddListener(() => targetObj_no.SendMessage(message_no));
 
 
         }
