@@ -85,7 +85,7 @@ public class UnlockNewGameDialog : MonoBehaviour {
     GALMEZA.Audio.AudioManager.Instance.PlaySound ("Sound/big_win_2", "SFX", Singleton<OptionData>.Instance._data.sfxVol, false, null, 0f, false);
     // An unknown name keeps the previous sprite and sets the title to an empty string.
     LoadIconBySceneName (sceneName.ToLower ());
-    sceneNameText.text = ConvertSceneName (sceneName.ToLower ());
+    sceneNameText.text = currentSceneName = ConvertSceneName (sceneName.ToLower ());
   }
 
   public void UnDisplayDailogWithNoAnimate () {
