@@ -54,7 +54,9 @@ public class SlotRewardDialog : MonoBehaviour
 
     void OnAnimationCompleted()
     {
+        _queueImage.RemoveAt(0);
         OnRewardAnimationCompleted.Invoke();
+        PlayNextQueue();
     }
 
     void PlayNextQueue()
@@ -62,10 +64,9 @@ public class SlotRewardDialog : MonoBehaviour
         if (_queueImage.Count == 0)
             return;
 
-        // The sprite leaves the list before its animation begins. Only the item and shadow images
-        // change; the name images keep their sprites.
+        // The sprite stays first in the list until its animation completes. Only the item and shadow
+        // images change; the name images keep their sprites.
         var s = _queueImage[0];
-        _queueImage.RemoveAt(0);
 
         _imgItem.sprite = s;
         _imgItemShadow.sprite = s;
