@@ -123,8 +123,7 @@ public class SlotLevelUpDialog : MonoBehaviour {
   private void OnSimpleEvent (Ev.Animation.DialogEvent ev) {
 
     if (ev.message == "levelup_close") {
-      // Calling an iterator method without StartCoroutine does not run its body.
-      finishExitMessageBox ();
+      StartCoroutine (finishExitMessageBox ());
     }
   }
 }
