@@ -9,7 +9,7 @@ using DG.Tweening;
 public class Authenticateuser : MonoBehaviour
 {
 
-    Logger _logger = LoggerFactory.GetLogger ("Authenticateuser", LogLevel.Unassigned);
+    NLog.Logger _logger = LoggerFactory.GetLogger ("Authenticateuser", LogLevel.Unassigned);
     private void Start()
     {
 

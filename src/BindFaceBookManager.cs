@@ -7,7 +7,7 @@ using NLog;
 /// </summary>
 public class BindFaceBookManager : MonoBehaviour
 {
-    Logger _logger = LoggerFactory.GetLogger("BindFaceBookManager", LogLevel.Unassigned);
+    NLog.Logger _logger = LoggerFactory.GetLogger("BindFaceBookManager", LogLevel.Unassigned);
 
 	void OnEnable()
 	{

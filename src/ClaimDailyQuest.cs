@@ -6,7 +6,7 @@ using NLog;
 /// </summary>
 public class ClaimDailyQuest : MonoBehaviour
 {
-    private static readonly Logger _logger = LoggerFactory.GetLogger("ClaimDailyQuest", LogLevel.Unassigned);
+    private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("ClaimDailyQuest", LogLevel.Unassigned);
 
     #region "API Call"
     void OnEnable()

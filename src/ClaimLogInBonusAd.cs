@@ -7,7 +7,7 @@ using System;
 /// </summary>
 public class ClaimLogInBonusAd : MonoBehaviour
 {
-    private static readonly Logger _logger = LoggerFactory.GetLogger("ClaimLogInBonusAd", LogLevel.Unassigned);
+    private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("ClaimLogInBonusAd", LogLevel.Unassigned);
 
     #region "API Call"
     void OnEnable()

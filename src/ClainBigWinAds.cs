@@ -6,7 +6,7 @@ using NLog;
 /// </summary>
 public class ClainBigWinAds : MonoBehaviour
 {
-    private static readonly Logger _logger = LoggerFactory.GetLogger("ClainBigWinAds", LogLevel.Unassigned);
+    private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("ClainBigWinAds", LogLevel.Unassigned);
 
     #region "API Call"
     void OnEnable()

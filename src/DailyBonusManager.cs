@@ -9,7 +9,7 @@ using NLog;
 public class DailyBonusManager : MonoBehaviour
 {
 
-    Logger _logger = LoggerFactory.GetLogger("DailyBonusManager", LogLevel.Unassigned);
+    NLog.Logger _logger = LoggerFactory.GetLogger("DailyBonusManager", LogLevel.Unassigned);
 
     private void Start()
     {

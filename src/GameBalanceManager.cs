@@ -9,7 +9,7 @@ using NLog;
 /// </summary>
 public class GameBalanceManager : MonoBehaviour
 {
-    Logger _logger = LoggerFactory.GetLogger("GameBalanceManager", LogLevel.Unassigned);
+    NLog.Logger _logger = LoggerFactory.GetLogger("GameBalanceManager", LogLevel.Unassigned);
     string _balanceInfo;
 
     private void Start()

@@ -40,7 +40,7 @@ public class SMDailyBonus : MonoBehaviour {
 	bool isShowTimer = false;
 	int checkDateTime;
 
-	private Logger _logger = LoggerFactory.GetLogger("SMDailyBonus", LogLevel.Unassigned);
+	private NLog.Logger _logger = LoggerFactory.GetLogger("SMDailyBonus", LogLevel.Unassigned);
 
 	void Start () {
 

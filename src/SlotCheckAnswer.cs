@@ -29,7 +29,7 @@ using NLog;
 /// </summary>
 public class SlotCheckAnswer : MonoBehaviour
 {
-	private static readonly Logger _logger = LoggerFactory.GetLogger("SlotCheckAnswer", LogLevel.Unassigned);
+	private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("SlotCheckAnswer", LogLevel.Unassigned);
 
 	private const int HIGH_PAYOUT_RATIO = 5;
 

@@ -18,7 +18,7 @@ public class SlotGenerateAnswer : MonoBehaviour
 	private SlotRand.PayoutType _slotPayoutAns;
 	private int _countReroll;
 
-	private static readonly Logger _logger = LoggerFactory.GetLogger("SlotGenerateAnswer", LogLevel.Unassigned);
+	private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("SlotGenerateAnswer", LogLevel.Unassigned);
 
 	/// <summary>
 	/// Must run after SlotInfo has loaded and currSceneName is set, since the machine's row, column

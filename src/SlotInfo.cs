@@ -7,7 +7,7 @@ using NLog;
 /// </summary>
 public class SlotInfo : Singleton<SlotInfo> {
 
-	private static readonly Logger _logger = LoggerFactory.GetLogger("SlotInfo", LogLevel.Unassigned);
+	private static readonly NLog.Logger _logger = LoggerFactory.GetLogger("SlotInfo", LogLevel.Unassigned);
 
 	public JSONObject pointInfoJson;
 	public JSONObject levelInfoJson;

@@ -5,7 +5,7 @@ namespace GALMEZA.Connect
 {
 	public class PGConnect
 	{
-		static readonly Logger _logger = LoggerFactory.GetLogger("PGConnect", LogLevel.Unassigned);
+		static readonly NLog.Logger _logger = LoggerFactory.GetLogger("PGConnect", LogLevel.Unassigned);
 
 		public string url {get; private set;}
 

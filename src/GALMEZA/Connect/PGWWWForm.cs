@@ -5,7 +5,7 @@ namespace GALMEZA.Connect
 {
 	public class PGWWWForm
 	{
-		private static readonly Logger _logger = LoggerFactory.GetLogger (typeof(PGWWWForm).Name, LogLevel.Unassigned);
+		private static readonly NLog.Logger _logger = LoggerFactory.GetLogger (typeof(PGWWWForm).Name, LogLevel.Unassigned);
 
 		JSONObject _json;
 		public JSONObject json

@@ -5,7 +5,7 @@ namespace GALMEZA.Connect.Result
 {
 	public class Result : IResult
 	{
-		private static readonly Logger _logger = LoggerFactory.GetLogger (typeof(Result).Name, LogLevel.Unassigned);
+		private static readonly NLog.Logger _logger = LoggerFactory.GetLogger (typeof(Result).Name, LogLevel.Unassigned);
 		public ConnectResult connectResult {get; private set;}
 		public string rawResult {get; private set;}
 		public JSONObject jsonResult {get; private set;}
