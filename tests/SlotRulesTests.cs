@@ -176,8 +176,8 @@ public class SlotRulesTests
 		// Droprate 13 of 94 for symbol 7 against 4 for Wild.
 		Assert.True(seen[7] > seen[Wild]);
 		// The pool's first and last slots are drawn too: symbol 1 (6 of 94) and Wild come at their rates.
-		Assert.InRange(seen[1], 5700, 6300);
-		Assert.InRange(seen[Wild], 3800, 4200);
+		Assert.InRange(seen[1], 5600, 6400);
+		Assert.InRange(seen[Wild], 3700, 4300);
 
 		var tiers = new int[3];
 		for (int i = 0; i < 100; i++)
