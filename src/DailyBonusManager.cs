@@ -106,12 +106,12 @@ public class DailyBonusManager : MonoBehaviour
         {
             // Only the choice whose id equals got_choice_id sets the quantity and item; if none
             // matches, the earlier values stay.
-            int tgot_chioce_id = (int)result.jsonResult["dailybonus"]["got_choice_id"].n;
-            int tIndex = 0;
+            int tGotChoiceID = (int)result.jsonResult["dailybonus"]["got_choice_id"].n;
+            int tChoiceID = 0;
             foreach (JSONObject tInfo in result.jsonResult["dailybonus"]["choices"].list)
             {
-                tIndex = (int)tInfo["id"].n;
-                if (tIndex == tgot_chioce_id)
+                tChoiceID = (int)tInfo["id"].n;
+                if (tChoiceID == tGotChoiceID)
                 {
                     Singleton<SlotUserManager>.Instance._userData.dailyBonus_quantity_id = (int)tInfo["quantity"].n;
                     Singleton<SlotUserManager>.Instance._userData.dailyBonus_item_id = (int)tInfo["item_id"].n;
@@ -148,13 +148,13 @@ public class DailyBonusManager : MonoBehaviour
                 Singleton<SlotUserManager>.Instance._userData.dailyBonusRemainDateTime =
                     UTCHelper.ConvertFromUnixTimestamp (tTime);
 
-                int tIndex = 0;
+                int tItemID = 0;
                 foreach(JSONObject tInfo in result.jsonResult["mobile_user_info"]["item_list"].list)
                 {
-                    tIndex = (int)tInfo["item_id"].n;
+                    tItemID = (int)tInfo["item_id"].n;
                     // Only item 1 updates the coin balance, and the money display is refreshed for
                     // each match.
-                    if(tIndex == 1)
+                    if(tItemID == 1)
                     {
                         Singleton<SlotUserManager>.Instance._userData.coin = (double)tInfo["quantity"].n;
                         EventManager.QueueEvent(new SlotInfoEvent.OnSetMoney());
