@@ -156,7 +156,7 @@ public class DailyBonusManager : MonoBehaviour
                     // each match.
                     if(tItemID == 1)
                     {
-                        Singleton<SlotUserManager>.Instance._userData.coin = (double)tInfo["quantity"].n;
+                        Singleton<SlotUserManager>.Instance._userData.coin = tInfo["quantity"].n;
                         EventManager.QueueEvent(new SlotInfoEvent.OnSetMoney());
                     }
                 }

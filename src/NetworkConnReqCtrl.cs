@@ -110,7 +110,7 @@ public class NetworkConnReqCtrl : MonoBehaviour
 	#region Method : Creat unavailable internet dialog
 	public UnableToConnectDialog ShowDialogUnableToConnectInternet( UnableToConnectDialog.OnDailogEvent funcCallBack)
 	{
-		GameObject newDialog = (GameObject) GameObject.Instantiate(prefabUnableToConnectDialog);
+		GameObject newDialog = GameObject.Instantiate(prefabUnableToConnectDialog);
 		UnableToConnectDialog dlg = newDialog.GetComponent<UnableToConnectDialog>();
 		// The dialog's exit event triggers the retry, so closing the dialog is the retry action.
 		dlg.OnExitDialog += funcCallBack;
