@@ -13,7 +13,7 @@ using UnityEngine;
 /// </summary>
 public class GetBigWinAds : MonoBehaviour
 {
-	static NLog.Logger _logger = LoggerFactory.GetLogger ("GetLogInBonusAd");
+	static NLog.Logger _logger = LoggerFactory.GetLogger ("GetBigWinAds");
 	
 	void OnEnable()
 	{
