@@ -45,7 +45,7 @@ public class GameBalanceManager : MonoBehaviour
         LoadSlotBalanceFromLocal();
         // The raw text is parsed again because a failed result may not carry parsed JSON.
         JSONObject tAllInfo = new JSONObject(result.rawResult, -2, false, false);
-        string tv = tAllInfo.HasField("gamebalance")
+        string tVersion = tAllInfo.HasField("gamebalance")
             ? "V " + Psss.removeQuotes(tAllInfo["gamebalance"]["gbversion"].ToString())
             : string.Empty;
 
@@ -96,9 +96,9 @@ public class GameBalanceManager : MonoBehaviour
             // The raw response is saved before the event is queued, so the next failed fetch can
             // fall back to it.
             Psss.writeToDisk(_balanceInfo, "SMPointInfo");
-            string tv = "V " + Psss.removeQuotes(result.jsonResult["gamebalance"]["gbversion"].ToString());
+            string tVersion = "V " + Psss.removeQuotes(result.jsonResult["gamebalance"]["gbversion"].ToString());
             // The version label is built as "V " plus gbversion without quotes.
-            EventManager.QueueEvent(new SlotGameBalanceEvent.OnSuccessfulGetGameBalance(_balanceInfo, true, tv));
+            EventManager.QueueEvent(new SlotGameBalanceEvent.OnSuccessfulGetGameBalance(_balanceInfo, true, tVersion));
         }
         else if (result.connectResult == GALMEZA.Connect.Result.ConnectResult.INVALID_JSON)
         {
