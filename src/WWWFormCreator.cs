@@ -19,10 +19,10 @@ public class WWWFormCreator {
 		json.AddField (key, str);
 	}
 
-	public void AddField(string key, int str)
+	public void AddField(string key, int value)
 	{
-		form.AddField (key, str);
-		json.AddField (key, str);
+		form.AddField (key, value);
+		json.AddField (key, value);
 	}
 
 	public void AddChecksum(int isDebug, int reqCount, string subfix = "")
