@@ -86,7 +86,7 @@ public class SlotBigWinDialog : MonoBehaviour {
     }
 
     void OnReplayEvent(ReplayDialog ev) {
-        DisplayDailogWithNoAnimate(ev._amountofWin, ev._canWatchAds);
+        DisplayDailogWithNoAnimate(ev._amountOfWin, ev._canWatchAds);
     }
 
     void OnClose_Dialog(CloseBigWin ev) {

@@ -5,12 +5,12 @@ namespace Ev.BigWin
         /// <summary>
         /// Carries the win amount and an int ad flag for the replay dialog.
         /// </summary>
-        public ReplayDialog(double amountofWin, int canWatchAds)
+        public ReplayDialog(double amountOfWin, int canWatchAds)
 		{
-			_amountofWin = amountofWin;
+			_amountOfWin = amountOfWin;
 			_canWatchAds = canWatchAds;
 		}
-        public double _amountofWin;
+        public double _amountOfWin;
 		public int _canWatchAds;
 	}
 
