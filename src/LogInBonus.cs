@@ -1,4 +1,4 @@
-using Libraries.Tweening;
+using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using NLog;
 using GALMEZA.Connect;

@@ -1,4 +1,3 @@
-// Stand-in for plug-ins whose namespaces the code only imports (DevionGames UI Widgets, Libraries.Tweening): each namespace
-// holds one internal marker type, because an empty namespace does not reach the game assembly.
+// Stand-in for the plug-in whose namespace the code only imports (DevionGames UI Widgets): the namespace holds one
+// internal marker type, because an empty namespace does not reach the game assembly.
 namespace DevionGames.UIWidgets { internal static class NamespaceMarker { } }
-namespace Libraries.Tweening { internal static class NamespaceMarker { } }
