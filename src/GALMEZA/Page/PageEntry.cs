@@ -83,9 +83,9 @@ namespace GALMEZA.Page
         }
 
         /// <summary>
-        /// Clears every row and the item list, despite its name.
+        /// Clears every row and the item list.
         /// </summary>
-        public void AddAllEntries()
+        public void RemoveAllEntries()
         {
             foreach(var row in _rows)
             {
