@@ -13,7 +13,7 @@ namespace GALMEZA.Page
         int _pageIndex;
         [SerializeField] int rowCount;
         
-        List<IPageItem> _listBaseShopItemEntry = new List<IPageItem>(); //håndterer Page entry
+        List<IPageItem> _listItems = new List<IPageItem>(); //håndterer Page entry
         
         Row[] _rows;
 
@@ -92,7 +92,7 @@ namespace GALMEZA.Page
                 row.RemoveAllEntries();
             }
 
-            _listBaseShopItemEntry.Clear();
+            _listItems.Clear();
         }
 
         public void AddEntry(IPageItem e)
@@ -101,7 +101,7 @@ namespace GALMEZA.Page
             if (IsFull)
                 return;
 
-            _listBaseShopItemEntry.Add(e);
+            _listItems.Add(e);
 
             // Places the item in the first row that still has room, filling rows top to bottom.
             for (int i = 0; i < _rows.Length; i++)
