@@ -79,14 +79,14 @@ namespace GALMEZA.Connect
 			_json.SetField (key, str);
 		}
 
-		public void AddField(string key, int str) 
+		public void AddField(string key, int value) 
 		{
-			_json.SetField (key, str.ToString());
+			_json.SetField (key, value.ToString());
 		}
 
-		public void AddField(string key, float str) 
+		public void AddField(string key, float value) 
 		{
-			_json.SetField (key, str.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			_json.SetField (key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 }
