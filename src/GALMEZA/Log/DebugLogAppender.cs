@@ -19,8 +19,7 @@ namespace GALMEZA.Log {
         }
 
         private void log(LogInfomation logInfo) {
-            string msg = string.Empty;
-            msg = _defaultLogMessageFormatter.FormatMessage(logInfo.logger, logInfo.logLevel, logInfo.message);
+            string msg = _defaultLogMessageFormatter.FormatMessage(logInfo.logger, logInfo.logLevel, logInfo.message);
 
             Message(logInfo.logLevel, msg);
         }
