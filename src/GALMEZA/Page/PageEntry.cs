@@ -13,7 +13,7 @@ namespace GALMEZA.Page
         int _pageIndex;
         [SerializeField] int rowCount;
         
-        List<IPageItem> _listBaseShopItemEntry = new List<IPageItem>(); //håndterer Page entry
+        List<IPageItem> _listItems = new List<IPageItem>(); //håndterer Page entry
         
         Row[] _rows;
 
@@ -83,16 +83,16 @@ namespace GALMEZA.Page
         }
 
         /// <summary>
-        /// Clears every row and the item list, despite its name.
+        /// Clears every row and the item list.
         /// </summary>
-        public void AddAllEntries()
+        public void RemoveAllEntries()
         {
             foreach(var row in _rows)
             {
                 row.RemoveAllEntries();
             }
 
-            _listBaseShopItemEntry.Clear();
+            _listItems.Clear();
         }
 
         public void AddEntry(IPageItem e)
@@ -101,7 +101,7 @@ namespace GALMEZA.Page
             if (IsFull)
                 return;
 
-            _listBaseShopItemEntry.Add(e);
+            _listItems.Add(e);
 
             // Places the item in the first row that still has room, filling rows top to bottom.
             for (int i = 0; i < _rows.Length; i++)
