@@ -45,7 +45,7 @@ public class DailyBonusCtrl : MonoBehaviour
         /// Number of UpdateClockText chains still waiting. Only a chain that wakes up with no other
         /// chain waiting keeps ticking, which stops ResetClock from stacking two chains.
         /// </summary>
-        private int _updateClickCount;
+        private int _updateClockCount;
 
         /// <summary>Number of MakeDailyBonusBtnReady waits started; only the latest shows the button.</summary>
         private int _btnReadyCount;
@@ -111,13 +111,13 @@ public class DailyBonusCtrl : MonoBehaviour
                         int gotID = (int)jobj["got_id"].n;
 
                         float coin_gain = 0;
-                        float gotID_test = 0;
+                        float candidateID = 0;
 
                         for (int i = 0; i < jobj["candidate_bonus"].Count; i++)
                         {
                                 var jitem = jobj["candidate_bonus"][i];
-                                gotID_test = float.Parse(Psss.removeQuotes(jitem["id"].ToString()));
-                                if (gotID_test == gotID)
+                                candidateID = float.Parse(Psss.removeQuotes(jitem["id"].ToString()));
+                                if (candidateID == gotID)
                                 {
                                         coin_gain = float.Parse(jitem["candidate_coin"].str);
                                         break;
@@ -353,17 +353,17 @@ public class DailyBonusCtrl : MonoBehaviour
 
         private IEnumerator UpdateClockText(float timeDelay)
         {
-                _updateClickCount++;
+                _updateClockCount++;
 
                 yield return new WaitForSeconds(timeDelay);
 
-                if (_updateClickCount > 1)
+                if (_updateClockCount > 1)
                 {
-                        _updateClickCount--;
+                        _updateClockCount--;
                         yield break;
                 }
 
-                _updateClickCount--;
+                _updateClockCount--;
 
                 // Counts down once per tick. Ticks are 1 s apart after the first 0.05 s tick, so
                 // the display roughly follows real time.
@@ -434,13 +434,13 @@ public class DailyBonusCtrl : MonoBehaviour
                         var jitem = values[index];
 
                         string result = string.Empty;
-                        string mS = jitem["candidate_name"].str;
+                        string candidateName = jitem["candidate_name"].str;
 
-                        for (int i = 0; i < mS.Length; i++)
+                        for (int i = 0; i < candidateName.Length; i++)
                         {
                                 // Puts one character per line so the name reads vertically on the
                                 // slot.
-                                result = result + string.Empty + mS[i] + "\n";
+                                result = result + string.Empty + candidateName[i] + "\n";
                         }
                         // Drops the trailing newline. An empty name would make Substring throw,
                         // since the length would be -1.
