@@ -54,8 +54,6 @@ public class DailyBonusCtrl : MonoBehaviour
         void Start()
         {
                 Init();
-
-                var gg = GameObject.Find("SlotMachineInstance");
         }
 
         /// <summary>
