@@ -45,8 +45,7 @@ public class BuyDialogCtrl : MonoBehaviour
 	void purchaseServerSucessed(string message)
 	{
 	    Debug.Log("purchaseServerSucessed :: " + message);
-	    string data = message;
-	    JSONObject j = new JSONObject(data);
+	    JSONObject j = new JSONObject(message);
 	    var strcode = j["code"].ToString();
 	    strcode = Psss.removeQuotes(strcode);
 

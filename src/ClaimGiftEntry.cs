@@ -62,7 +62,7 @@ public class ClaimGiftEntry : MonoBehaviour
 		JSONObject json = new JSONObject(msg);
 		// Code is read before the IsNull check, so a response without a code field fails before
 		// that check runs.
-		float serverCode = (float)json["code"].n;
+		float serverCode = json["code"].n;
 		if(!json.IsNull && serverCode == 200)
 		{
 			_refInfo.SetField("is_claimed", true);
