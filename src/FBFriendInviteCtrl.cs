@@ -27,23 +27,23 @@ public class FBFriendInviteCtrl : MonoBehaviour
 
     // -- Methods
 
-    public void RemoveAllMessages()
+    public void RemoveAllEntries()
     {
         _pageCtrl.RemoveAllItems();
     }
 
     /// <summary>
-    /// The player must be set before LoadMessages, which reads its usernameCode.
+    /// The player must be set before LoadFriendBonusList, which reads its usernameCode.
     /// </summary>
     public void Open(SlotUserData playerInfo)
     {
         _rootOfFriend.SetActive(true);
         _playerInfo = playerInfo;
 
-        LoadMessages();
+        LoadFriendBonusList();
     }
 
-    private void LoadMessages()
+    private void LoadFriendBonusList()
     {
         ServerConnect.GetFriendBonusList(_playerInfo.usernameCode, Callback_GetFriendBonusList_Success, Callback_GetFriendBonusList_Failed);
     }
@@ -55,12 +55,12 @@ public class FBFriendInviteCtrl : MonoBehaviour
 
         foreach (var item in json.list)
         {
-            FBFriendRewardEntry aMessageEntry;
+            FBFriendRewardEntry aRewardEntry;
 
-            aMessageEntry = Instantiate(_prefebFBFriendRewardEntry);
-            aMessageEntry.Init(item);
+            aRewardEntry = Instantiate(_prefebFBFriendRewardEntry);
+            aRewardEntry.Init(item);
 
-            _pageCtrl.AddItem(aMessageEntry);
+            _pageCtrl.AddItem(aRewardEntry);
         }
 
         // Called once after all items are added so the page control can lay them out.
@@ -69,7 +69,7 @@ public class FBFriendInviteCtrl : MonoBehaviour
 
     #region Connect server
 
-    private void Callback_ReceiveMessage_Log (MethodBase method, IResult result)
+    private void Callback_GetFriendBonusList_Log (MethodBase method, IResult result)
     {
         string aClassMethodName = Logger.MethodName(method);
         
@@ -90,7 +90,7 @@ public class FBFriendInviteCtrl : MonoBehaviour
 
     private void Callback_GetFriendBonusList_Success(IResult result)
     {
-        Callback_ReceiveMessage_Log(MethodBase.GetCurrentMethod(), result);
+        Callback_GetFriendBonusList_Log(MethodBase.GetCurrentMethod(), result);
 
         switch(result.connectResult)
         {

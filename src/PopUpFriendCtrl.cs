@@ -27,7 +27,7 @@ public class PopUpFriendCtrl : MonoBehaviour
     public void Close()
     {
         // Entries are cleared on close so the next open rebuilds them from the server.
-        _inviteFriendCtrl.RemoveAllMessages();
+        _inviteFriendCtrl.RemoveAllEntries();
         panelInviteFriend.SetActive(false);
     }
 }
