@@ -45,23 +45,23 @@ public class LogInBonus : MonoBehaviour
 	
 	
 	void LoadLogInBonus(){
-		ServerConnect.GetLoginBonus(_userID, SlotUserManager.Instance._userData.sessionKey, Callback_ReceiveMessage_Success, Callback_ReceiveMessage_Failed);
+		ServerConnect.GetLoginBonus(_userID, SlotUserManager.Instance._userData.sessionKey, Callback_GetLoginBonus_Success, Callback_GetLoginBonus_Failed);
 	}
 	
-	void Callback_ReceiveMessage_Log(System.Reflection.MethodBase method, IResult result)
+	void Callback_GetLoginBonus_Log(System.Reflection.MethodBase method, IResult result)
     {
         string method_name = NLog.Logger.MethodName(method);
         _logger.Trace("{0} checkResult={1} serverCode=({2}){3}", method_name, result.connectResult.ToString(), result.serverCode, result.serverCode.ToString());
         _logger.Debug("{0} jsonRespond=\n{1}", MsgColor.cyan, method_name, result.jsonResult.Print(true));
     }
 	
-	void Callback_ReceiveMessage_Success(IResult result){
+	void Callback_GetLoginBonus_Success(IResult result){
 		
 		_logger.Trace("ReceiveMessage Success ---> " + result.rawResult );
 		
 		// GetCurrentMethod passes this callback's name so the log shows which callback handled the
 		// reply.
-		Callback_ReceiveMessage_Log(System.Reflection.MethodBase.GetCurrentMethod(), result);
+		Callback_GetLoginBonus_Log(System.Reflection.MethodBase.GetCurrentMethod(), result);
 		
 		if (result.connectResult == ConnectResult.SUCCESS) {
 			_logger.Trace("++++++ ReceiveMessage Success +++++");
@@ -81,7 +81,7 @@ public class LogInBonus : MonoBehaviour
 		}
 	}
 	
-	void Callback_ReceiveMessage_Failed(IResult result)
+	void Callback_GetLoginBonus_Failed(IResult result)
 	{
 		 _logger.Trace("ReceiveMessage Failed ---> " + result.rawResult );
 		EventManager.QueueEvent( new SlotLogInBonusEvent.OnFailLogInBonus() ); 
