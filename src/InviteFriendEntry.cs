@@ -87,8 +87,8 @@ public class InviteFriendEntry : MonoBehaviour, IPageItem
         // the reward shows.
         if (json.HasField("is_claim"))
         {
-            int ccc = json.SafeInt("is_claim");
-            if (ccc == 1)
+            int isClaim = json.SafeInt("is_claim");
+            if (isClaim == 1)
             {
                 collectButton.SetActive(false);
                 rewardObj.SetActive(false);

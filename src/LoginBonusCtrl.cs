@@ -201,9 +201,9 @@ public class LoginBonusCtrl : MonoBehaviour {
             JSONObject jsonday = result["loginbonus"]["loginbonus_item_list"][i.ToString()];
 
             // Item values are fractions scaled for display, e.g. 0.15 shows as "15%".
-            int percentcost = (int)(jsonday["boost_coin_percentage"].n * 100);
+            int boostPercent = (int)(jsonday["boost_coin_percentage"].n * 100);
 
-            logInBonusTextList[i - 1].text = percentcost.ToString() + "%";
+            logInBonusTextList[i - 1].text = boostPercent.ToString() + "%";
 
 
         }
