@@ -47,7 +47,7 @@ public class MessageInBoxCtrl: MonoBehaviour
 		// rows.
 		foreach (JSONObject j in json.list)
 		{
-			MessageEntry e = Instantiate(_prefebMessageEntry) as MessageEntry;
+			MessageEntry e = Instantiate(_prefebMessageEntry);
 			e.Init(j, OnMessageClicked);
 			_pageCtrl.AddItem(e);
 		}

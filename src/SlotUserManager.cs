@@ -443,43 +443,43 @@ public class SlotUserManager : Singleton<SlotUserManager>
 
     public double GetSlotBet()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.betList[key];
     }
  
     public int GetSlotFreespinCount()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.freespinList[key];
     }
 
     public int GetSlotFreespinTotal()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.freespinTotalList[key];
     }
 
     public double GetSlotFreespinTotalWin()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.freespinTotalWinList[key];
     }
 
     public int GetSlotLine()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         return _userData.lineList[key];
     }
 
     public double GetSlotTotalBet()
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
-        _logger.Trace("GetSlotTotalBet ::" + ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName);
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
+        _logger.Trace("GetSlotTotalBet ::" + Singleton<SlotMachine>.Instance.currSceneName);
         int key = _userData.sceneNameList[_sceneName.ToLower()];        
         double totalBet = _userData.lineList[key] * _userData.betList[key];
         return totalBet;
@@ -487,34 +487,34 @@ public class SlotUserManager : Singleton<SlotUserManager>
 
     public void SetSlotBet(double tBet)
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         _userData.betList[key] = tBet;
     }
 
     public void SetSlotLine(int tline)
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         _userData.lineList[key] = tline;
     }
     public void SetFreeSpinCount(int tCount)
     {
-       _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+       _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
        int key = _userData.sceneNameList[_sceneName.ToLower()];
         _userData.freespinList[key] = tCount;
     }
 
     public void SetFreeSpinTotal(int tCount)
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         _userData.freespinTotalList[key] = tCount;
     }
 
     public void SetFreeSpinTotalWin(double tCount)
     {
-        _sceneName = ((SlotMachine)Singleton<SlotMachine>.Instance).currSceneName;
+        _sceneName = Singleton<SlotMachine>.Instance.currSceneName;
         int key = _userData.sceneNameList[_sceneName.ToLower()];
         _userData.freespinTotalWinList[key] = tCount;
     }
