@@ -345,8 +345,6 @@ public class SlotUserManager : Singleton<SlotUserManager>
             }
         }
 
-        string fileid = String.Empty;
-
         _userData.usernameCode = Psss.removeQuotes(json["username"].ToString());
         _userData.sessionKey = json["session_key"].str;
         _logger.Trace("New Session Key received");
@@ -365,7 +363,7 @@ public class SlotUserManager : Singleton<SlotUserManager>
             _userData.fileID = Psss.encodeText(_userData.usernameCode);
         }
 
-        _userData.fbID = fileid;
+        _userData.fbID = String.Empty;
 
         int key = 0;
         bool isUnlock = false;
