@@ -25,8 +25,8 @@ public class SlotCalculateScore : MonoBehaviour
         sceneName = Singleton<SlotMachine>.Instance.currSceneName;
 		// Needs a GameObject named "script--SlotPointInfo" in the scene. Otherwise GetComponent is
 		// called on null.
-		GameObject test = GameObject.Find ("script--SlotPointInfo");
-		_pointInfo = test.GetComponent<SlotPointManager> ();
+		GameObject pointInfoObj = GameObject.Find ("script--SlotPointInfo");
+		_pointInfo = pointInfoObj.GetComponent<SlotPointManager> ();
 		Debug.Log("SlotCalculateScore :: OnStart");
 	}
 
@@ -43,14 +43,14 @@ public class SlotCalculateScore : MonoBehaviour
 
 			// Ensures _pointInfo is set even when called before Start.
 			InitInfo ();
-			var test = _pointInfo.GetMinPayOutBySymbol(sceneName, sSymbol);
+			var minPayout = _pointInfo.GetMinPayOutBySymbol(sceneName, sSymbol);
 
 			if (_minPayoutList == null) 
 			{
 				_minPayoutList = new Dictionary<string, int> ();
 			}
 
-			_minPayoutList.Add(sSymbol, test);
+			_minPayoutList.Add(sSymbol, minPayout);
 
 		}
 
@@ -64,8 +64,8 @@ public class SlotCalculateScore : MonoBehaviour
 		}
 		sceneName = Singleton<SlotMachine>.Instance.currSceneName;
 
-		var test = GameObject.Find ("script--SlotPointInfo");
-		_pointInfo = test.GetComponent<SlotPointManager> ();
+		var pointInfoObj = GameObject.Find ("script--SlotPointInfo");
+		_pointInfo = pointInfoObj.GetComponent<SlotPointManager> ();
 
 
 	}
