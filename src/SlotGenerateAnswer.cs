@@ -26,10 +26,10 @@ public class SlotGenerateAnswer : MonoBehaviour
 	/// </summary>
 	public void InitSlotGenerateAnswer (int tAmountOfNumber)
 	{
-		JSONObject test = Singleton<SlotInfo>.Instance.GetSlotInfo (Singleton<SlotMachine>.Instance.currSceneName);
-		this._amountOfLine = (int)(test["max_line"].n);
-		this._maxRow = (int)(test["max_row"].n);
-		this._maxCoulmn = (int)(test["max_col"].n);
+		JSONObject slotInfo = Singleton<SlotInfo>.Instance.GetSlotInfo (Singleton<SlotMachine>.Instance.currSceneName);
+		this._amountOfLine = (int)(slotInfo["max_line"].n);
+		this._maxRow = (int)(slotInfo["max_row"].n);
+		this._maxCoulmn = (int)(slotInfo["max_col"].n);
 		this._amountOfNumber = tAmountOfNumber;
 		this._slotAnsInfo = new SlotAnswerInfo (_amountOfLine, _maxRow, _maxCoulmn);
 		this._slotRand = GameObject.Find ("script--SlotRand").GetComponent<SlotRand> ();
