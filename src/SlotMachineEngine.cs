@@ -89,11 +89,11 @@ public class SlotMachineEngine : MonoBehaviour
     {
         // The row, column and line counts come from the slot info of the current scene. Every
         // per-column array below is sized by max_col.
-        JSONObject tmp = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
+        JSONObject slotInfo = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
 
-        _maxLine = (int)tmp["max_line"].n;
-        _maxRow = (int)tmp["max_row"].n;
-        _maxColumn = (int)tmp["max_col"].n;
+        _maxLine = (int)slotInfo["max_line"].n;
+        _maxRow = (int)slotInfo["max_row"].n;
+        _maxColumn = (int)slotInfo["max_col"].n;
         GameObject slotRandObj = GameObject.Find("script--SlotRand");
         _slotRand = slotRandObj.GetComponent<SlotRand>();
         _slotRand.SlotRandInit();
@@ -172,10 +172,10 @@ public class SlotMachineEngine : MonoBehaviour
         {
 
             int colIdx = columIdx + 1;
-            GameObject tmpObj ; 
+            GameObject columnObj ; 
             // The scene must contain "SlotColumn{idx}_{col}" objects for every column, numbered
             // from 1.
-            tmpObj =  GameObject.Find("SlotColumn" + idx + "_" + colIdx);
+            columnObj =  GameObject.Find("SlotColumn" + idx + "_" + colIdx);
         
             tmpStartColPosition = _startColPosition + (_colOffsetPos * columIdx);
 
@@ -183,39 +183,39 @@ public class SlotMachineEngine : MonoBehaviour
             {
                 tmpStartRowPosition = _rowOffsetPos * rowIdx * -1;
 
-                GameObject tmp = GameObject.Instantiate(_numberPrefab) as GameObject;
-                tmp.transform.SetParent(tmpObj.transform);
-                tmp.name = "SlotRow" + rowIdx;
-                tmp.transform.localPosition = new Vector3(0, tmpStartRowPosition, tmpObj.transform.localPosition.z);
-                tmp.transform.localScale = Vector3.one;
+                GameObject cellObj = GameObject.Instantiate(_numberPrefab);
+                cellObj.transform.SetParent(columnObj.transform);
+                cellObj.name = "SlotRow" + rowIdx;
+                cellObj.transform.localPosition = new Vector3(0, tmpStartRowPosition, columnObj.transform.localPosition.z);
+                cellObj.transform.localScale = Vector3.one;
                 
-                int idxTmp = _slotRand.RandomNo();
+                int symbolIdx = _slotRand.RandomNo();
                 // When coming back from a minigame, the visible cells of the result strip show the
                 // answer saved before the bonus instead of random symbols.
                 if (idx == 3 && Singleton<SlotMachine>.Instance.IsBackFromMinigame && rowIdx >= 1)
                 {
-                    idxTmp = Singleton<SlotMachine>.Instance.GetSlotAnswerBeforeBonus(columIdx, rowIdx-1);
+                    symbolIdx = Singleton<SlotMachine>.Instance.GetSlotAnswerBeforeBonus(columIdx, rowIdx-1);
                 }
-                SetSlotImageByIdx(idxTmp,tmp,true);
+                SetSlotImageByIdx(symbolIdx,cellObj,true);
             }
 
             if (idx == 1)
             {
                 posStartRol = _startRowInUIPosition + (_rowOffsetPos * totalCol);
-                _slotReel[0].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol, 0);
+                _slotReel[0].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol, 0);
             }
             else if (idx == 2)
             {
                 
                 posStartRol1 = _startRowInUIPosition + (_rowOffsetPos * totalCol);
-                _slotReel[1].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol1, 0);
+                _slotReel[1].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol1, 0);
 
             }else if (idx == 3)
             {
-                _slotReel[2].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition,_startRowInUIPosition, 0);
+                _slotReel[2].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition,_startRowInUIPosition, 0);
             }
 
             
