@@ -94,12 +94,12 @@ public class SlotMachineEngine : MonoBehaviour
         _maxLine = (int)slotInfo["max_line"].n;
         _maxRow = (int)slotInfo["max_row"].n;
         _maxColumn = (int)slotInfo["max_col"].n;
-        GameObject slotRandObj = GameObject.Find("script--SlotRand");
-        _slotRand = slotRandObj.GetComponent<SlotRand>();
+        GameObject scriptObj = GameObject.Find("script--SlotRand");
+        _slotRand = scriptObj.GetComponent<SlotRand>();
         _slotRand.SlotRandInit();
 
-        slotRandObj = GameObject.Find("script--GenerateAnswer");
-        _slotGenAns = slotRandObj.GetComponent<SlotGenerateAnswer>();
+        scriptObj = GameObject.Find("script--GenerateAnswer");
+        _slotGenAns = scriptObj.GetComponent<SlotGenerateAnswer>();
         _slotGenAns.InitSlotGenerateAnswer(_slotRand.highestNumber);
         posStartRol = 0;
         posStartRol1 = 0;
@@ -133,11 +133,11 @@ public class SlotMachineEngine : MonoBehaviour
         // Strip 0 is parked (maxRow*2+16) rows above the column top and strip 1 is parked
         // (maxRow+8) rows above it. With maxRow 3 that is 22 and 11 rows, so the two filler strips
         // start stacked.
-        int totalCol = _maxRow * 2 + 16;
-        InitPrefabSlotBySetIdx(1, _maxRow + 8, _maxColumn,totalCol);
+        int parkingRows = _maxRow * 2 + 16;
+        InitPrefabSlotBySetIdx(1, _maxRow + 8, _maxColumn,parkingRows);
 
-        totalCol = _maxRow + 8;
-        InitPrefabSlotBySetIdx(2, _maxRow + 8, _maxColumn,totalCol);
+        parkingRows = _maxRow + 8;
+        InitPrefabSlotBySetIdx(2, _maxRow + 8, _maxColumn,parkingRows);
         // The result strip has maxRow+1 cells. Cell 0 is a random filler above the visible rows,
         // and cells 1..maxRow hold the answer.
         InitPrefabSlotBySetIdx(3, _maxRow + 1, _maxColumn,0);
@@ -159,10 +159,10 @@ public class SlotMachineEngine : MonoBehaviour
     
     /// <summary>
     /// Fills one strip per column with maxrow symbol cells spaced _rowOffsetPos apart, then places
-    /// the strip and stores it in _slotReel[idx-1]. For strips 1 and 2, totalCol is the parking
+    /// the strip and stores it in _slotReel[idx-1]. For strips 1 and 2, parkingRows is the parking
     /// height in rows.
     /// </summary>
-    void InitPrefabSlotBySetIdx(int idx, int maxrow, int maxcol,int totalCol)
+    void InitPrefabSlotBySetIdx(int idx, int maxrow, int maxcol,int parkingRows)
     {
         float tmpStartColPosition = 0;
         float tmpStartRowPosition = 0;
@@ -201,14 +201,14 @@ public class SlotMachineEngine : MonoBehaviour
 
             if (idx == 1)
             {
-                posStartRol = _startRowInUIPosition + (_rowOffsetPos * totalCol);
+                posStartRol = _startRowInUIPosition + (_rowOffsetPos * parkingRows);
                 _slotReel[0].slotReelList[columIdx] = columnObj;
                 columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol, 0);
             }
             else if (idx == 2)
             {
                 
-                posStartRol1 = _startRowInUIPosition + (_rowOffsetPos * totalCol);
+                posStartRol1 = _startRowInUIPosition + (_rowOffsetPos * parkingRows);
                 _slotReel[1].slotReelList[columIdx] = columnObj;
                 columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol1, 0);
 
