@@ -575,13 +575,13 @@ public class SlotMachineEngine : MonoBehaviour
     /// </summary>
     void SetAnswerOnslot(int col)
     {
-        string getIdxReel;
+        string cellName;
         SlotAnswerInfo answerInfo = _slotGenAns.GetAnswerInfo();
         int IdxAns = 0;
         for (int row = 0; row < (_maxRow + 1); row++)
         {
-            getIdxReel = "SlotRow" + row;
-            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(getIdxReel);
+            cellName = "SlotRow" + row;
+            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
             if (row > 0)
             {
                 IdxAns = answerInfo.GetAnswerList(col, row - 1);
