@@ -51,8 +51,7 @@ public class SlotInfo : Singleton<SlotInfo> {
 		if (string.IsNullOrEmpty(info)) {
 			_logger.Info ("SlotMachine :: LoadLevelInfo :: no save data !!!!!");
 		} else {
-			JSONObject temp = new JSONObject (info);
-			levelInfoJson = temp;
+			levelInfoJson = new JSONObject (info);
 		}
 	}
 
@@ -62,8 +61,7 @@ public class SlotInfo : Singleton<SlotInfo> {
 		if (string.IsNullOrEmpty(info)) {
 			_logger.Info ("SlotMachine :: LoadLevelInfo :: no save data !!!!!");
 		} else {
-			JSONObject temp = new JSONObject (info);
-			slotInfoJson = temp;
+			slotInfoJson = new JSONObject (info);
 		}
 	}
 
