@@ -46,14 +46,13 @@ public class SlotLevelManger : MonoBehaviour {
 	public void loadLevelInfo(){
 		//load from resource SMLevelInfo
 		TextAsset txt = Resources.Load("SMLevelInfo") as TextAsset;
-		string content =(string)txt.text ;
+		string content =txt.text ;
 		
 		
 		if(string.IsNullOrEmpty(content)){
 			Debug.Log("SlotMachine :: loadUserInfo :: no save data !!!!!");
 		}else{
-			JSONObject j = new JSONObject(content);
-			_levelInfo = j;
+			_levelInfo = new JSONObject(content);
 			ParseLevelInfo(_levelInfo);
 			SetSlotMinMaxExp();
 		}
