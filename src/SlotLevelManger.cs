@@ -142,7 +142,7 @@ public class SlotLevelManger : MonoBehaviour {
 		//		if exp >= _maxExp
 		//		Set Early  data
 
-		if(Singleton<SlotUserManager>.Instance._userData.slotLevel < 22){
+		if(Singleton<SlotUserManager>.Instance._userData.slotLevel < Const.kMAX_LEVEL){
 			_logger.Trace("CheckLevelUp :: Exp = "+ Singleton<SlotUserManager>.Instance._userData.slotExp + " Max Exp :: " + _maxExp);
 			
 			if(Singleton<SlotUserManager>.Instance._userData.slotExp >= _maxExp){
