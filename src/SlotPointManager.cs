@@ -42,8 +42,8 @@ public class SlotPointManager : MonoBehaviour {
 
 		if(string.IsNullOrEmpty(content)){
 			//load from resource SMPointInfo
-			TextAsset txt = Resources.Load<TextAsset>("SMPointInfo") as TextAsset;
-			content =(string)txt.text ;
+			TextAsset txt = Resources.Load<TextAsset>("SMPointInfo");
+			content =txt.text ;
 		}
 
         JSONObject j = new JSONObject(content);
