@@ -67,17 +67,17 @@ public class SlotPointManager : MonoBehaviour {
 		}
 		
 		string tempSceneName = sceneNameDict[sceneName.ToLower()];
-		string temp = string.Empty;
+		string key = string.Empty;
 	
 		if(_pointInfo != null){
 			
 			// Machines are keyed "1" to "8" in the balance data. Only the first entry whose name
 			// matches is used.
 			for(int i =1; i <= 8; i ++){
-				temp = i.ToString();
-				if(_pointInfo[temp]["name"].str == tempSceneName){
+				key = i.ToString();
+				if(_pointInfo[key]["name"].str == tempSceneName){
 					
-					foreach (JSONObject symbols_table in _pointInfo[temp]["game_balance"].list)
+					foreach (JSONObject symbols_table in _pointInfo[key]["game_balance"].list)
 					{	
 						string tempSymbol = symbols_table["symbol"].str;
 						
@@ -116,15 +116,15 @@ public class SlotPointManager : MonoBehaviour {
 		int balance = 0;
 		
 		string tempSceneName = sceneNameDict[sceneName.ToLower()];
-		string temp = string.Empty;
+		string key = string.Empty;
 		
 		if(_pointInfo != null){
 			
 			for(int i =1; i <= 8; i ++){
-				temp = i.ToString();
-				if(_pointInfo[temp]["name"].str == tempSceneName){
+				key = i.ToString();
+				if(_pointInfo[key]["name"].str == tempSceneName){
 					
-					foreach(JSONObject symbols_table in _pointInfo[temp]["game_balance"].list)
+					foreach(JSONObject symbols_table in _pointInfo[key]["game_balance"].list)
 					{	
 						string tempSymbol = Psss.removeQuotes(symbols_table["symbol"].ToString());
 
