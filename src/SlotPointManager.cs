@@ -73,7 +73,7 @@ public class SlotPointManager : MonoBehaviour {
 			
 			// Machines are keyed "1" to "8" in the balance data. Only the first entry whose name
 			// matches is used.
-			for(int i =1; i <= 8; i ++){
+			for(int i =1; i <= config.AMOUNT_WORLD; i ++){
 				key = i.ToString();
 				if(_pointInfo[key]["name"].str == tempSceneName){
 					
@@ -83,8 +83,8 @@ public class SlotPointManager : MonoBehaviour {
 						
 						if(tempSymbol == symbol){
 							
-							if(amount >= 5){
-								amount = 5;
+							if(amount >= config.MAX_PAYOUT){
+								amount = config.MAX_PAYOUT;
 							}
 							tempPO = "payout" + amount;
 							tempbalance = Psss.removeQuotes(symbols_table[tempPO].ToString());
@@ -120,7 +120,7 @@ public class SlotPointManager : MonoBehaviour {
 		
 		if(_pointInfo != null){
 			
-			for(int i =1; i <= 8; i ++){
+			for(int i =1; i <= config.AMOUNT_WORLD; i ++){
 				key = i.ToString();
 				if(_pointInfo[key]["name"].str == tempSceneName){
 					
@@ -128,7 +128,7 @@ public class SlotPointManager : MonoBehaviour {
 					{	
 						string tempSymbol = Psss.removeQuotes(symbols_table["symbol"].ToString());
 
-						for(int j = 2; j <= 5; j ++){
+						for(int j = 2; j <= config.MAX_PAYOUT; j ++){
 							if(tempSymbol.CompareTo(symbol) == 0){
 								tempPO = "payout" + j;
 								tempbalance = Psss.removeQuotes(symbols_table[tempPO].ToString());

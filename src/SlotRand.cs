@@ -87,7 +87,7 @@ public class SlotRand : MonoBehaviour {
 
         // Theme entries are keyed "1" to "8" in gamedata; only the one whose name matches the
         // current scene is used.
-        for(int i = 1 ; i <= 8 ; i++){
+        for(int i = 1 ; i <= config.AMOUNT_WORLD ; i++){
             key = i.ToString();
 
             if(gamedata[key]["name"].str == currSceneNameInfo){
@@ -113,7 +113,7 @@ public class SlotRand : MonoBehaviour {
         string key = string.Empty;
         this._amountofNumber = new int[10];
 
-        for(int i = 1 ; i <= 8 ; i++){
+        for(int i = 1 ; i <= config.AMOUNT_WORLD ; i++){
             key = i.ToString();
 
             if(gamedata[key]["name"].str == currSceneNameInfo){
