@@ -157,8 +157,8 @@ public class SlotMachine : Singleton<SlotMachine>
 	void Start() 
 	{
 		SetErrorCode ();
-		GameObject _slotPMObj = GameObject.Find("script--ProductManager");
-		_productManager = _slotPMObj.GetComponent<SlotProductManager>();
+		GameObject productManagerObj = GameObject.Find("script--ProductManager");
+		_productManager = productManagerObj.GetComponent<SlotProductManager>();
 
 		_slotAnswerListBeforeBonus = new int[5, 5];
     }
