@@ -60,7 +60,7 @@ public class SlotGenerateAnswer : MonoBehaviour
     }
     private int slotTestAnsCount = 0;
     /// <summary>
-    /// Not called in the shown code. On its first call it queues a fixed grid, after more than 200
+    /// Nothing calls this. On its first call it queues a fixed grid, after more than 200
     /// calls another fixed grid, and otherwise rerolls normally.
     /// </summary>
     private void TestAnswer()
