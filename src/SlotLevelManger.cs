@@ -46,14 +46,13 @@ public class SlotLevelManger : MonoBehaviour {
 	public void loadLevelInfo(){
 		//load from resource SMLevelInfo
 		TextAsset txt = Resources.Load("SMLevelInfo") as TextAsset;
-		string content =(string)txt.text ;
+		string content =txt.text ;
 		
 		
 		if(string.IsNullOrEmpty(content)){
 			Debug.Log("SlotMachine :: loadUserInfo :: no save data !!!!!");
 		}else{
-			JSONObject j = new JSONObject(content);
-			_levelInfo = j;
+			_levelInfo = new JSONObject(content);
 			ParseLevelInfo(_levelInfo);
 			SetSlotMinMaxExp();
 		}
@@ -143,7 +142,7 @@ public class SlotLevelManger : MonoBehaviour {
 		//		if exp >= _maxExp
 		//		Set Early  data
 
-		if(Singleton<SlotUserManager>.Instance._userData.slotLevel < 22){
+		if(Singleton<SlotUserManager>.Instance._userData.slotLevel < Const.kMAX_LEVEL){
 			_logger.Trace("CheckLevelUp :: Exp = "+ Singleton<SlotUserManager>.Instance._userData.slotExp + " Max Exp :: " + _maxExp);
 			
 			if(Singleton<SlotUserManager>.Instance._userData.slotExp >= _maxExp){

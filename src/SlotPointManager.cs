@@ -42,8 +42,8 @@ public class SlotPointManager : MonoBehaviour {
 
 		if(string.IsNullOrEmpty(content)){
 			//load from resource SMPointInfo
-			TextAsset txt = Resources.Load<TextAsset>("SMPointInfo") as TextAsset;
-			content =(string)txt.text ;
+			TextAsset txt = Resources.Load<TextAsset>("SMPointInfo");
+			content =txt.text ;
 		}
 
         JSONObject j = new JSONObject(content);
@@ -67,24 +67,24 @@ public class SlotPointManager : MonoBehaviour {
 		}
 		
 		string tempSceneName = sceneNameDict[sceneName.ToLower()];
-		string temp = string.Empty;
+		string key = string.Empty;
 	
 		if(_pointInfo != null){
 			
 			// Machines are keyed "1" to "8" in the balance data. Only the first entry whose name
 			// matches is used.
-			for(int i =1; i <= 8; i ++){
-				temp = i.ToString();
-				if(_pointInfo[temp]["name"].str == tempSceneName){
+			for(int i =1; i <= config.AMOUNT_WORLD; i ++){
+				key = i.ToString();
+				if(_pointInfo[key]["name"].str == tempSceneName){
 					
-					foreach (JSONObject symbols_table in _pointInfo[temp]["game_balance"].list)
+					foreach (JSONObject symbols_table in _pointInfo[key]["game_balance"].list)
 					{	
 						string tempSymbol = symbols_table["symbol"].str;
 						
 						if(tempSymbol == symbol){
 							
-							if(amount >= 5){
-								amount = 5;
+							if(amount >= config.MAX_PAYOUT){
+								amount = config.MAX_PAYOUT;
 							}
 							tempPO = "payout" + amount;
 							tempbalance = Psss.removeQuotes(symbols_table[tempPO].ToString());
@@ -116,19 +116,19 @@ public class SlotPointManager : MonoBehaviour {
 		int balance = 0;
 		
 		string tempSceneName = sceneNameDict[sceneName.ToLower()];
-		string temp = string.Empty;
+		string key = string.Empty;
 		
 		if(_pointInfo != null){
 			
-			for(int i =1; i <= 8; i ++){
-				temp = i.ToString();
-				if(_pointInfo[temp]["name"].str == tempSceneName){
+			for(int i =1; i <= config.AMOUNT_WORLD; i ++){
+				key = i.ToString();
+				if(_pointInfo[key]["name"].str == tempSceneName){
 					
-					foreach(JSONObject symbols_table in _pointInfo[temp]["game_balance"].list)
+					foreach(JSONObject symbols_table in _pointInfo[key]["game_balance"].list)
 					{	
 						string tempSymbol = Psss.removeQuotes(symbols_table["symbol"].ToString());
 
-						for(int j = 2; j <= 5; j ++){
+						for(int j = 2; j <= config.MAX_PAYOUT; j ++){
 							if(tempSymbol.CompareTo(symbol) == 0){
 								tempPO = "payout" + j;
 								tempbalance = Psss.removeQuotes(symbols_table[tempPO].ToString());

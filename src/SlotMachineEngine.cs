@@ -89,17 +89,17 @@ public class SlotMachineEngine : MonoBehaviour
     {
         // The row, column and line counts come from the slot info of the current scene. Every
         // per-column array below is sized by max_col.
-        JSONObject tmp = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
+        JSONObject slotInfo = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
 
-        _maxLine = (int)tmp["max_line"].n;
-        _maxRow = (int)tmp["max_row"].n;
-        _maxColumn = (int)tmp["max_col"].n;
-        GameObject slotRandObj = GameObject.Find("script--SlotRand");
-        _slotRand = slotRandObj.GetComponent<SlotRand>();
+        _maxLine = (int)slotInfo["max_line"].n;
+        _maxRow = (int)slotInfo["max_row"].n;
+        _maxColumn = (int)slotInfo["max_col"].n;
+        GameObject scriptObj = GameObject.Find("script--SlotRand");
+        _slotRand = scriptObj.GetComponent<SlotRand>();
         _slotRand.SlotRandInit();
 
-        slotRandObj = GameObject.Find("script--GenerateAnswer");
-        _slotGenAns = slotRandObj.GetComponent<SlotGenerateAnswer>();
+        scriptObj = GameObject.Find("script--GenerateAnswer");
+        _slotGenAns = scriptObj.GetComponent<SlotGenerateAnswer>();
         _slotGenAns.InitSlotGenerateAnswer(_slotRand.highestNumber);
         posStartRol = 0;
         posStartRol1 = 0;
@@ -133,11 +133,11 @@ public class SlotMachineEngine : MonoBehaviour
         // Strip 0 is parked (maxRow*2+16) rows above the column top and strip 1 is parked
         // (maxRow+8) rows above it. With maxRow 3 that is 22 and 11 rows, so the two filler strips
         // start stacked.
-        int totalCol = _maxRow * 2 + 16;
-        InitPrefabSlotBySetIdx(1, _maxRow + 8, _maxColumn,totalCol);
+        int parkingRows = _maxRow * 2 + 16;
+        InitPrefabSlotBySetIdx(1, _maxRow + 8, _maxColumn,parkingRows);
 
-        totalCol = _maxRow + 8;
-        InitPrefabSlotBySetIdx(2, _maxRow + 8, _maxColumn,totalCol);
+        parkingRows = _maxRow + 8;
+        InitPrefabSlotBySetIdx(2, _maxRow + 8, _maxColumn,parkingRows);
         // The result strip has maxRow+1 cells. Cell 0 is a random filler above the visible rows,
         // and cells 1..maxRow hold the answer.
         InitPrefabSlotBySetIdx(3, _maxRow + 1, _maxColumn,0);
@@ -159,10 +159,10 @@ public class SlotMachineEngine : MonoBehaviour
     
     /// <summary>
     /// Fills one strip per column with maxrow symbol cells spaced _rowOffsetPos apart, then places
-    /// the strip and stores it in _slotReel[idx-1]. For strips 1 and 2, totalCol is the parking
+    /// the strip and stores it in _slotReel[idx-1]. For strips 1 and 2, parkingRows is the parking
     /// height in rows.
     /// </summary>
-    void InitPrefabSlotBySetIdx(int idx, int maxrow, int maxcol,int totalCol)
+    void InitPrefabSlotBySetIdx(int idx, int maxrow, int maxcol,int parkingRows)
     {
         float tmpStartColPosition = 0;
         float tmpStartRowPosition = 0;
@@ -172,10 +172,10 @@ public class SlotMachineEngine : MonoBehaviour
         {
 
             int colIdx = columIdx + 1;
-            GameObject tmpObj ; 
+            GameObject columnObj ; 
             // The scene must contain "SlotColumn{idx}_{col}" objects for every column, numbered
             // from 1.
-            tmpObj =  GameObject.Find("SlotColumn" + idx + "_" + colIdx);
+            columnObj =  GameObject.Find("SlotColumn" + idx + "_" + colIdx);
         
             tmpStartColPosition = _startColPosition + (_colOffsetPos * columIdx);
 
@@ -183,39 +183,39 @@ public class SlotMachineEngine : MonoBehaviour
             {
                 tmpStartRowPosition = _rowOffsetPos * rowIdx * -1;
 
-                GameObject tmp = GameObject.Instantiate(_numberPrefab) as GameObject;
-                tmp.transform.SetParent(tmpObj.transform);
-                tmp.name = "SlotRow" + rowIdx;
-                tmp.transform.localPosition = new Vector3(0, tmpStartRowPosition, tmpObj.transform.localPosition.z);
-                tmp.transform.localScale = Vector3.one;
+                GameObject cellObj = GameObject.Instantiate(_numberPrefab);
+                cellObj.transform.SetParent(columnObj.transform);
+                cellObj.name = "SlotRow" + rowIdx;
+                cellObj.transform.localPosition = new Vector3(0, tmpStartRowPosition, columnObj.transform.localPosition.z);
+                cellObj.transform.localScale = Vector3.one;
                 
-                int idxTmp = _slotRand.RandomNo();
+                int symbolIdx = _slotRand.RandomNo();
                 // When coming back from a minigame, the visible cells of the result strip show the
                 // answer saved before the bonus instead of random symbols.
                 if (idx == 3 && Singleton<SlotMachine>.Instance.IsBackFromMinigame && rowIdx >= 1)
                 {
-                    idxTmp = Singleton<SlotMachine>.Instance.GetSlotAnswerBeforeBonus(columIdx, rowIdx-1);
+                    symbolIdx = Singleton<SlotMachine>.Instance.GetSlotAnswerBeforeBonus(columIdx, rowIdx-1);
                 }
-                SetSlotImageByIdx(idxTmp,tmp,true);
+                SetSlotImageByIdx(symbolIdx,cellObj,true);
             }
 
             if (idx == 1)
             {
-                posStartRol = _startRowInUIPosition + (_rowOffsetPos * totalCol);
-                _slotReel[0].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol, 0);
+                posStartRol = _startRowInUIPosition + (_rowOffsetPos * parkingRows);
+                _slotReel[0].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol, 0);
             }
             else if (idx == 2)
             {
                 
-                posStartRol1 = _startRowInUIPosition + (_rowOffsetPos * totalCol);
-                _slotReel[1].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol1, 0);
+                posStartRol1 = _startRowInUIPosition + (_rowOffsetPos * parkingRows);
+                _slotReel[1].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition, posStartRol1, 0);
 
             }else if (idx == 3)
             {
-                _slotReel[2].slotReelList[columIdx] = tmpObj;
-                tmpObj.transform.localPosition = new Vector3(tmpStartColPosition,_startRowInUIPosition, 0);
+                _slotReel[2].slotReelList[columIdx] = columnObj;
+                columnObj.transform.localPosition = new Vector3(tmpStartColPosition,_startRowInUIPosition, 0);
             }
 
             
@@ -575,13 +575,13 @@ public class SlotMachineEngine : MonoBehaviour
     /// </summary>
     void SetAnswerOnslot(int col)
     {
-        string getIdxReel;
+        string cellName;
         SlotAnswerInfo answerInfo = _slotGenAns.GetAnswerInfo();
         int IdxAns = 0;
         for (int row = 0; row < (_maxRow + 1); row++)
         {
-            getIdxReel = "SlotRow" + row;
-            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(getIdxReel);
+            cellName = "SlotRow" + row;
+            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
             if (row > 0)
             {
                 IdxAns = answerInfo.GetAnswerList(col, row - 1);
