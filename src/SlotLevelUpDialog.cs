@@ -60,11 +60,11 @@ public class SlotLevelUpDialog : MonoBehaviour {
   /// </summary>
   private void OnActiveShareButton () {
     UnDisplayDailogWithNoAnimate ();
-    string tscenename = "Fun Fun Casino Slotmachine !!! Congratulation, You have reach level " + Singleton<SlotUserManager>.Instance._userData.slotLevel + "!!!!";
+    string description = "Fun Fun Casino Slotmachine !!! Congratulation, You have reach level " + Singleton<SlotUserManager>.Instance._userData.slotLevel + "!!!!";
 
-    string tscenename2 = "Fun Fun Casino Slotmachine !!! Congratulation ,You have reach level " + Singleton<SlotUserManager>.Instance._userData.slotLevel + "!!!!";
+    string title = "Fun Fun Casino Slotmachine !!! Congratulation ,You have reach level " + Singleton<SlotUserManager>.Instance._userData.slotLevel + "!!!!";
 
-    Singleton<FBManager>.Instance.Feed (null, tscenename2, tscenename, null);
+    Singleton<FBManager>.Instance.Feed (null, title, description, null);
   }
 
   public void OnFeedFinished () {

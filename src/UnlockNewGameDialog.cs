@@ -52,11 +52,11 @@ public class UnlockNewGameDialog : MonoBehaviour {
   /// </summary>
   public void OnActiveShareButton () {
     UnDisplayDailogWithNoAnimate ();
-    string tscenename = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
+    string description = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
 
-    string tscenename2 = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
+    string title = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
 
-    Singleton<FBManager>.Instance.Feed (null, tscenename2, tscenename, null);
+    Singleton<FBManager>.Instance.Feed (null, title, description, null);
   }
 
   public void OnFeedFinished () {
