@@ -56,7 +56,7 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
         EventManager.AddListener<SlotLevelEvent.OnSlotLevelUpSetText>(SetLevelTextOnLevelUp);
         EventManager.AddListener<SlotInfoEvent.OnSetLevel>(SetLevelText);
         EventManager.AddListener<SlotInfoEvent.OnSetMoney>(SetMoneyText);
-        EventManager.AddListener<SlotUpperBarEvent.OnReturnMinMaxExp>(OnReturnMinMaxBet);
+        EventManager.AddListener<SlotUpperBarEvent.OnReturnMinMaxExp>(OnReturnMinMaxExp);
     }
 
     void OnDisable(){
@@ -65,7 +65,7 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
         EventManager.RemoveListener<SlotLevelEvent.OnSlotLevelUpSetText>(SetLevelTextOnLevelUp);
         EventManager.RemoveListener<SlotInfoEvent.OnSetLevel>(SetLevelText);
         EventManager.RemoveListener<SlotInfoEvent.OnSetMoney>(SetMoneyText);
-        EventManager.RemoveListener<SlotUpperBarEvent.OnReturnMinMaxExp>(OnReturnMinMaxBet);
+        EventManager.RemoveListener<SlotUpperBarEvent.OnReturnMinMaxExp>(OnReturnMinMaxExp);
     }
 
     public void SetMoneyText(SlotInfoEvent.OnSetMoney tEvent){
@@ -92,7 +92,7 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
     /// it. Example: min 100, max 300, exp 200 gives a fill of 0.5. If max equals min, the division
     /// is by zero.
     /// </summary>
-    private void OnReturnMinMaxBet(SlotUpperBarEvent.OnReturnMinMaxExp tEvent){
+    private void OnReturnMinMaxExp(SlotUpperBarEvent.OnReturnMinMaxExp tEvent){
 
         double maxExpCount = tEvent.maxExp - tEvent.minExp;
         double currExpCount = SlotUserManager.Instance._userData.slotExp - tEvent.minExp;
@@ -129,8 +129,8 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The bar is not set here; the answer comes back later through OnReturnMinMaxExp to
-    /// OnReturnMinMaxBet.
+    /// The bar is not set here; the answer comes back later as the OnReturnMinMaxExp event, to the
+    /// method of that name.
     /// </summary>
     public void SetLevelBar(){
         EventManager.QueueEvent(new SlotUpperBarEvent.OnGetMinMaxBet());
