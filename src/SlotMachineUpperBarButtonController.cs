@@ -105,7 +105,7 @@ public class SlotMachineUpperBarButtonController : MonoBehaviour {
         }
         
         // Level 22 and above shows a full bar and the max text, whatever the fill works out to.
-        if(SlotUserManager.Instance._userData.slotLevel >= 22){
+        if(SlotUserManager.Instance._userData.slotLevel >= Const.kMAX_LEVEL){
             _levelBarObj.fillAmount = 1.0f;            
             this._expText.text = "LEVEL MAX";     
             _logger.Trace("4");       
