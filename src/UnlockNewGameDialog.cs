@@ -97,7 +97,7 @@ public class UnlockNewGameDialog : MonoBehaviour {
   /// </summary>
   void InitSceneName () {
     if (_sceneName == null) {
-      _sceneName = new string[8];
+      _sceneName = new string[config.AMOUNT_WORLD];
     }
     _sceneName[0] = "galaxy";
     _sceneName[1] = "burnout";
