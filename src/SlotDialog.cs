@@ -39,7 +39,7 @@ public class SlotDialog : MonoBehaviour {
 
 	public static SlotBigWinDialog ShowBigWinDialog(double amountofWin, int canWatchAds, SlotBigWinDialog.OnClickDailogEvent FuncCallBack){
 
-        GameObject obj = Instantiate(_dialogFactory.prefabBigWinDialog) as GameObject;
+        GameObject obj = Instantiate(_dialogFactory.prefabBigWinDialog);
 		SlotBigWinDialog _createDialog =  obj.GetComponent<SlotBigWinDialog>();
         SetSlotDialog(obj);
         _createDialog.DisplayDailogWithNoAnimate(amountofWin, canWatchAds);
@@ -49,7 +49,7 @@ public class SlotDialog : MonoBehaviour {
     }
 
 	public static SlotFreeSpinDialog ShowFreeSpinDialog(SlotFreeSpinDialog.OnClickDailogEvent FuncCallBack){
-		GameObject obj = Instantiate(_dialogFactory.prefabFreeSpinDialog) as GameObject;
+		GameObject obj = Instantiate(_dialogFactory.prefabFreeSpinDialog);
 		SlotFreeSpinDialog _createDialog =  obj.GetComponent<SlotFreeSpinDialog>();
         SetSlotDialog(obj);
         _createDialog.OnBackBtnClick  += FuncCallBack;
@@ -61,7 +61,7 @@ public class SlotDialog : MonoBehaviour {
     public static SlotFiveKindDialog ShowFiveKindDialog(SlotFiveKindDialog.OnDailogEvent funcCallBack, string sceneNames, int numberActive)
     {
         SceneContainer _sceneContainer = FindObjectOfType<SceneContainer>();
-        GameObject obj = Instantiate(_dialogFactory.prefabFiveKindDialog) as GameObject;
+        GameObject obj = Instantiate(_dialogFactory.prefabFiveKindDialog);
         SlotFiveKindDialog _createDialog = obj.GetComponent<SlotFiveKindDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallBack;
@@ -72,7 +72,7 @@ public class SlotDialog : MonoBehaviour {
     public static SlotBonusGameDialog ShowBonusDialog(string sceneNames, SlotBonusGameDialog.OnDailogEvent funcCallBack)
     {
         SceneContainer _sceneContainer = FindObjectOfType<SceneContainer>();
-        GameObject obj = Instantiate(_sceneContainer.prefebCongrat) as GameObject;
+        GameObject obj = Instantiate(_sceneContainer.prefebCongrat);
         SlotBonusGameDialog _createDialog = obj.GetComponent<SlotBonusGameDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallBack;
@@ -82,7 +82,7 @@ public class SlotDialog : MonoBehaviour {
 
     public static BonusGameBeginDialog ShowBonusGameBeginDialog(BonusGameBeginDialog.OnDailogEvent funcCallBack)                             
 	{
-		GameObject obj = Instantiate(_dialogFactory.prefabBonusBeginDialog) as GameObject;
+		GameObject obj = Instantiate(_dialogFactory.prefabBonusBeginDialog);
 		BonusGameBeginDialog _createDialog =  obj.GetComponent<BonusGameBeginDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallBack;
@@ -92,7 +92,7 @@ public class SlotDialog : MonoBehaviour {
 
 	public static FreeSpinBeginDialog ShowFreeSpinBeginDialog(FreeSpinBeginDialog.OnDailogEvent funcCallBack, int freespinCount)
 	{
-		GameObject obj = Instantiate(_dialogFactory.prefabFreeSpinBeginDialog) as GameObject;
+		GameObject obj = Instantiate(_dialogFactory.prefabFreeSpinBeginDialog);
 		FreeSpinBeginDialog _createDialog =  obj.GetComponent<FreeSpinBeginDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallBack;
@@ -101,7 +101,7 @@ public class SlotDialog : MonoBehaviour {
     }
 
 	public static UnlockNewGameDialog ShowUnlockNewGameDialog(UnlockNewGameDialog.OnDailogEvent funcCallBack, string sceneName) {
-		GameObject obj = Instantiate(_dialogFactory.prefabUnlockNewGameDialog) as GameObject;
+		GameObject obj = Instantiate(_dialogFactory.prefabUnlockNewGameDialog);
 		UnlockNewGameDialog _createDialog =  obj.GetComponent<UnlockNewGameDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallBack;
@@ -110,7 +110,7 @@ public class SlotDialog : MonoBehaviour {
 	}
     public static OutOfCoinDialog ShowDialogOutOfCoin(OutOfCoinDialog.OnDailogEvent funcCallback) {
 
-        GameObject obj = Instantiate(_dialogFactory.prefabOutofCoinDailog) as GameObject;
+        GameObject obj = Instantiate(_dialogFactory.prefabOutofCoinDailog);
         OutOfCoinDialog _createDialog = obj.GetComponent<OutOfCoinDialog>();
         SetSlotDialog(obj);
         _createDialog.OnExitDialog += funcCallback;
@@ -121,7 +121,7 @@ public class SlotDialog : MonoBehaviour {
 
     public static SlotLevelUpDialog ShowLevelUPDialog(SlotLevelUpDialog.OnDailogEvent funcCallBack, int maxBet, int bonus)
     {
-        GameObject obj = Instantiate(_dialogFactory.prefabLevelUpDialog) as GameObject;
+        GameObject obj = Instantiate(_dialogFactory.prefabLevelUpDialog);
         SlotLevelUpDialog _createDialog = obj.GetComponent<SlotLevelUpDialog>();
         SetSlotDialog(obj);
 

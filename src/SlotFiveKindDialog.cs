@@ -73,7 +73,7 @@ public class SlotFiveKindDialog : MonoBehaviour{
         Debug.Log("Active Number :: " + activeNumber);
         GALMEZA.Audio.AudioManager.Instance.PlaySound("Sound/bonus" , "SFX" , Singleton<OptionData>.Instance._data.sfxVol);
 
-        GameObject objNumber = Instantiate(Resources.Load<GameObject>("Number/GPListofNumber_" + sceneName.ToLower())) as GameObject;
+        GameObject objNumber = Instantiate(Resources.Load<GameObject>("Number/GPListofNumber_" + sceneName.ToLower()));
         objNumber.transform.SetParent(imgObj.transform);
         objNumber.transform.localPosition = Vector3.zero;
         objNumber.transform.localScale = Vector3.one;
