@@ -350,7 +350,7 @@ public class LowwerBarCtrl : MonoBehaviour
     void DisableAllButton (SlotEvent.OnDeactiveLowerBarEvent tEvent)
     {
 		waitingBar.SetActive (true);
-		waitingBar.transform.DOLocalMoveY (((RectTransform)waittingPos).localPosition.y , 0.2f);
+		waitingBar.transform.DOLocalMoveY (waittingPos.localPosition.y , 0.2f);
     }
 
 	void DisableInteracableAllButton (SlotEvent.OnDisableInteracableLowerBar tEvent) 
@@ -384,7 +384,7 @@ public class LowwerBarCtrl : MonoBehaviour
         // The waiting bar stays active and is moved to waittingHidePos rather than deactivated.
         waitingBar.SetActive (true);
 
-        waitingBar.transform.DOLocalMoveY (((RectTransform)waittingHidePos).localPosition.y , 0.2f);
+        waitingBar.transform.DOLocalMoveY (waittingHidePos.localPosition.y , 0.2f);
         // Clearing both flags allows the next spin and the next stop-button swap in Update.
         isSpin = false;
         isActiveAutoSpin = false;
