@@ -58,8 +58,8 @@ public class LowwerBarCtrl : MonoBehaviour
         double currBet = Singleton<SlotUserManager>.Instance.GetSlotBet();
             betText.text = currBet.ToString();
 
-        JSONObject jL = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
-            maxLine = (int)jL["max_line"].n;
+        JSONObject jObjSlotInfo = Singleton<SlotInfo>.Instance.GetSlotInfo(Singleton<SlotMachine>.Instance.currSceneName);
+            maxLine = (int)jObjSlotInfo["max_line"].n;
 
         JSONObject jObjLevelInfo = Singleton<SlotInfo>.Instance.GetLevelInfoByLevel(Singleton<SlotUserManager>.Instance._userData.slotLevel);
             maxBet = jObjLevelInfo["max_bet"].n;
