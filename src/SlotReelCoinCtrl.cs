@@ -177,10 +177,10 @@ public class SlotReelCoinCtrl : MonoBehaviour
             totalSpend = 0;
         }
 
-        int tempBeforeMoney = ConvertDoubleToIntAndRound(moneyBefore);
-        int tempPaid = ConvertDoubleToIntAndRound(totalPaid);
-        int tempTotalMoney = ConvertDoubleToIntAndRound(money);
-        int tempTotalSpend = ConvertDoubleToIntAndRound(totalSpend);
+        int tempBeforeMoney = ConvertDoubleToInt(moneyBefore);
+        int tempPaid = ConvertDoubleToInt(totalPaid);
+        int tempTotalMoney = ConvertDoubleToInt(money);
+        int tempTotalSpend = ConvertDoubleToInt(totalSpend);
 
         Debug.Log("money before spin :: " + tempBeforeMoney);
         Debug.Log("total paid :: "+ tempPaid + "  totalmoney :: " + tempTotalMoney);
@@ -200,7 +200,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
        
     }
 
-    int ConvertDoubleToIntAndRound(double value) 
+    int ConvertDoubleToInt(double value) 
     {
        int number = (int)value;
   
