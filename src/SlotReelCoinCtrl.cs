@@ -202,10 +202,7 @@ public class SlotReelCoinCtrl : MonoBehaviour
 
     int ConvertDoubleToInt(double value) 
     {
-       int number = (int)value;
-  
-
-        return number;
+        return (int)value;
     }
 
     void CheckAuthenticateSendMoneyToSever(SlotReelCoinEvent.OnCheckAuthenticateCoinEvent events)
