@@ -78,8 +78,8 @@ public class SlotFiveKindDialog : MonoBehaviour{
         objNumber.transform.localPosition = Vector3.zero;
         objNumber.transform.localScale = Vector3.one;
         
-        int numberBJ = activeNumber + 1;
-        string targetNumber = "Number_" + numberBJ;
+        int number = activeNumber + 1;
+        string targetNumber = "Number_" + number;
         Transform[] trans = objNumber.GetComponentsInChildren<Transform>();
         foreach (Transform t in trans)
         {
