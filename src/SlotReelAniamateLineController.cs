@@ -397,11 +397,11 @@ public class SlotReelAniamateLineController : MonoBehaviour {
         Vector2[] tframeIdx = tAns.showAnsInColRow;
 
         for (int i = 0; i < tframeIdx.Length; i++) {
-            int xR = (int)tframeIdx[i].y + 1;
-            int xC = (int)tframeIdx[i].x + 1;
+            int row = (int)tframeIdx[i].y + 1;
+            int col = (int)tframeIdx[i].x + 1;
 
             if (tframeIdx[i].y >= 0 && tframeIdx[i].x >= 0) {
-                setFrameActiveByRowCol(xC, xR, tColor, isActive);
+                setFrameActiveByRowCol(col, row, tColor, isActive);
             }
         }
     }
