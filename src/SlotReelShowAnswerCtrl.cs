@@ -242,7 +242,7 @@ public class SlotReelShowAnswerCtrl : MonoBehaviour
 
 	private void CheckBigwin()
 	{
-		double amountBet = Singleton<SlotUserManager>.Instance.GetSlotTotalBet();
+		double totalBet = Singleton<SlotUserManager>.Instance.GetSlotTotalBet();
 		_logger.Trace("CheckBigwin :: "+Singleton<SlotMachine>.Instance.slotWin ,NLog.MsgColor.red);
 		// With no win, nothing is queued here, so the chain does not reach OnCompleteBigwin.
 		if(Singleton<SlotMachine>.Instance.slotWin > 0 )
@@ -250,7 +250,7 @@ public class SlotReelShowAnswerCtrl : MonoBehaviour
 			// The win-to-bet ratio is truncated to an int. For example, a win of 560 on a 100 bet
 			// gives 5, which counts as a big win, while 499 gives 4. A zero total bet makes the
 			// division infinite or NaN.
-			int weight = (int)(Singleton<SlotMachine>.Instance.slotWin * Singleton<SlotUserManager>.Instance.GetSlotBet() / amountBet);
+			int weight = (int)(Singleton<SlotMachine>.Instance.slotWin * Singleton<SlotUserManager>.Instance.GetSlotBet() / totalBet);
 			if(weight >= 5)
 			{
 				if(sfxBigWin)
