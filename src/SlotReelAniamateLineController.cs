@@ -449,15 +449,15 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     }
 
     public void AnimateAnswerIconByLineIdx(int lineIdx, Answers tAns, bool isActive) {
-        Vector2 tAns1 = Vector2.zero;
+        Vector2 ansColRow = Vector2.zero;
         string tagTypeSymbol = _slotEngine.GetSymbolNameBySymbolIdx(tAns.symbol);
         for (int i = 0; i < tAns.showAnsInColRow.Length; i++) {
-            tAns1 = tAns.showAnsInColRow[i];
+            ansColRow = tAns.showAnsInColRow[i];
             // A negative column marks an unused slot in the answer and is skipped.
-            if ((int)tAns1.x >= 0) {
+            if ((int)ansColRow.x >= 0) {
                 // animate winning symbol
-                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)tAns1.x);
-                SetAniamteIcon(tagTypeSymbol, isActive, (int)tAns1.y, numberObj);
+                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)ansColRow.x);
+                SetAniamteIcon(tagTypeSymbol, isActive, (int)ansColRow.y, numberObj);
             }
         }
     }
