@@ -397,11 +397,11 @@ public class SlotReelAniamateLineController : MonoBehaviour {
         Vector2[] tframeIdx = tAns.showAnsInColRow;
 
         for (int i = 0; i < tframeIdx.Length; i++) {
-            int xR = (int)tframeIdx[i].y + 1;
-            int xC = (int)tframeIdx[i].x + 1;
+            int row = (int)tframeIdx[i].y + 1;
+            int col = (int)tframeIdx[i].x + 1;
 
             if (tframeIdx[i].y >= 0 && tframeIdx[i].x >= 0) {
-                setFrameActiveByRowCol(xC, xR, tColor, isActive);
+                setFrameActiveByRowCol(col, row, tColor, isActive);
             }
         }
     }
@@ -449,15 +449,15 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     }
 
     public void AnimateAnswerIconByLineIdx(int lineIdx, Answers tAns, bool isActive) {
-        Vector2 tAns1 = Vector2.zero;
+        Vector2 ansColRow = Vector2.zero;
         string tagTypeSymbol = _slotEngine.GetSymbolNameBySymbolIdx(tAns.symbol);
         for (int i = 0; i < tAns.showAnsInColRow.Length; i++) {
-            tAns1 = tAns.showAnsInColRow[i];
+            ansColRow = tAns.showAnsInColRow[i];
             // A negative column marks an unused slot in the answer and is skipped.
-            if ((int)tAns1.x >= 0) {
+            if ((int)ansColRow.x >= 0) {
                 // animate winning symbol
-                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)tAns1.x);
-                SetAniamteIcon(tagTypeSymbol, isActive, (int)tAns1.y, numberObj);
+                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)ansColRow.x);
+                SetAniamteIcon(tagTypeSymbol, isActive, (int)ansColRow.y, numberObj);
             }
         }
     }

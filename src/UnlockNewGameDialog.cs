@@ -52,11 +52,11 @@ public class UnlockNewGameDialog : MonoBehaviour {
   /// </summary>
   public void OnActiveShareButton () {
     UnDisplayDailogWithNoAnimate ();
-    string tscenename = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
+    string description = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
 
-    string tscenename2 = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
+    string title = "Fun Fun Slotmachine, !!! You 're unlocked " + currentSceneName + "!!!!";
 
-    Singleton<FBManager>.Instance.Feed (null, tscenename2, tscenename, null);
+    Singleton<FBManager>.Instance.Feed (null, title, description, null);
   }
 
   public void OnFeedFinished () {
@@ -97,7 +97,7 @@ public class UnlockNewGameDialog : MonoBehaviour {
   /// </summary>
   void InitSceneName () {
     if (_sceneName == null) {
-      _sceneName = new string[8];
+      _sceneName = new string[config.AMOUNT_WORLD];
     }
     _sceneName[0] = "galaxy";
     _sceneName[1] = "burnout";
