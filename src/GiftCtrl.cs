@@ -274,19 +274,19 @@ public class GiftCtrl : MonoBehaviour
                                 return;
                         }
 
-                        var tmp_list = new JSONObject();
-                        var tmp_entries = new JSONObject(JSONObject.Type.ARRAY);
-                        tmp_list.AddField("list", tmp_entries);
+                        var keptList = new JSONObject();
+                        var keptEntries = new JSONObject(JSONObject.Type.ARRAY);
+                        keptList.AddField("list", keptEntries);
 
                         // Walking backwards stores the kept entries in reverse order.
                         for (var i = activeList["list"].Count - 1; i >= 0; i--)
                         {
                                 if (IsEntryExpired(activeList["list"][i]) == true) { continue; }
 
-                                tmp_entries.Add(activeList["list"][i]);
+                                keptEntries.Add(activeList["list"][i]);
                         }
 
-                        activeList = tmp_list;
+                        activeList = keptList;
 
                         Save();
                 }
