@@ -467,13 +467,13 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     /// regardless of which lines are active.
     /// </summary>
     public void AnimateScatterAnswerBy(bool isActive) {
-        Vector2 tAns;
+        Vector2 scatterColRow;
         for (int i = 0; i < _slotCheckAns._slotScatterInfo._slotScatterInColRow.Count; i++) {
-            tAns = _slotCheckAns._slotScatterInfo._slotScatterInColRow[i];
-            if ((int)tAns.x >= 0) {
+            scatterColRow = _slotCheckAns._slotScatterInfo._slotScatterInColRow[i];
+            if ((int)scatterColRow.x >= 0) {
                 // animate winning symbol
-                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)tAns.x);
-                SetAniamteIcon("Scatter", isActive, (int)tAns.y, numberObj);
+                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)scatterColRow.x);
+                SetAniamteIcon("Scatter", isActive, (int)scatterColRow.y, numberObj);
             }
         }
     }
