@@ -244,7 +244,7 @@ public class SlotReelAniamateLineController : MonoBehaviour {
             if (tans.lineActive) {
                 // The returned Color is always white and is unused, and newValue does not change
                 // any alpha.
-                Color c = SetLineValueByLineIdx(i, newValue, tans.lineActive);
+                SetLineValueByLineIdx(i, newValue, tans.lineActive);
                 AnimateAnswerIconByLineIdx(i, tans, true);
             }
         }
@@ -255,13 +255,13 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     /// </summary>
     private void setAlphaByLineIdxWithFrame(float newValue) {
         Answers tans = _slotCheckAns.GetAnswerList(nextLineIdx);
-        Color c = SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
+        SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
         AnimateAnswerIconByLineIdx(nextLineIdx, tans, true);
     }
 
     private void setAlphaByLineIdx(float newValue) {
         Answers tans = _slotCheckAns.GetAnswerList(nextLineIdx);
-        Color c = SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
+        SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
         AnimateAnswerIconByLineIdx(nextLineIdx, tans, true);
     }
 
@@ -272,7 +272,7 @@ public class SlotReelAniamateLineController : MonoBehaviour {
         for (int i = 0; i < maxLine; i++) {
             Answers tans = _slotCheckAns.GetAnswerList(i);
             if (tans.lineBonusActive) {
-                Color c = SetLineValueByLineIdx(i, newValue, tans.lineBonusActive);
+                SetLineValueByLineIdx(i, newValue, tans.lineBonusActive);
                 AnimateAnswerIconByLineIdx(i, tans, true);
             }
         }
