@@ -60,7 +60,6 @@ public class SlotDialog : MonoBehaviour {
 		
     public static SlotFiveKindDialog ShowFiveKindDialog(SlotFiveKindDialog.OnDailogEvent funcCallBack, string sceneNames, int numberActive)
     {
-        SceneContainer _sceneContainer = FindObjectOfType<SceneContainer>();
         GameObject obj = Instantiate(_dialogFactory.prefabFiveKindDialog);
         SlotFiveKindDialog _createDialog = obj.GetComponent<SlotFiveKindDialog>();
         SetSlotDialog(obj);
