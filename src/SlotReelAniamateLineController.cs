@@ -244,7 +244,7 @@ public class SlotReelAniamateLineController : MonoBehaviour {
             if (tans.lineActive) {
                 // The returned Color is always white and is unused, and newValue does not change
                 // any alpha.
-                Color c = SetLineValueByLineIdx(i, newValue, tans.lineActive);
+                SetLineValueByLineIdx(i, newValue, tans.lineActive);
                 AnimateAnswerIconByLineIdx(i, tans, true);
             }
         }
@@ -255,13 +255,13 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     /// </summary>
     private void setAlphaByLineIdxWithFrame(float newValue) {
         Answers tans = _slotCheckAns.GetAnswerList(nextLineIdx);
-        Color c = SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
+        SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
         AnimateAnswerIconByLineIdx(nextLineIdx, tans, true);
     }
 
     private void setAlphaByLineIdx(float newValue) {
         Answers tans = _slotCheckAns.GetAnswerList(nextLineIdx);
-        Color c = SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
+        SetLineValueByLineIdx(nextLineIdx, newValue, tans.lineActive);
         AnimateAnswerIconByLineIdx(nextLineIdx, tans, true);
     }
 
@@ -272,7 +272,7 @@ public class SlotReelAniamateLineController : MonoBehaviour {
         for (int i = 0; i < maxLine; i++) {
             Answers tans = _slotCheckAns.GetAnswerList(i);
             if (tans.lineBonusActive) {
-                Color c = SetLineValueByLineIdx(i, newValue, tans.lineBonusActive);
+                SetLineValueByLineIdx(i, newValue, tans.lineBonusActive);
                 AnimateAnswerIconByLineIdx(i, tans, true);
             }
         }
@@ -467,13 +467,13 @@ public class SlotReelAniamateLineController : MonoBehaviour {
     /// regardless of which lines are active.
     /// </summary>
     public void AnimateScatterAnswerBy(bool isActive) {
-        Vector2 tAns;
+        Vector2 scatterColRow;
         for (int i = 0; i < _slotCheckAns._slotScatterInfo._slotScatterInColRow.Count; i++) {
-            tAns = _slotCheckAns._slotScatterInfo._slotScatterInColRow[i];
-            if ((int)tAns.x >= 0) {
+            scatterColRow = _slotCheckAns._slotScatterInfo._slotScatterInColRow[i];
+            if ((int)scatterColRow.x >= 0) {
                 // animate winning symbol
-                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)tAns.x);
-                SetAniamteIcon("Scatter", isActive, (int)tAns.y, numberObj);
+                GameObject numberObj = _slotEngine.GetSlotReelByCol((int)scatterColRow.x);
+                SetAniamteIcon("Scatter", isActive, (int)scatterColRow.y, numberObj);
             }
         }
     }
