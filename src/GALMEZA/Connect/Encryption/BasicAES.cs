@@ -12,9 +12,7 @@ namespace GALMEZA.Connect.Encryption
 				byte[] encrypted = simpleAES.Encrypt(input);
 
 				// convert encrypted to string (fake base64)
-				string base64 = System.BitConverter.ToString(encrypted).Replace("-", string.Empty).ToLower();
-
-				output = base64;
+				output = System.BitConverter.ToString(encrypted).Replace("-", string.Empty).ToLower();
 			}
 			catch
 			{
