@@ -53,8 +53,7 @@ namespace GALMEZA.Log
         public static string MethodName(System.Reflection.MethodBase method)
         {
             string className = method.ReflectedType.Name;
-            string funcStr = className + "." + method.Name + "()";
-            return funcStr;
+            return className + "." + method.Name + "()";
         }
 
         public LogLevel logLevel { get; set; }
