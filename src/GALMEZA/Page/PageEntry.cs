@@ -110,8 +110,7 @@ namespace GALMEZA.Page
                 if (row.IsFull) 
                     continue;
 
-                Transform p = row.entryParent;
-                e.rootTransform.SetParent(p);
+                e.rootTransform.SetParent(row.entryParent);
                 e.rootTransform.localScale = Vector3.one;
                 e.rootTransform.localPosition = Vector3.zero;
                 return;
