@@ -18,10 +18,10 @@ namespace GALMEZA.Page
   
         public void AddPage()  
         {  
-            PageBulletEntry page = Instantiate(_prefebBullet);  
-            page.gameObject.transform.SetParent(_rootBullets);  
-            page.gameObject.SetActive(true);  
-            _bulletEntry.Add(page);  
+            PageBulletEntry bullet = Instantiate(_prefebBullet);  
+            bullet.gameObject.transform.SetParent(_rootBullets);  
+            bullet.gameObject.SetActive(true);  
+            _bulletEntry.Add(bullet);  
         }  
   
         public void RemoveAllEntries()  
