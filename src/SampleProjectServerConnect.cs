@@ -49,11 +49,11 @@ public class SampleProjectServerConnect
 	public static void GetInfoFromServer(string username, string sessionKey, System.Action<IResult> callbackSuccess, System.Action<IResult> callbackFailed)
 	{
 		string sURL = "https://info.sample-server.example/mobile-service/";
-		string sSync = sURL + "getmobileuserinfo";
+		string sUserInfo = sURL + "getmobileuserinfo";
 
 		Singleton<PGConnectFactory>.Instance.Post(new SampleProjectPGConnect()
 			.AddBasicRequirements()
-			.SetUrl (sSync)
+			.SetUrl (sUserInfo)
 			.SetSessionKey (sessionKey)
 			.SetDebugFlag (true)
 			.SetTimeout(20f)
