@@ -119,15 +119,15 @@ public class SlotMachineEngine : MonoBehaviour
         _stateSlotMachine = SlotState.SLOT_IDLE;
 
 
-        GameObject tmpObj = GameObject.Find("Row1");
-        _startRowPosition = tmpObj.transform.localPosition.y;
+        GameObject markerObj = GameObject.Find("Row1");
+        _startRowPosition = markerObj.transform.localPosition.y;
 
-        tmpObj = GameObject.Find("RowEnd");
-        _endRowPosition = tmpObj.transform.localPosition.y;
+        markerObj = GameObject.Find("RowEnd");
+        _endRowPosition = markerObj.transform.localPosition.y;
 
-        tmpObj = GameObject.Find("Column1");
-        _startColPosition = tmpObj.transform.localPosition.x;
-        _startRowInUIPosition = tmpObj.transform.localPosition.y;
+        markerObj = GameObject.Find("Column1");
+        _startColPosition = markerObj.transform.localPosition.x;
+        _startRowInUIPosition = markerObj.transform.localPosition.y;
 
 
         // Strip 0 is parked (maxRow*2+16) rows above the column top and strip 1 is parked
