@@ -284,7 +284,6 @@ public class SlotMachineEngine : MonoBehaviour
 
     void Update()
     {
-        float checkMovePos = 0;
         // The whole animation only advances while a spin is starting or playing. Each column runs
         // its own SlotAnimateState.
         if (_stateSlotMachine == SlotState.SLOT_PLAY || _stateSlotMachine == SlotState.SLOT_START)
@@ -306,7 +305,6 @@ public class SlotMachineEngine : MonoBehaviour
                 if (_stateAnimateSlotMachine[slotColumn] == SlotAnimateState.SLOT_ANIMATE_MOVEDOWN)
                 {
                     _slotReel[2].slotReelList[slotColumn].transform.Translate(0, _slotReel[2].slotSpeed[slotColumn] / 2 * Time.smoothDeltaTime, 0);
-                    checkMovePos = _slotReel[2].slotReelList[slotColumn].transform.localPosition.y;
                     if (countMoveUpDownSlot[slotColumn] >= 2)
                     {
                         _stateAnimateSlotMachine[slotColumn] = SlotAnimateState.SLOT_ANIMATE_MOVEUP;
@@ -323,7 +321,6 @@ public class SlotMachineEngine : MonoBehaviour
                 if (_stateAnimateSlotMachine[slotColumn] == SlotAnimateState.SLOT_ANIMATE_MOVEUP)
                 {
                     _slotReel[2].slotReelList[slotColumn].transform.Translate(0, -1 * _slotReel[2].slotSpeed[slotColumn] / 2 * Time.smoothDeltaTime, 0);
-                    checkMovePos = _slotReel[2].slotReelList[slotColumn].transform.localPosition.y;
                     if (countMoveUpDownSlot[slotColumn] <= 0)
                     {
                         _slotReel[2].slotReelList[slotColumn].transform.localPosition = new Vector3(_slotReel[2].slotReelList[slotColumn].transform.localPosition.x, _startRowInUIPosition, 0);
