@@ -356,17 +356,17 @@ public class SlotMachineEngine : MonoBehaviour
                 }
             }
 
-            bool check = false;
+            bool isAnyColumnMoving = false;
             for (int slotColumn = 0; slotColumn < _maxColumn; slotColumn++)
             {
                 if (_stateAnimateSlotMachine[slotColumn] != SlotAnimateState.SLOT_ANIMATE_STOP)
                 {
-                    check = true;
+                    isAnyColumnMoving = true;
                 }
             }
             // Fires only once per spin. The state becomes SLOT_STOP and the next frame sets it to
             // SLOT_IDLE.
-            if (!check && _stateSlotMachine != SlotState.SLOT_STOP)
+            if (!isAnyColumnMoving && _stateSlotMachine != SlotState.SLOT_STOP)
             {
 
                 _stateSlotMachine = SlotState.SLOT_STOP;
