@@ -578,7 +578,7 @@ public class SlotMachineEngine : MonoBehaviour
         for (int row = 0; row < (_maxRow + 1); row++)
         {
             cellName = "SlotRow" + row;
-            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
+            Transform cellTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
             if (row > 0)
             {
                 IdxAns = answerInfo.GetAnswerList(col, row - 1);
@@ -589,7 +589,7 @@ public class SlotMachineEngine : MonoBehaviour
             {
                 IdxAns = _slotRand.RandomNo();
             }
-            SetSlotImageByIdx(IdxAns, imgTmpTransform.gameObject, true);
+            SetSlotImageByIdx(IdxAns, cellTransform.gameObject, true);
 
         }
     }
