@@ -46,8 +46,7 @@ public class SlotPointManager : MonoBehaviour {
 			content =txt.text ;
 		}
 
-        JSONObject j = new JSONObject(content);
-        _pointInfo = j["gamebalance"]["gamedata"];
+        _pointInfo = new JSONObject(content)["gamebalance"]["gamedata"];
 		
 	}
 
