@@ -90,7 +90,7 @@ public class SlotGenerateAnswer : MonoBehaviour
 	/// attempts but no deeper stack. _countReroll counts the attempts.
 	/// </summary>
 	public void ReRollAnswerSlot(){
-		SlotCheckAnswer.SlotPayoutType tempInfo;
+		SlotCheckAnswer.SlotPayoutType payoutInfo;
 		do {
 			this._countReroll ++;
 			// Scatters are counted per grid, so the count must restart on each attempt.
@@ -99,10 +99,10 @@ public class SlotGenerateAnswer : MonoBehaviour
 				this.RandomNormalNumberOnSlot (i);
 			}
 
-			tempInfo = _slotCheckAns.CheckPayline (_amountOfLine);
-		} while (CheckIsReroll (tempInfo));
+			payoutInfo = _slotCheckAns.CheckPayline (_amountOfLine);
+		} while (CheckIsReroll (payoutInfo));
 		this._slotAnsInfo.PrintSlotAnswerList ();
-		EventManager.QueueEvent(new SlotEvent.OnFinishGenerateAnsEvent(this._slotCheckAns._point, this._slotCheckAns._freespinCount, tempInfo));
+		EventManager.QueueEvent(new SlotEvent.OnFinishGenerateAnsEvent(this._slotCheckAns._point, this._slotCheckAns._freespinCount, payoutInfo));
 	}
 
 	/// <summary>
@@ -110,31 +110,31 @@ public class SlotGenerateAnswer : MonoBehaviour
 	/// plain win, a win with bonus, or a win with free spins, but never both at once. No payout
 	/// requires no win, no bonus and no free spins.
 	/// </summary>
-	private bool CheckIsReroll(SlotCheckAnswer.SlotPayoutType tempInfo){
+	private bool CheckIsReroll(SlotCheckAnswer.SlotPayoutType payoutInfo){
 		bool isReroll = true;
 
-		if (this._slotPayoutAns == SlotRand.PayoutType.HIGH_PAYOUT && tempInfo.isPayoutHigh) {
-			if (tempInfo.isFreespin == false && tempInfo.isBonus == false) {
+		if (this._slotPayoutAns == SlotRand.PayoutType.HIGH_PAYOUT && payoutInfo.isPayoutHigh) {
+			if (payoutInfo.isFreespin == false && payoutInfo.isBonus == false) {
 				isReroll = false;
-			} else if (tempInfo.isFreespin == false && tempInfo.isBonus == true){
+			} else if (payoutInfo.isFreespin == false && payoutInfo.isBonus == true){
 				isReroll = false;
-			} else if (tempInfo.isFreespin == true && tempInfo.isBonus == false){
+			} else if (payoutInfo.isFreespin == true && payoutInfo.isBonus == false){
 				isReroll = false;
 			}
 		}
 		// Low payout also demands no high win, so a grid that counts as both high and low is
 		// rejected here.
-		if (this._slotPayoutAns == SlotRand.PayoutType.LOW_PAYOUT && tempInfo.isPayoutLow && !tempInfo.isPayoutHigh ) {
-			if (tempInfo.isFreespin == false && tempInfo.isBonus == false) {
+		if (this._slotPayoutAns == SlotRand.PayoutType.LOW_PAYOUT && payoutInfo.isPayoutLow && !payoutInfo.isPayoutHigh ) {
+			if (payoutInfo.isFreespin == false && payoutInfo.isBonus == false) {
 				isReroll = false;
-			} else if (tempInfo.isFreespin == false && tempInfo.isBonus == true){
+			} else if (payoutInfo.isFreespin == false && payoutInfo.isBonus == true){
 				isReroll = false;
-			} else if (tempInfo.isFreespin == true && tempInfo.isBonus == false){
+			} else if (payoutInfo.isFreespin == true && payoutInfo.isBonus == false){
 				isReroll = false;
 			}
 		} 
-		if (this._slotPayoutAns == SlotRand.PayoutType.NO_PAYOUT && tempInfo.isPayoutNo && !tempInfo.isPayoutHigh && !tempInfo.isPayoutLow
-			&& !tempInfo.isBonus && !tempInfo.isFreespin) {
+		if (this._slotPayoutAns == SlotRand.PayoutType.NO_PAYOUT && payoutInfo.isPayoutNo && !payoutInfo.isPayoutHigh && !payoutInfo.isPayoutLow
+			&& !payoutInfo.isBonus && !payoutInfo.isFreespin) {
 			isReroll = false;
 		}
 		return isReroll;
