@@ -412,8 +412,6 @@ public class SlotRand : MonoBehaviour {
     private string GetSeneNameInfoBySceneName(){
         string currScreName = Singleton<SlotMachine>.Instance.currSceneName;
 
-        string sceneName = this.sceneNameDict[currScreName];
-
-        return sceneName;
+        return this.sceneNameDict[currScreName];
     }
 }
