@@ -119,15 +119,15 @@ public class SlotMachineEngine : MonoBehaviour
         _stateSlotMachine = SlotState.SLOT_IDLE;
 
 
-        GameObject tmpObj = GameObject.Find("Row1");
-        _startRowPosition = tmpObj.transform.localPosition.y;
+        GameObject markerObj = GameObject.Find("Row1");
+        _startRowPosition = markerObj.transform.localPosition.y;
 
-        tmpObj = GameObject.Find("RowEnd");
-        _endRowPosition = tmpObj.transform.localPosition.y;
+        markerObj = GameObject.Find("RowEnd");
+        _endRowPosition = markerObj.transform.localPosition.y;
 
-        tmpObj = GameObject.Find("Column1");
-        _startColPosition = tmpObj.transform.localPosition.x;
-        _startRowInUIPosition = tmpObj.transform.localPosition.y;
+        markerObj = GameObject.Find("Column1");
+        _startColPosition = markerObj.transform.localPosition.x;
+        _startRowInUIPosition = markerObj.transform.localPosition.y;
 
 
         // Strip 0 is parked (maxRow*2+16) rows above the column top and strip 1 is parked
@@ -284,7 +284,6 @@ public class SlotMachineEngine : MonoBehaviour
 
     void Update()
     {
-        float checkMovePos = 0;
         // The whole animation only advances while a spin is starting or playing. Each column runs
         // its own SlotAnimateState.
         if (_stateSlotMachine == SlotState.SLOT_PLAY || _stateSlotMachine == SlotState.SLOT_START)
@@ -306,7 +305,6 @@ public class SlotMachineEngine : MonoBehaviour
                 if (_stateAnimateSlotMachine[slotColumn] == SlotAnimateState.SLOT_ANIMATE_MOVEDOWN)
                 {
                     _slotReel[2].slotReelList[slotColumn].transform.Translate(0, _slotReel[2].slotSpeed[slotColumn] / 2 * Time.smoothDeltaTime, 0);
-                    checkMovePos = _slotReel[2].slotReelList[slotColumn].transform.localPosition.y;
                     if (countMoveUpDownSlot[slotColumn] >= 2)
                     {
                         _stateAnimateSlotMachine[slotColumn] = SlotAnimateState.SLOT_ANIMATE_MOVEUP;
@@ -323,7 +321,6 @@ public class SlotMachineEngine : MonoBehaviour
                 if (_stateAnimateSlotMachine[slotColumn] == SlotAnimateState.SLOT_ANIMATE_MOVEUP)
                 {
                     _slotReel[2].slotReelList[slotColumn].transform.Translate(0, -1 * _slotReel[2].slotSpeed[slotColumn] / 2 * Time.smoothDeltaTime, 0);
-                    checkMovePos = _slotReel[2].slotReelList[slotColumn].transform.localPosition.y;
                     if (countMoveUpDownSlot[slotColumn] <= 0)
                     {
                         _slotReel[2].slotReelList[slotColumn].transform.localPosition = new Vector3(_slotReel[2].slotReelList[slotColumn].transform.localPosition.x, _startRowInUIPosition, 0);
@@ -359,17 +356,17 @@ public class SlotMachineEngine : MonoBehaviour
                 }
             }
 
-            bool check = false;
+            bool isAnyColumnMoving = false;
             for (int slotColumn = 0; slotColumn < _maxColumn; slotColumn++)
             {
                 if (_stateAnimateSlotMachine[slotColumn] != SlotAnimateState.SLOT_ANIMATE_STOP)
                 {
-                    check = true;
+                    isAnyColumnMoving = true;
                 }
             }
             // Fires only once per spin. The state becomes SLOT_STOP and the next frame sets it to
             // SLOT_IDLE.
-            if (!check && _stateSlotMachine != SlotState.SLOT_STOP)
+            if (!isAnyColumnMoving && _stateSlotMachine != SlotState.SLOT_STOP)
             {
 
                 _stateSlotMachine = SlotState.SLOT_STOP;
@@ -581,7 +578,7 @@ public class SlotMachineEngine : MonoBehaviour
         for (int row = 0; row < (_maxRow + 1); row++)
         {
             cellName = "SlotRow" + row;
-            Transform imgTmpTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
+            Transform cellTransform = _slotReel[2].slotReelList[col].GetComponentInChildren<Transform>().Find(cellName);
             if (row > 0)
             {
                 IdxAns = answerInfo.GetAnswerList(col, row - 1);
@@ -592,7 +589,7 @@ public class SlotMachineEngine : MonoBehaviour
             {
                 IdxAns = _slotRand.RandomNo();
             }
-            SetSlotImageByIdx(IdxAns, imgTmpTransform.gameObject, true);
+            SetSlotImageByIdx(IdxAns, cellTransform.gameObject, true);
 
         }
     }
